@@ -1,0 +1,16 @@
+using UnityEngine;
+using Reminder;
+using Server_Common;
+
+namespace com.bribevex.Common
+{
+    /// <summary>
+    /// Behaviour comes entirely from SystemTimeManager; this type gives the centre server clock its
+    /// own name.
+    /// </summary>
+    public class CentreServerSystemTimeManager:SystemTimeManager{
+        public CentreServerSystemTimeManager()
+        {
+        }
+    }
+}

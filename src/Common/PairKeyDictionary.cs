@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using Wintellect.PowerCollections;
+
+namespace com.bribevex.Common
+{
+    /// <summary>
+    /// Backed by a hash Dictionary, so enumeration order of the pairs is not defined.
+    /// </summary>
+    public class PairKeyDictionary<TKey1, TKey2, TValue> : Dictionary<Pair<TKey1, TKey2>, TValue>, IPairKeyDictionary<TKey1, TKey2, TValue>
+    {
+
+        public PairKeyDictionary()
+        {
+
+        }
+
+        public void AddAll(IPairKeyDictionary<TKey1, TKey2, TValue> propDic)
+        {
+            if (propDic == null) return;
+
+            foreach (var key in propDic.Keys)
+            {
+                // Assigns through the indexer, so a pair already present here is overwritten
+                // rather than rejected.
+                this[key] = propDic[key.First, key.Second];
+            }
+        }
+
+        /// <summary>
+        /// Hides Dictionary.Keys so the keys are exposed as the ICollection the interface declares.
+        /// </summary>
+        public new ICollection<Pair<TKey1, TKey2>> Keys
+        {
+            get
+            {
+                return base.Keys;
+            }
+        }
+
+
+        public new TValue this[TKey1 key1, TKey2 key2]
+        {
+            get
+            {
+                Pair<TKey1, TKey2> key = new Pair<TKey1, TKey2>(key1, key2);
+                // A missing pair throws KeyNotFoundException; use TryGetValue when absence is
+                // expected.
+                return base[key];
+            }
+            set
+            {
+                Pair<TKey1, TKey2> key = new Pair<TKey1, TKey2>(key1, key2);
+                base[key] = value;
+            }
+        }
+
+        public bool TryGetValue(TKey1 k1, TKey2 k2, out TValue value)
+        {
+            Pair<TKey1, TKey2> key = new Pair<TKey1, TKey2>(k1, k2);
+            return base.TryGetValue(key, out value);
+        }
+
+        public void Add(TKey1 k1, TKey2 k2, TValue value)
+        {
+            Pair<TKey1, TKey2> key = new Pair<TKey1, TKey2>(k1, k2);
+            // Throws ArgumentException if the pair is already present.
+            base.Add(key, value);
+        }
+
+        public bool Remove(TKey1 k1, TKey2 k2)
+        {
+            Pair<TKey1, TKey2> key = new Pair<TKey1, TKey2>(k1, k2);
+            return base.Remove(key);
+        }
+    }
+}

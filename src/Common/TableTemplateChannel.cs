@@ -1,0 +1,41 @@
+namespace com.bribevex.Common {
+	/// <summary>
+	/// One distribution channel with its names, channel id and the download and upload addresses it
+	/// uses.
+	/// </summary>
+	public class TableTemplateChannel : TableTemplateBase, ITableTemplateEnum {
+		private string _channelIdString;		
+		public string ChannelChineseName;
+		public string ChannelEnglishName;
+
+		public string YiJieChannelID;
+		public string FValue;
+		public string PatchVersionDownloadURI;
+		public string AfficheDownloadURI;
+		public string ServerListDownloadURI;
+		public string LogUploadURI;
+		public TableTemplateChannel(int lineIndex)
+			: base(lineIndex) {
+		}
+
+		public override void MapData(ITableSerializer s) {
+			base.MapData(s);
+
+			// The channel id is kept only as a string and exposed as EnumString and Comment.
+			s.Parse(LineIndex, ref _channelIdString);
+			s.Parse(LineIndex, ref ChannelChineseName);
+			s.Parse(LineIndex, ref ChannelEnglishName);
+			s.Parse(LineIndex, ref YiJieChannelID);
+			s.Parse(LineIndex, ref FValue);
+			// These four address columns are read in this fixed order; swapping table columns
+			// swaps the addresses.
+			s.Parse(LineIndex, ref PatchVersionDownloadURI);
+			s.Parse(LineIndex, ref AfficheDownloadURI);
+			s.Parse(LineIndex, ref ServerListDownloadURI);
+			s.Parse(LineIndex, ref LogUploadURI);
+		}
+		
+		public string EnumString { get { return _channelIdString; } }
+		public string Comment { get { return _channelIdString; } }
+	}
+}

@@ -1,0 +1,30 @@
+namespace com.bribevex.Common {
+	public class TableTemplateLanguage : TableTemplateBase {
+		/// <summary>
+		/// One column per language in LanguageType order, sized to LanguageTypeCount.
+		/// </summary>
+		public	string[]	Contents = new string[LanguageManager.LanguageTypeCount];
+
+		public TableTemplateLanguage(int lineIndex)
+			: base(lineIndex) {
+		}
+
+		public override void MapData(ITableSerializer s) {
+			base.MapData(s);
+
+			for (int i = 0; i < Contents.Length; i++) {
+				s.Parse(LineIndex, ref Contents[i]);
+			}
+		}
+
+		public override void PostImportData() {
+		}
+
+		/// <summary>
+		/// The language value must be below LanguageTypeCount or this throws.
+		/// </summary>
+		public string GetContent(LanguageType language) {
+			return Contents[(int)language];
+		}
+	}
+}

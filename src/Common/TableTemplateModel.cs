@@ -1,0 +1,41 @@
+using UnityEngine;
+using System.Runtime.CompilerServices;
+using System;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+namespace com.bribevex.Common
+{
+    public class TableTemplateModel : TableTemplateBase
+    {
+        public  string ModelResourcePath;
+        public  string   DeadMatPath;
+        public  float    DeadMatDelayTime;
+        public  int      ModelAudioId;
+        public int            BulletId; 
+        public  string BaseTexturePath;
+        public  string BaseLowTexturePath;
+
+        public TableTemplateModel( int lineIndex )
+            :base( lineIndex )
+        {
+        }
+
+        /// <summary>
+        /// The first column is skipped; the resource path is the second.
+        /// </summary>
+        public override void MapData(ITableSerializer s)
+        {
+            base.MapData(s);
+            s.SkipField( LineIndex );
+            s.Parse( LineIndex, ref ModelResourcePath);
+            s.Parse( LineIndex, ref DeadMatPath);
+            // DeadMatDelayTime is read as a float from the table, alongside the dead material
+            // path.
+            s.Parse( LineIndex, ref DeadMatDelayTime );
+            s.Parse( LineIndex, ref ModelAudioId );
+            s.Parse( LineIndex,ref  BulletId );
+            s.Parse( LineIndex, ref BaseTexturePath );
+            s.Parse( LineIndex, ref  BaseLowTexturePath );
+        }
+    }
+}

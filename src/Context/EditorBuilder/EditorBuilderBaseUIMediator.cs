@@ -1,0 +1,10 @@
+namespace com.bribevex.Context.EditorBuilder
+{
+    public abstract class EditorBuilderBaseUIMediator : UIMediator
+    {
+        [Inject]
+        public EditorBuilderModel Model { get; set; }
+        [Inject]
+        public EditorBuilderSignalManager SignalManager { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using strange.extensions.command.impl;
+using com.bribevex.Common;
+using com.bribevex.Context.Game.Chat.GuangBo;
+
+namespace com.bribevex.Context.Game.GuangBo
+{
+    /// <summary>
+    /// Start command for the broadcast context; it does no work when the context starts.
+    /// </summary>
+    public class GuangBoStartCommand : CommandBase
+    {
+        public GuangBoStartCommand(){}
+
+        public override void Execute()
+        {
+        }
+    }
+}

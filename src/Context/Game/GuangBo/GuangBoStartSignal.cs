@@ -1,0 +1,14 @@
+using strange.extensions.signal.impl;
+using com.bribevex.Common.Net;
+using pb = global::Google.Protobuf;
+
+namespace com.bribevex.Context.Game.GuangBo
+{
+    /// <summary>
+    /// Start signal for the broadcast context; it carries no data.
+    /// </summary>
+    public class GuangBoStartSignal : Signal
+    {
+        public GuangBoStartSignal(){}
+    }
+}

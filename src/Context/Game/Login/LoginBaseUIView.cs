@@ -1,0 +1,18 @@
+using com.bribevex.Context.ExternalResources.Component.ImgeLoader;
+using com.bribevex.Context.ExternalResources.Component.Loader;
+using com.bribevex.Context.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace com.bribevex.Context.Game.Login
+{
+    public abstract class LoginBaseUIView : Context.UI.UIView
+    {
+
+        /// <summary>
+        /// Views get only the signals, not the model.
+        /// </summary>
+        [Inject]
+        public LoginSignalManager SignalManager { get; set; }
+    }
+}

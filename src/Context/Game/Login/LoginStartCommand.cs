@@ -1,0 +1,16 @@
+using com.bribevex.SDK;
+using com.bribevex.Service;
+using UnityEngine;
+
+namespace com.bribevex.Context.Game.Login
+{
+    public class LoginStartCommand : CommandBase
+    {
+        /// <summary>
+        /// This command has no action.
+        /// </summary>
+        public override void Execute()
+        {
+        }
+    }
+}

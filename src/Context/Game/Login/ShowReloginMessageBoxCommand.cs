@@ -1,0 +1,26 @@
+using strange.extensions.signal.impl;
+using UnityEngine;
+using com.bribevex.Context.UI;
+using com.bribevex.Common;
+using com.bribevex.Common.ConfigManager;
+using strange.extensions.promise.api;
+using com.bribevex.Context.Game.Hall;
+using strange.extensions.promise.impl;
+using com.bribevex.Context.Game.Hall.Platform;
+using com.bribevex.Context.Game.Guide;
+using UnityEngine.SceneManagement;
+
+
+namespace com.bribevex.Context.Game.Login
+{
+    /// <summary>
+    /// Bound to ShowReloginMessageBoxSignal in LoginContext; dispatching that signal currently runs
+    /// this empty body and shows nothing.
+    /// </summary>
+    public class ShowReloginMessageBoxCommand : LoginBaseCommand
+    {
+        public override void Execute()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using strange.extensions.signal.impl;
+
+namespace com.bribevex.Context.Game.Player
+{
+	/// <summary>
+	/// Signal that starts the player context.
+	/// </summary>
+	public class PlayerStartSignal : Signal
+	{
+	}
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine.UI;
+using com.bribevex.Common;
+using com.bribevex.Context.Constants;
+using com.bribevex.Core;
+using com.bribevex.SDK;
+
+using com.bribevex.SDK.UI;
+using DataPacker;
+using DevicePlatform;
+
+namespace com.bribevex.Context.UI
+{
+    public class MessageBox3UIMediator : UIBaseUIMediator
+    {       
+        [Inject] public MessageBox3UIView View { get; set; }
+
+        public override void OnRegister()
+        {
+            View.OnClickSignal.AddListener(OnClick);
+            // The Cancel button is wired here rather than in the view, so its behaviour is fixed:
+            // play the close sound and close this UI.
+            ViewEventTriggerActions = new Dictionary<EventTriggerListener, Action>
+            {
+                {
+                    View.Cancel, () =>
+                    {
+                        ManagerMediator.AudioManager.PlayAudio(AudioId.Close);
+                        UISignalManager.CloseUISignal.Dispatch(View.UIName);
+                    }
+                },
+                
+            };
+            
+            base.OnRegister();
+        }
+
+        public override void OnRemove()
+        {
+            // The action map is cleared after base removal so the closures stop holding the view.
+            base.OnRemove();
+            View.OnClickSignal.RemoveListener(OnClick);
+            ViewEventTriggerActions = null;
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using com.bribevex.Common;
+using com.bribevex.Context.Config;
+using com.bribevex.Context.Config.Common;
+using com.bribevex.Context.Game;
+using com.bribevex.Context.Game.Map;
+using com.bribevex.Context.Game.UI;
+using com.bribevex.Context.UI;
+using com.bribevex.Context.UI.MainUI.ChatUI;
+using com.bribevex.Io;
+using com.bribevex.SDK;
+using com.bribevex.SDK.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace com.bribevex.Context.UI
+{
+    /// <summary>
+    /// 陛下万岁
+    /// </summary>
+    public class TopNoticeElementView : AutoInjectUI
+    {
+        /// <summary>
+        /// These fields are filled by AutoUIInject. InitUiInfo does not read the content string.
+        /// </summary>
+        [AutoUIInject]
+        public Image img_icon;
+
+        [AutoUIInject]
+        public Image img_border;
+
+        [AutoUIInject]
+        public Image img_zhenYing;
+
+        [AutoUIInject]
+        public Text txt_name;
+
+        [AutoUIInject]
+        public Text txt_vip;
+
+        [AutoUIInject]
+        public Text txt_content;
+
+        [AutoUIInject]
+        public EventTriggerListener JionButton;      
+
+        public void InitUiInfo(string conent)
+        {
+        }
+
+        
+
+    }
+}
