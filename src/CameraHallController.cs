@@ -1,5 +1,7 @@
 using System;
 using com.bribevex.Common;
+using com.bribevex;
+using com.bribevex.SDK;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using com.bribevex.Common;
-using com.bribevex.ManagerMediator;
+using com.bribevex;
 using UnityEngine;
 
 /// <summary>
@@ -144,7 +144,7 @@ public class TimerTimeManager : Singleton<TimerTimeManager>
     {
         // A fresh generated key is used, so this overload never replaces an existing timer; keep
         // the returned key to remove it later.
-        string timeKey = GuidGenerator.GenerateGUID(ObjectType.CountDown).ToString();
+        string timeKey = ManagerMediator.GuidGenerator.GenerateGUID(ObjectType.CountDown).ToString();
         AddEveryDelegateToTimeCalc(timeKey, duration, intDelegate);
         return timeKey;
     }

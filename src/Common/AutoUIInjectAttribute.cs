@@ -24,6 +24,15 @@ namespace com.bribevex.Common
         }
 
         /// <summary>
+        /// One path, with every "?" in it replaced by start.
+        /// </summary>
+        public AutoUIInjectAttribute(string path, int start, bool isSelf)
+        {
+            Paths = new[] { path.Replace("?", start.ToString()) };
+            IsSelf = isSelf;
+        }
+
+        /// <summary>
         /// Builds rangeCount paths counting up from start. Every "?" in basePath becomes the index;
         /// otherwise the index is joined through StringUtils.LinkText. "Item?" with start 1 and
         /// count 3 gives Item1, Item2, Item3. A count of 0 or less leaves Paths null, and a null

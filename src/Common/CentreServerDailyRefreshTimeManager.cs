@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Server_Common;
 
 namespace com.bribevex.Common
 {

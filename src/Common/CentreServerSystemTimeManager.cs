@@ -1,6 +1,4 @@
 using UnityEngine;
-using Reminder;
-using Server_Common;
 
 namespace com.bribevex.Common
 {

@@ -47,5 +47,6 @@ namespace com.bribevex.Common
         public float MinClickInterval;
         public float ClickSwipeTimeSensitivity;
         public float ClickSwipeDistanceSensitivity;
+        public Vector2 DatumResolution;
     }
 }

@@ -259,13 +259,14 @@ namespace com.bribevex.Common
                 };
                 // Only fields whose tag names were loaded are set, so the tag name has to match a
                 // packed config name exactly.
-                ReflectionUtils.ProcessMemberWithCustomAttribute(this, populateConfig);
+                ReflectionUtils.ProcessMemberWithCustomAttribute(this, populateConfig, false);
         }, false);
 
 
             // Runs right after the bundled load is started, so AppInfoConfig may be the tagged
             // field's value or null depending on callback timing.
             LoadPriority();
+            LoadArchiveConfig();
         }
 
         /// <summary>

@@ -48,6 +48,7 @@ namespace com.bribevex.Common
                     if (!isOK || null == obj)
                     {
                         LogManager.LogError("读取表格文件失败", PathUtils.UpdateTableDataPath);
+                        IsRegisterComplete = true;
                         return;
                     }
                     var tableUnPacker = new TableUnPacker(obj);
@@ -69,6 +70,7 @@ namespace com.bribevex.Common
                 if (!isOK || null == obj)
                 {
                     LogManager.LogError("读取表格文件失败", PathUtils.PublicTableFileResourcePath);
+                    IsRegisterComplete = true;
                     return;
                 }
                 var tableUnPacker = new TableUnPacker(obj);
@@ -89,6 +91,7 @@ namespace com.bribevex.Common
                 if (!isOK || null == obj)
                 {
                     LogManager.LogError("读取表格文件失败", PathUtils.ClientTableFileResourcePath);
+                    IsRegisterComplete = true;
                     return;
                 }
                 var tableUnPacker = new TableUnPacker(obj);
@@ -109,6 +112,7 @@ namespace com.bribevex.Common
                 if (!isOK || null == obj)
                 {
                     LogManager.LogError("读取表格文件失败", PathUtils.LanguageTableFileResourcePath);
+                    IsRegisterComplete = true;
                     return;
                 }
                 var tableUnPacker = new TableUnPacker(obj);

@@ -15,7 +15,7 @@ namespace com.bribevex.Common
         public static void ExportToJsonFromContent(string jsonContent, string jsonResourcePath)
         {
             // Inserting a newline after every comma also changes commas inside string values.
-            FileUtils.WriteAllText(jsonResourcePath.GetAssetPathFromResourcePath(), jsonContent.Replace(",", ",\n"));
+            FileUtils.WriteAllText(PathUtils.GetAssetPathFromResourcePath(jsonResourcePath), jsonContent.Replace(",", ",\n"));
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using TableDefine;
 using UnityEngine;
 using UnityEngine.UI;
 

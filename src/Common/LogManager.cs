@@ -14,6 +14,7 @@ namespace com.bribevex.Common
     using System.Text;
     using UnityEngine;
     using UnityEngine.UI;
+    using Debug = UnityEngine.Debug;
 
 
     public class LogManager : Singleton<LogManager>
@@ -865,7 +866,7 @@ namespace com.bribevex.Common
                                 // Warning.log is renamed to Warning_0.log, then Warning_1.log next
                                 // time. The counter is post-incremented, so each rotation gets a
                                 // new suffix until CompressAllLogFiles resets it.
-                                FileMove(_logFilePath[(int)type],Path.ChangeExtension(string.Format("{0}_{1}", Path.ChangeExtension(_logFilePath[(int)type], string.Empty), _logFileCount[(int)type]++), "log"));
+                                FileMove(_logFilePath[(int)type],Path.ChangeExtension(string.Format("{0}_{1}", Path.ChangeExtension(_logFilePath[(int)type], null), _logFileCount[(int)type]++), "log"));
                             }
                             break;
                         }
@@ -918,7 +919,24 @@ namespace com.bribevex.Common
 
         private string MergeAllLogFileIntoOne(string filePath)
         {
-            return string.Empty;
+            if (Directory.Exists(filePath) == false)
+            {
+                return string.Empty;
+            }
+
+            // "{temp}/{guid}" is merged into "{temp}/{guid}.log", so each upload gets its own name.
+            string mergedFilePath = Path.ChangeExtension(filePath, "log");
+            using (FileStream mergedFile = File.Create(mergedFilePath))
+            {
+                foreach (string logFile in Directory.GetFiles(filePath))
+                {
+                    using (FileStream part = File.OpenRead(logFile))
+                    {
+                        part.CopyTo(mergedFile);
+                    }
+                }
+            }
+            return mergedFilePath;
         }
 
         private void DirectoryCreate(string dirName)

@@ -10,6 +10,7 @@ namespace com.bribevex.Common
 
         public const int IntOne = 1;
         public const int IntInvalid = -1;
+        public const int IntMinus = -1;
         public const int IntMaxValue = 2147483647;
         public const int IntZero = 0;
         public const int IntTen = 10;
@@ -28,6 +29,7 @@ namespace com.bribevex.Common
         public const float FloatMinusOne = -1f;
         public const float FloatInvalid = -1f;
         public const float FloatZero = 0f;
+        public const float Zero = 0f;
         public const float FloatHalf = 0.5f;
         public const float FloatOnePercent = 0.01f;
         public const float FloatOneQianPercent = 0.001f;

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Wintellect.PowerCollections;
 
 namespace com.bribevex.Common
 {
+    using Wintellect.PowerCollections;
     /// <summary>
     /// Entries are kept sorted by their pair key, unlike PairKeyDictionary, which keeps no order.
     /// </summary>

@@ -3540,7 +3540,7 @@ namespace com.bribevex.Common
         /// <summary>
         /// 获取去除扩展名的路径。
         /// </summary>
-        public static string GetPathWithoutExtension(string path)
+        public static string GetPathWithoutExtension(this string path)
         {
             if (string.IsNullOrEmpty(path))
             {

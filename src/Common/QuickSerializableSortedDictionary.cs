@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Wintellect.PowerCollections;
 
 namespace com.bribevex.Common
 {
+    using Wintellect.PowerCollections;
     /// <summary>
     /// Key-sorted PowerCollections dictionary. Unity cannot serialize it, so its contents are
     /// mirrored into two parallel lists.

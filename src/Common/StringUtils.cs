@@ -1260,7 +1260,7 @@ namespace com.bribevex.Common
         /// The text is hashed as UTF-8, so the same text always gives the same digest whatever the
         /// platform's default encoding.
         /// </summary>
-        public static string GetMD5(string str)
+        public static string GetMD5(this string str)
         {
             return GetMD5(Encoding.UTF8.GetBytes(str));
         }

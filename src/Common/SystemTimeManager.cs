@@ -157,7 +157,7 @@ namespace com.bribevex.Common
 		{
 			// This converts the local clock to whole seconds since the epoch, not milliseconds
 			// like ServerTime.
-			return (long)(ConvertDateTimeToUTC(DateTime.Now) * SecondsPerMilliSecond);
+			return ConvertDateTimeToUTC(DateTime.Now) / MilliSecondsPerSecond;
 		}
 
         //今天开始时间----------------------------------------------------------

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using DataPacker;
 using UnityEngine;
-using Wintellect.PowerCollections;
 
 namespace com.bribevex.Common
 {
+    using Wintellect.PowerCollections;
     public static class TableLoader
     {
         // 表格定义dictionary

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Runtime.CompilerServices;
 using System;
-using com.bribevex.SDK.SceneSubConfig;
+using static com.bribevex.SDK.SceneSubConfig;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 namespace com.bribevex.Common

@@ -130,7 +130,7 @@ namespace com.bribevex.Common
 
             var taskQueue = Create(groupName);
              taskQueue.AddTaskQueue(
-                    action: null,
+                    start: null,
                     tick: null,
                     end: () =>
                     {
@@ -139,7 +139,7 @@ namespace com.bribevex.Common
                         LoopAction(action, totalTimeInSeconds, false,groupName);
                     },
                     isEnd: null,
-                    overTimeDuration: totalTimeInSeconds)
+                    totalTimeInSeconds: totalTimeInSeconds)
                 .Start();
         }
         
@@ -176,7 +176,7 @@ namespace com.bribevex.Common
 
             var taskQueue = Create(groupName);
              taskQueue.AddTaskQueue(
-                    action: null,
+                    start: null,
                     tick: null,
                     end: () =>
                     {
@@ -198,7 +198,7 @@ namespace com.bribevex.Common
                         LoopAction(action, getTotalTimeInSeconds, false,groupName,times);
                     },
                     isEnd: null,
-                    overTimeDuration: getTotalTimeInSeconds())
+                    totalTimeInSeconds: getTotalTimeInSeconds())
                 .Start();
         }
         
@@ -209,11 +209,11 @@ namespace com.bribevex.Common
         {
             var taskQueue = Create(groupName);
             taskQueue.AddTaskQueue(
-                    action: null,
+                    start: null,
                     tick: tick,
                     end: end,
                     isEnd: null,
-                    overTimeDuration:totalTimeInSeconds)
+                    totalTimeInSeconds:totalTimeInSeconds)
                 .Start();
         }
         
@@ -224,11 +224,11 @@ namespace com.bribevex.Common
         {
             var taskQueue = Create(groupName);
             taskQueue.AddTaskQueue(
-                    action: null,
+                    start: null,
                     tick: tick,
                     end: end,
                     isEnd: isEnd,
-                    overTimeDuration:0f)
+                    totalTimeInSeconds:0f)
                 .Start();
         }
         public TaskQueue Create(string groupName = null)

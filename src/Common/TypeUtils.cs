@@ -43,7 +43,7 @@ namespace com.bribevex.Common
 			return GetEnumInvalid<T>();
 		}
 		
-		public static bool IsEnumDefined<T>(T value)
+		public static bool IsEnumDefined<T>(this T value)
 		{
 			return Enum.IsDefined(typeof(T), value);
 		}
@@ -71,6 +71,20 @@ namespace com.bribevex.Common
 			}
 			
 			return result;
+		}
+
+		/// <summary>
+		/// 枚举成员显示用的中文名
+		/// </summary>
+		[AttributeUsage(AttributeTargets.Field)]
+		public class EnumShowNameAttribute : Attribute
+		{
+			public readonly string ShowName;
+
+			public EnumShowNameAttribute(string showName)
+			{
+				ShowName = showName;
+			}
 		}
 	}
 }

@@ -6,6 +6,8 @@ namespace com.bribevex.Common
     [Serializable]
     public class WorldMapBuildingPosConfig : JsonData
     {
+        public Vector2[] WorldMapBuildingPositions;
+
         public WorldMapBuildingPosConfig()
         {
         }

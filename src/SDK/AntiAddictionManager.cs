@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using com.bribevex.Common;
-using com.bribevex.Common.ConfigManager;
+using static com.bribevex.Common.ConfigManager;
 using com.bribevex.Context.UI;
 using strange.extensions.signal.impl;
 
@@ -114,7 +114,7 @@ namespace com.bribevex.SDK
         public bool IsFirstPopupRealnameAuthentication = true;
         public void Init()
         {
-            if(!AppInfoConfig.IsNextVersion())
+            if(!ConfigManager.AppInfoConfig.IsNextVersion())
                 return;
             LoadData();
             Start(true);

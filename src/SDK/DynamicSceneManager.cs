@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Wintellect.PowerCollections;
 using UnityEngine;
 using com.bribevex.Common;
-using com.bribevex.Common.JsonConvert;
 using com.bribevex.Context.Game.Scene;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK.Cameras;
@@ -23,6 +22,7 @@ namespace com.bribevex.SDK
 
 		/// <summary>初始摄像机的视场角</summary>
 		private float _cameraFieldOfView;
+		private Camera _oldSceneCamera;
 		/// <summary>
 		/// Null until InitAsync finds a config; every lookup below treats null as "no scene loaded"
 		/// and returns 0, null or default.
@@ -269,7 +269,7 @@ namespace com.bribevex.SDK
 		{
 			var data = _sceneConfig.GetPrefabInstanceData(SceneSubConfig.SceneConfigType.Public, 2, 0);
 			// Returns a default TransformData when the scene has no camera entry.
-			return data == null ? default(TransformHelper.TransformData) : data.C;
+			return data == null ? default(TransformHelper.TransformData) : data.TransformData;
 		}
 
 		#endregion

@@ -43,6 +43,8 @@ namespace com.bribevex.SDK
         [System.Serializable]
         public partial class FuBenStageData
         {
+            public Vector2[] ScreenPosition;
+
             public FuBenStageData()
             {
                 // One slot per PointType, indexed by the enum value: Main at 0, Box at 1.
@@ -91,6 +93,7 @@ namespace com.bribevex.SDK
         [SerializeField]
         private string _downBackgroundSpriteIdString = TypeUtils.GetEnumInvalid<SpriteId>().ToString();
         public List<FuBenStageToolsData> StageDatas = new List<FuBenStageToolsData>();
+        public Vector2 BackgroundSize;
 
         private SpriteId _downBackgroundSpriteId = TypeUtils.GetEnumInvalid<SpriteId>();
         public SpriteId DownBackgroundSpriteId
@@ -137,6 +140,8 @@ namespace com.bribevex.SDK
             /// the real number of arrows.
             /// </summary>
             public TransformHelper.TransformData[] JianTouPosition;
+
+            public Vector2[] ScreenPosition;
 
             [SerializeField]
             private int[] _jianTouSpriteIdInt;

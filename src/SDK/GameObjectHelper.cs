@@ -67,6 +67,11 @@ namespace com.bribevex.SDK
             return null == component ? go.AddComponent(type) : component;
         }
 
+        public static T TouchAutoInjectUI<T>(this GameObject go) where T : UI.AutoInjectUI
+        {
+            return UI.AutoInjectUI.TouchAutoInjectUI<T>(go);
+        }
+
         public static void RemoveComponent<T>(this GameObject go) where T : Component
         {
             if (null == go)

@@ -2,10 +2,7 @@ using System;
 using Wintellect.PowerCollections;
 using UnityEngine;
 using com.bribevex.Common;
-using com.bribevex.Common.JsonConvert;
 using com.bribevex.Context.Game.Scene;
-using JsonFx.Json;
-using com.bribevex.Context.Battle.Monobehaviours.Presenter;
 
 namespace com.bribevex.SDK
 {

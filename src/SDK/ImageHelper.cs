@@ -1,7 +1,6 @@
 using com.bribevex.Common;
 using com.bribevex.Context.Game.Scene;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.UIController;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -20,6 +20,8 @@ namespace com.bribevex.SDK
         private bool _lastIsDrag = false;
         private float _downStartTimeInSeconds;
         private float _lastClickTimeInSeconds;
+        private Vector3 _lastDownPosition;
+        private Vector2 _lastPosition;
 
         public float dz;//两点触摸缩放系数
         public Vector2 oldPos1, oldPos2;//旧交点

@@ -1,5 +1,4 @@
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
 using com.bribevex.Common;

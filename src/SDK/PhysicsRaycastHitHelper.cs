@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine.Events;
-using UnityEngine.SceneManagement;
 using UnityEngine;
 using strange.extensions.signal.impl;
 using com.bribevex.Common;

@@ -18,6 +18,7 @@ namespace com.bribevex.SDK
         public bool IsNotchInScreen = false;
         public float UIScale = 1.0f;
 
+        public Vector2 DatumResolution { get; private set; }
         public Vector2 OriginalResolution { get; private set; }
         public float DatumAspectRatio { get; private set; }
         public float ScreenAspectRatio { get; private set; }

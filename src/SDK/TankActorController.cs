@@ -2,7 +2,6 @@ using System;
 using com.bribevex.Common;
 using com.bribevex.Context.Game.Scene;
 using com.bribevex.SDK.Cameras;
-using Pool;
 using UnityEngine;
 
 namespace com.bribevex.SDK
@@ -128,7 +127,7 @@ namespace com.bribevex.SDK
         {
             // No skin data casts -1 to ulong.MaxValue, which the test below treats as having no
             // skin.
-            ulong tempId = (ulong) (TankActor.QuataTiaData == null ? -1 : TankActor.QuataTiaData.QuataTiaId);
+            ulong tempId = (ulong) (TankActor.QuataTiaData == null ? ulong.MaxValue : TankActor.QuataTiaData.QuataTiaId);
             QuataTiaHelper quataTiaHelper = TankActor.Transform.gameObject.TouchComponent<QuataTiaHelper>();
             TableTemplateModel tank = ManagerMediator.DataManager.GetTableData<TableTemplateModel>(TankActor.ModelId);
             // When a skin is set and the tank is alive, neither branch runs and the previously

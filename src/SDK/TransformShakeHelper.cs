@@ -1,5 +1,4 @@
 using UnityEngine.Events;
-using UnityEngine.SceneManagement;
 
 using UnityEngine; 
 

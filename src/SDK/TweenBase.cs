@@ -8,7 +8,6 @@ using DG.Tweening.Plugins.Options;
 
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Audio;
 
 using com.bribevex.Common;
 #endregion

@@ -1,7 +1,5 @@
 using com.bribevex.Common;
-using com.bribevex.Context.Game.Scene.DataModel;
 using com.bribevex.Context.UI;
-using Pool;
 using UnityEngine;
 
 namespace com.bribevex.SDK

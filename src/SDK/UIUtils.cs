@@ -55,7 +55,7 @@ namespace com.bribevex.SDK
         /// 置顶自动层级的UI
         /// </summary>
         /// <param name="uiModel"></param>
-        public static void MakeModelTopOfUI(Transform uiModel, int orderInModelDistance)
+        public static void MakeModelTopOfUI(Transform uiModel, int orderInModelDistance = 0)
         {
             if (null == uiModel)
             {

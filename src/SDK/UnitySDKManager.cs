@@ -13,6 +13,8 @@ namespace com.bribevex.SDK
     {
         public Camera SceneCamera { get; set; }
 
+        public Camera SceneCameraTemp { get; set; }
+
         public Camera KaiChangCamera { get; set; }
 
         public InputDevice InputDevice { get; set; }

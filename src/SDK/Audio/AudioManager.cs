@@ -378,9 +378,7 @@ namespace com.bribevex.SDK.Audio {
             if (null != audioTypeSource) {
                 audioTypeSource.UnPause();
             } else {
-                for (int i = 0; i < _audioSources.Length; i++) {
-                    _audioSources[(int)type].UnPause();
-                }
+                _audioSources[(int)type].UnPause();
             }
         }
 
@@ -618,7 +616,7 @@ namespace com.bribevex.SDK.Audio {
 
             // 恢复播放本声边
             public void UnPause() {
-                if (null == AudioSouce || !AudioSouce.isPlaying) {
+                if (null == AudioSouce || AudioSouce.isPlaying) {
                     return;
                 }
                 var audioTemplate = ManagerMediator.DataManager.GetTableData<TableTemplateAudio>((int)PlayingAudioId);

@@ -15,6 +15,7 @@ namespace com.bribevex.SDK.Cameras
 
         /// @brief 内部维护二层节点
         private Transform _pivot;
+        private Camera _camera;
 
         /// @brief 要追随的父节点
         [SerializeField] private Transform _target;

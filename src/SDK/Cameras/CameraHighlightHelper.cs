@@ -5,6 +5,8 @@ namespace com.bribevex.SDK.Cameras
 {
     public partial class CameraHighlightHelper : MonoBehaviour
     {
+        private Camera _highlightCamera;
+
         /// <summary>
         /// Draws the given layer through a second camera stacked over this one, copying this
         /// camera's framing so highlighted objects line up.

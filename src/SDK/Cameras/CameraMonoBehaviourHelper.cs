@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.bribevex.Common;
-using com.bribevex.Common.Para;
-using com.bribevex.Context.Operation.Task.Model;
-using com.bribevex.SDK._2DAsset.Loader;
 using com.bribevex.SDK.Curvy;
-using Curvy;
 using UnityEngine;
 
 namespace com.bribevex.SDK.Cameras
@@ -28,6 +24,7 @@ namespace com.bribevex.SDK.Cameras
         private AbsCameraMotionState _currentState;
         private TransformShakeHelper _cameraShakeComponent;
         private RInstancePrefabLoader _cameraShakePrefabLoader;
+        public Camera SceneCamera { get; private set; }
 
         /// <summary>
         /// Children "Terrain_Camera", "Tank_Camera" and "KaiChang_Camera" must exist, or the

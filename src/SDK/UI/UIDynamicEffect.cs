@@ -8,7 +8,6 @@ using com.bribevex.Context.UI;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
 using UnityEngine.Events;
-using com.bribevex.tianguanji.Serializabled.LubanTable;
 
 namespace com.bribevex.SDK.UI
 {

@@ -4,7 +4,6 @@ using com.bribevex.Common;
 using Wintellect.PowerCollections;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace com.bribevex.SDK.UI
 {
@@ -36,6 +35,7 @@ namespace com.bribevex.SDK.UI
         [SerializeField] private float _cellHeightSpace;//每个格子的纵向间距
         [SerializeField] private float _cellSideWidthSpace;//每个格子边缘的横向间距
         [SerializeField] private float _cellSideHeightSpace;//每个格子边缘的纵向间距
+        [SerializeField] private Vector2[] _cellMultiSize;//每种格子的大小
 
         // ---------------------------------------------------------
         // 数据
@@ -45,6 +45,8 @@ namespace com.bribevex.SDK.UI
         /// at once while it is negative.
         /// </summary>
         private int _firstScrollDataIndex = -1;
+        private Vector2[] _cellPositions;
+        private Vector2 _totalSize;
         // ---------------------------------------------------------
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using com.bribevex.Common;
 using Wintellect.PowerCollections;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace com.bribevex.SDK.UI
 {
@@ -57,14 +56,14 @@ namespace com.bribevex.SDK.UI
         
         public override void Init(string elementPrefabResourcePath, int dataCount, Action<GameObject, int> onInitializeElementAction, 
                                   Action<GameObject, int> onDestroyElementAction = null, Action setUpdateContentSizeAction = null,
-		                          Func<int, int> getElementIndexFunc = null, bool singleIsCanAllNoSelect = false, Func<int, Vector3> getElementLocalPositionFunc = null, bool isReinit = false)
+		                          Func<int, int> getElementIndexFunc = null, bool isNeedDestroyWhenDespawn = false, Func<int, Vector3> getElementLocalPositionFunc = null, bool isReinit = false)
         {
             _onGetElementIndexFunc = getElementIndexFunc;
             // Line sums must be ready before base.Init sizes the content.
             CalcTotalHeightOrWidth(dataCount);
             ScrollRect.onValueChanged.RemoveAllListeners();
             ScrollRect.onValueChanged.AddListener(OnValueChanged);
-            base.Init(elementPrefabResourcePath, dataCount, onInitializeElementAction, onDestroyElementAction, setUpdateContentSizeAction, getElementIndexFunc, singleIsCanAllNoSelect, getElementLocalPositionFunc, isReinit);
+            base.Init(elementPrefabResourcePath, dataCount, onInitializeElementAction, onDestroyElementAction, setUpdateContentSizeAction, getElementIndexFunc, isNeedDestroyWhenDespawn, getElementLocalPositionFunc, isReinit);
         }
         
         /// <summary>
