@@ -34,6 +34,8 @@ namespace com.bribevex.Common
             public string ShowRate;
             public string TiliTime;
             public string RedTime;
+            public string RedValue;
+            public string RedPackageName;
             public string MaxTiLiCount;
             public string Turn;//是否显示
             public string IOSScore;

@@ -1,7 +1,6 @@
 using strange.extensions.mediation.impl;
 using strange.extensions.context.api;
 using UnityEngine;
-using strange.framework.api;
 using com.bribevex.Common;
 using com.bribevex.SDK;
 using com.bribevex.Context.UI;

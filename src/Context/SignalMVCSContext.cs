@@ -7,7 +7,6 @@ using strange.extensions.command.api;
 using strange.extensions.command.impl;
 using UnityEngine;
 using com.bribevex.Common;
-using strange.framework.impl;
 using com.bribevex.Context.UI;
 
 namespace com.bribevex.Context

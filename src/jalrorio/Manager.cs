@@ -1,4 +1,5 @@
 using UnityEngine;
+using com.bribevex.Common;
 
 namespace jalrorio
 {

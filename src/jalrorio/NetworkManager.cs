@@ -80,8 +80,7 @@ namespace jalrorio
 
         public static void SendMessage(string serverURL, string type, byte[] payload, int timeout = 5000)
         {
-            // Sized MinMsgLen bytes past the payload; a 10-byte payload posts 14 bytes.
-            int sendBufLen = payload.Length + Message.MinMsgLen;
+            int sendBufLen = payload.Length;
 
             ByteBuffer buf = null;
             buf = new ByteBuffer(sendBufLen);

@@ -2,7 +2,7 @@ using UnityEngine;
 using com.bribevex.Common;
 using com.bribevex.ChannelSDK;
 using com.bribevex.Context.Game.Idiom;
-using com.bribevex.ManagerMediator;
+using com.bribevex;
 
 
 namespace jalrorio
@@ -58,7 +58,7 @@ namespace jalrorio
             );
             IdiomSDKManager.interstitialCount = -1;  //视频成功了重置计数
             RedPacketManager.Instance.OpenRedPacket();
-            Singleton<IdiomModel>.Instance.LastGetRedPacketTime = SystemTimeManager.ServerTime;
+            Singleton<IdiomModel>.Instance.LastGetRedPacketTime = ManagerMediator.SystemTimeManager.ServerTime;
             AllSDKManager.RewardReport("rewardSuccess", "openRedPacket");
         }
         void showVideoFail()

@@ -11,9 +11,8 @@ using Random = UnityEngine.Random;
 using com.bribevex.Context.UI;
 using com.bribevex.Context.Game.Idiom;
 using com.bribevex.ChannelSDK;
-using com.bribevex.Simple.Common;
 using com.bribevex.Common;
-using com.bribevex.ManagerMediator;
+using com.bribevex;
 
 namespace jalrorio
 {
@@ -182,7 +181,7 @@ namespace jalrorio
             {
                 if ((DateTime.Now - currRedTriggerTimer).TotalSeconds > waitOpenTriggerInterval)
                 {
-                    AudioManager.PlayAudio(AudioId.HongBaoLaiLa);
+                    ManagerMediator.AudioManager.PlayAudio(AudioId.HongBaoLaiLa);
                     GetADHandler(false);
                     currRedTriggerTimer = DateTime.Now;
                 }
@@ -300,6 +299,10 @@ namespace jalrorio
             }
             // Fallback to the local config so login can go ahead while the remote config keeps
             // retrying.
+            if (localConfig == null)
+            {
+                return;
+            }
             url = localConfig.remoteUrl[Random.Range(0, localConfig.remoteUrl.Length)];
             SendLoginMsg();
         }
@@ -620,13 +623,13 @@ namespace jalrorio
                     // After login, polling starts at the failed interval until a look/ad reply
                     // finds a packet.
                     currRedPacketInterval = failedRedPacketInterval;
+                    // The id is saved so the balance key stays the same across sessions.
+                    PlayerPrefs.SetString("PlayerId", playerId.ToString());
                     SetPlayerMoney(gcLogin.sumCash);
                     if (isOpenLog)
                     {
                         Debug.Log("用户ID:" + playerId);
                     }
-                    // The id is saved so the balance key stays the same across sessions.
-                    PlayerPrefs.SetString("PlayerId", playerId.ToString());
                     RequestCashRecord();
                     RefreshState();
                     if (redPacketListener != null)
@@ -641,7 +644,7 @@ namespace jalrorio
                     if (gcLookAd.hasRedPacket)
                     {
                         currRedPacketInterval = successRedPacketInterval;
-                        AudioManager.PlayAudio(AudioId.HongBaoLaiLa);
+                        ManagerMediator.AudioManager.PlayAudio(AudioId.HongBaoLaiLa);
                         ShowWaitOpen();
                     }
                     else
@@ -653,21 +656,19 @@ namespace jalrorio
 
                     GCCash gcCash = JsonUtility.FromJson<GCCash>(payloadStr);
                     isHaveRedCash = gcCash.hasRedPacket;
-                    ShowHaveOpen(gcCash.redMoney);
                     SetPlayerMoney(gcCash.sumCash);
+                    ShowHaveOpen(gcCash.redMoney);
                     lastReceiveRedTime = DateTime.Now;
                     break;
                 case "game/pass/v2":
                     break;
                 case "cash/trigger/v2":
                     GCCashTrigger gcCashTrigger = JsonUtility.FromJson<GCCashTrigger>(payloadStr);
-                    // The registered handler, ReceiveSubResult, runs before the balance is
-                    // updated. So the labels it fills still show the previous amount.
+                    SetPlayerMoney(gcCashTrigger.surplusCash);
                     if (msgHandleDic.ContainsKey(msg.Type))
                     {
                         msgHandleDic[msg.Type](gcCashTrigger);
                     }
-                    SetPlayerMoney(gcCashTrigger.surplusCash);
                     break;
                 case "cash/record/v2":
                     GCCashRecord cashRecord = JsonUtility.FromJson<GCCashRecord>(payloadStr);
@@ -817,7 +818,7 @@ namespace jalrorio
         private void CloseRedEnvelope()
         {
             AllSDKManager.CloseRedReport();
-            AudioManager.PlayAudio(AudioId.Close);
+            ManagerMediator.AudioManager.PlayAudio(AudioId.Close);
             if (haveOpen.activeSelf)
             {
                 haveOpen.SetActive(false);

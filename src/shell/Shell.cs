@@ -2,7 +2,6 @@ using com.bribevex.Common;
 using com.bribevex.ChannelSDK;
 using com.bribevex.Context.Game;
 using com.bribevex.SDK;
-using com.bribevex.SDK.DataAgent;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -191,7 +190,7 @@ namespace com.bribevex.shell
             {
                 return;
             }
-            GameObject gameCanvas = (Resources.Load("Prefabs/UIs/UICanvas.prefab".GetPathWithoutExtension()) as GameObject).Instantiate();
+            GameObject gameCanvas = (Resources.Load("Prefabs/UIs/UICanvas.prefab".GetPathWithoutExtension()) as GameObject).Instantiate(null);
             var gameRoot = new GameObject("GameRoot").AddComponent<GameRoot>();
             _isLoaded = true;
             gameCanvas.transform.parent = gameRoot.transform;

@@ -1,6 +1,5 @@
 using com.bribevex.Common;
 using com.bribevex.Constant;
-using com.bribevex.SDK.DataAgent;
 using UnityEngine;
 using com.bribevex.SDK;
 

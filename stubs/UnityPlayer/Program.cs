@@ -1,6 +1,12 @@
-// The host's part of the Unity player: a console program that will set the engine stand-in up,
-// create the first scene's root object, run the player loop and take typed input.
+// The host's part of the Unity player: a console program that sets the engine stand-in up from its
+// settings file, starts the stand-in servers, creates the first scene's root (the Shell, or the
+// red-packet sample with the argument `example`), runs the player loop in real time and takes the
+// typed input from standard input, one command a line, while the loop runs.
 using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Threading;
+using UnityStandIn;
 
 namespace UnityPlayer
 {
@@ -8,7 +14,51 @@ namespace UnityPlayer
     {
         public static int Main(string[] args)
         {
-            Console.WriteLine("UnityPlayer: the engine stand-in is not in place yet.");
+            Console.OutputEncoding = System.Text.Encoding.UTF8;
+            Engine.Setup();
+            Host.RealTime = true;
+            Host.StartServers();
+            try
+            {
+                if (args.Contains("example"))
+                {
+                    Host.CreateExampleScene();
+                }
+                else
+                {
+                    Host.CreateShellScene();
+                }
+
+                var lines = new BlockingCollection<string>();
+                var reader = new Thread(() =>
+                {
+                    string line;
+                    while ((line = Console.ReadLine()) != null)
+                    {
+                        lines.Add(line);
+                    }
+                    lines.Add("quit");
+                })
+                { IsBackground = true };
+                reader.Start();
+
+                Engine.Run(() =>
+                {
+                    string line;
+                    while (!Engine.QuitRequested && lines.TryTake(out line))
+                    {
+                        var output = Host.Execute(line);
+                        if (output.Length > 0)
+                        {
+                            Console.WriteLine(output);
+                        }
+                    }
+                });
+            }
+            finally
+            {
+                Host.StopServers();
+            }
             return 0;
         }
     }

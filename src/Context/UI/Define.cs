@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using com.bribevex.Common;
-using com.bribevex.Context.Logic;
 using com.bribevex.SDK;
 namespace com.bribevex.Context.UI
 {
@@ -332,6 +331,7 @@ namespace com.bribevex.Context.UI
             Cache1 = 1,         // 1秒.
             Cache30 = 30,       // 30秒.
             Cache999 = 999,     // 999秒.
+            Delayed = -1,       // 关闭后下一帧销毁.
         }
 
         public enum CameraFieldOfView
@@ -589,6 +589,7 @@ namespace com.bribevex.Context.UI
         {
             FullScreen = 0,             // 全屏模式.
             PopUp = 1,                  // 小窗口.
+            PassiveWaiting = 2,         // 被动等待服务器.
         }
 
         /// <summary>

@@ -1,5 +1,3 @@
-using DevicePlatform;
-using com.bribevex.Core;
 
 namespace com.bribevex.Context.UI
 {

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using com.bribevex.Common;
-using com.bribevex.Context.Constants;
-using com.bribevex.Core;
 using com.bribevex.SDK;
 
 using com.bribevex.SDK.UI;
 using DataPacker;
-using DevicePlatform;
 
 namespace com.bribevex.Context.UI
 {

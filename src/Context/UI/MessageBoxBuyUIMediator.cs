@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.bribevex.Common;
-using com.bribevex.Context.Constants;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
 using UnityEngine.UI;

@@ -1,6 +1,7 @@
 using com.bribevex.Common;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
+using UnityEngine;
 using UnityEngine.UI;
 
 namespace com.bribevex.Context.UI

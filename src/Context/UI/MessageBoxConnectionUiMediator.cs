@@ -1,9 +1,6 @@
-using DevicePlatform;
 using com.bribevex.Common;
-using com.bribevex.Context.Constants;
 using com.bribevex.SDK.UI;
 
-using com.bribevex.Core;
 namespace com.bribevex.Context.UI
 {
     public class MessageBoxConnectionUIMediator : UIBaseUIMediator

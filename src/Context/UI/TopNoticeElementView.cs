@@ -1,12 +1,7 @@
 using com.bribevex.Common;
-using com.bribevex.Context.Config;
-using com.bribevex.Context.Config.Common;
 using com.bribevex.Context.Game;
-using com.bribevex.Context.Game.Map;
 using com.bribevex.Context.Game.UI;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.MainUI.ChatUI;
-using com.bribevex.Io;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
 using UnityEngine;

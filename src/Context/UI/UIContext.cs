@@ -1,9 +1,6 @@
 using UnityEngine;
 using com.bribevex.Common;
-using com.bribevex.Io;
 using com.bribevex.Context.Game.UI;
-using com.bribevex.Context.Game.Platform;
-using com.bribevex.Context.Channel;
 
 namespace com.bribevex.Context.UI
 {

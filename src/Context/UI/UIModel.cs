@@ -613,6 +613,7 @@ namespace com.bribevex.Context.UI
         public readonly List<UIDefine.Name>                              FullScreenUINames;
         public readonly Dictionary<UIDefine.Name, List<UIDefine.Name>> PopupUINames;
         private readonly Dictionary<UIDefine.Name, UIView.ShowParam> _stateKeepParams;
+        public readonly Dictionary<UIDefine.Name, Camera>              UI3DActorCameras;
 
         /// <summary>
         /// Closed panels kept for reuse, keyed by name. CachedUIView is a struct, so reading an

@@ -1,7 +1,4 @@
 using com.bribevex.Common;
-using com.bribevex.Context.Config;
-using com.bribevex.Context.Config.UI;
-using com.bribevex.SDK.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

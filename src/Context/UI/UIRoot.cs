@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using com.bribevex.Io;
-using com.bribevex.Io.ReadOnlyConfig;
 using com.bribevex.Common;
 
 namespace com.bribevex.Context.UI

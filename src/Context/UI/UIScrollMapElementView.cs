@@ -7,7 +7,6 @@ using com.bribevex.Common;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
 using com.bribevex.Context.Game;
-using com.bribevex.Context.Game.Platform;
 using strange.extensions.mediation.impl;
 
 namespace com.bribevex.Context.UI

@@ -3,15 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using com.bribevex.Common;
-using com.bribevex.Common.DatabaseBean;
 using com.bribevex.Context.Game;
 using com.bribevex.Context.Game.GuangBo;
 using com.bribevex.Context.Game.Idiom;
-using com.bribevex.Context.Game.Multi;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
 using EventTriggerListener = com.bribevex.SDK.UI.EventTriggerListener;
-using Game.Proto;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -695,6 +692,11 @@ namespace com.bribevex.Context.UI
             {
                 // An index outside the list throws ArgumentOutOfRangeException.
                 return _params[index] is T;
+            }
+
+            public T GetParam<T>(int index)
+            {
+                return GetParam(index, default(T));
             }
 
             public T GetParam<T>(int index, T defaultValue)

@@ -29,6 +29,14 @@ namespace com.bribevex.SDK.UI
             get { return GetComponent<RectTransform>(); }
         }
 
+        /// <summary>
+        /// Group name unique to this instance, for its delayed actions.
+        /// </summary>
+        public string Tag
+        {
+            get { return StringUtils.LinkText(GetType().Name, GetInstanceID()); }
+        }
+
         public virtual void OnClick(GameObject go, PointerEventData eventData)
         {
             OnClickSignal.Dispatch(go.GetComponent<EventTriggerListener>());

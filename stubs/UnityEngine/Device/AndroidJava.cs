@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.AndroidJavaClass/AndroidJavaObject as a plain device: every call is recorded in
-// UnityStandIn.AndroidDevice.Calls and answered with the default of its return type.
+// UnityStandIn.AndroidDevice.Calls and answered with the default of its return type (a Java object is answered
+// with a new recorded AndroidJavaObject, as a device always has its activity and resolvers).
 using System;
 using System.Collections.Generic;
 using UnityStandIn;
@@ -18,7 +19,12 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args)
         {
             AndroidDevice.Record(ClassName, "Call", methodName, args);
-            return default(T);
+            return Answer<T>(methodName);
+        }
+
+        internal static T Answer<T>(string member)
+        {
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(member) : default(T);
         }
 
         public void Dispose()
@@ -40,13 +46,13 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args)
         {
             AndroidDevice.Record(ClassName, "CallStatic", methodName, args);
-            return default(T);
+            return Answer<T>(methodName);
         }
 
         public T GetStatic<T>(string fieldName)
         {
             AndroidDevice.Record(ClassName, "GetStatic", fieldName, new object[0]);
-            return default(T);
+            return Answer<T>(fieldName);
         }
     }
 }

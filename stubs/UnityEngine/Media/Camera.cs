@@ -1,6 +1,6 @@
 // Stands in for UnityEngine.Camera: the enabled cameras (main = the first tagged MainCamera), viewport rect,
-// field of view, clip planes, target texture, and the point conversions of a plain pinhole (or orthographic)
-// camera looking along its transform's forward; nothing is rendered.
+// field of view, clip planes, target texture, projection matrix (from those, or as set), and the point conversions
+// of a plain pinhole (or orthographic) camera looking along its transform's forward; nothing is rendered.
 namespace UnityEngine
 {
     public enum CameraClearFlags
@@ -27,6 +27,8 @@ namespace UnityEngine
         [SerializeField] private CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
         [SerializeField] private Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
         [SerializeField] private RenderTexture m_TargetTexture;
+        private Matrix4x4 m_CustomProjection;
+        private bool m_HasCustomProjection;
 
         public static Camera main
         {
@@ -103,6 +105,40 @@ namespace UnityEngine
         {
             get { return m_TargetTexture; }
             set { m_TargetTexture = value; }
+        }
+
+        public Matrix4x4 projectionMatrix
+        {
+            get
+            {
+                if (m_HasCustomProjection)
+                {
+                    return m_CustomProjection;
+                }
+                var depth = m_FarClipPlane - m_NearClipPlane;
+                var m = new Matrix4x4();
+                if (m_Orthographic)
+                {
+                    m.m00 = 1f / (m_OrthographicSize * Aspect);
+                    m.m11 = 1f / m_OrthographicSize;
+                    m.m22 = -2f / depth;
+                    m.m23 = -(m_FarClipPlane + m_NearClipPlane) / depth;
+                    m.m33 = 1f;
+                    return m;
+                }
+                var f = 1f / Mathf.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
+                m.m00 = f / Aspect;
+                m.m11 = f;
+                m.m22 = -(m_FarClipPlane + m_NearClipPlane) / depth;
+                m.m23 = -2f * m_FarClipPlane * m_NearClipPlane / depth;
+                m.m32 = -1f;
+                return m;
+            }
+            set
+            {
+                m_CustomProjection = value;
+                m_HasCustomProjection = true;
+            }
         }
 
         private Vector2 TargetSize

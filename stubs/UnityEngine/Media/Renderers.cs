@@ -87,6 +87,27 @@ namespace UnityEngine
         }
     }
 
+    public sealed class LineRenderer : Renderer
+    {
+        [SerializeField] private bool m_UseWorldSpace = true;
+        [SerializeField] private Vector3[] m_Positions = new Vector3[2];
+
+        public bool useWorldSpace
+        {
+            get { return m_UseWorldSpace; }
+            set { m_UseWorldSpace = value; }
+        }
+
+        public void SetPosition(int index, Vector3 position)
+        {
+            if (index >= m_Positions.Length)
+            {
+                System.Array.Resize(ref m_Positions, index + 1);
+            }
+            m_Positions[index] = position;
+        }
+    }
+
     public sealed class ParticleSystem : Component
     {
         [SerializeField] private bool m_Loop = true;

@@ -1,7 +1,7 @@
 // Stands in for UnityEngine.Networking: UnityWebRequest (Head, Post with a WWWForm, a GET with a given
 // download handler, request headers, timeout, Send, response code and errors), the download handlers (a memory
-// buffer, and DownloadHandlerScript whose overrides get the content length, each chunk and the end) and
-// UploadHandler.
+// buffer (DownloadHandlerBuffer), and DownloadHandlerScript whose overrides get the content length, each chunk and the end) and
+// UploadHandler/UploadHandlerRaw.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +14,11 @@ namespace UnityEngine.Networking
         public string text
         {
             get { return GetText(); }
+        }
+
+        public byte[] data
+        {
+            get { return GetData(); }
         }
 
         protected virtual byte[] GetData()
@@ -60,7 +65,7 @@ namespace UnityEngine.Networking
         }
     }
 
-    internal sealed class BufferDownloadHandler : DownloadHandler
+    public sealed class DownloadHandlerBuffer : DownloadHandler
     {
         private readonly MemoryStream m_Stream = new MemoryStream();
 
@@ -114,16 +119,16 @@ namespace UnityEngine.Networking
         }
     }
 
-    internal sealed class RawUploadHandler : UploadHandler
+    public sealed class UploadHandlerRaw : UploadHandler
     {
         private readonly byte[] m_Data;
-        private readonly string m_ContentType;
 
-        public RawUploadHandler(byte[] data, string contentType)
+        public UploadHandlerRaw(byte[] data)
         {
             m_Data = data;
-            m_ContentType = contentType;
         }
+
+        public string contentType { get; set; }
 
         internal override byte[] Data
         {
@@ -132,7 +137,7 @@ namespace UnityEngine.Networking
 
         internal override string ContentType
         {
-            get { return m_ContentType; }
+            get { return contentType ?? "application/octet-stream"; }
         }
     }
 
@@ -165,7 +170,7 @@ namespace UnityEngine.Networking
 
         public static UnityWebRequest Post(string uri, WWWForm formData)
         {
-            var request = new UnityWebRequest(uri, kHttpVerbPOST, new BufferDownloadHandler(), new RawUploadHandler(formData.data, formData.ContentType));
+            var request = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(formData.data) { contentType = formData.ContentType });
             return request;
         }
 

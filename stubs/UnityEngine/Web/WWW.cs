@@ -81,7 +81,7 @@ namespace UnityEngine
 
     public class WWW : CustomYieldInstruction
     {
-        private readonly DownloadHandler m_Handler = new BufferDownloadHandler();
+        private readonly DownloadHandler m_Handler = new DownloadHandlerBuffer();
         private readonly WebJob m_Job;
 
         public WWW(string url)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.Common;
 using com.bribevex.Common;
 using com.bribevex.Context.Game.GuangBo;
 

@@ -33,7 +33,12 @@ namespace com.bribevex.Context.Game.GuangBo
             /// <summary>
             /// 默认全部播放
             /// </summary>
-            All = 4
+            All = 4,
+
+            /// <summary>
+            /// 默认频道
+            /// </summary>
+            Default = 5
         }
 
         /// <summary>

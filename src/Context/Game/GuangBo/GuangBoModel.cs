@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using com.bribevex.Common;
-using com.bribevex.Common.Net;
-using com.bribevex.Context.Game.Chat;
-using com.bribevex.Context.Game.Character;
 using com.bribevex.Context.UI;
 using com.bribevex.Context.Game.Scene;
 using pb = global::Google.Protobuf;
 using com.bribevex.Context.Game.Login;
+using com.bribevex.SDK;
 using UnityEngine;
 
 namespace com.bribevex.Context.Game.GuangBo

@@ -1,6 +1,5 @@
 using strange.extensions.command.impl;
 using com.bribevex.Common;
-using com.bribevex.Context.Game.Chat.GuangBo;
 
 namespace com.bribevex.Context.Game.GuangBo
 {

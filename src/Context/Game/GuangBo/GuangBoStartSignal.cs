@@ -1,5 +1,4 @@
 using strange.extensions.signal.impl;
-using com.bribevex.Common.Net;
 using pb = global::Google.Protobuf;
 
 namespace com.bribevex.Context.Game.GuangBo

@@ -1,14 +1,10 @@
 using System;
 using strange.extensions.command.impl;
 using com.bribevex.Common;
-using com.bribevex.Context.Game.Chat;
 using com.bribevex.Context.UI;
-using com.bribevex.Common.Net;
 using com.bribevex.Context.Game.Login;
 using UnityEngine;
 using UnityEngine.UI;
-using com.bribevex.SDK.Platform;
-using com.bribevex.Context.Game.Chat;
 using com.bribevex.SDK;
 
 namespace com.bribevex.Context.Game.GuangBo

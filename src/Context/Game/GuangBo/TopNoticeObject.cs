@@ -1,6 +1,4 @@
-using com.bribevex.Context.Game.Chat;
 using UnityEngine;
-using com.bribevex.Context.Game.Chat.GuangBo;
 
 namespace com.bribevex.Context.Game.GuangBo
 {

@@ -3,7 +3,6 @@ using com.bribevex.Context.UI;
 using com.bribevex.Context.Game.Idiom;
 using com.bribevex.Context.UI;
 using com.bribevex.Common;
-using com.bribevex.Common.Net;
 
 
 namespace com.bribevex.Context.Game.Idiom

@@ -1,6 +1,5 @@
 using strange.extensions.command.impl;
 using com.bribevex.Context.Game.Idiom;
-using com.bribevex.Common.Net;
 
 namespace com.bribevex.Context.Game.Idiom
 {

@@ -1,7 +1,6 @@
 using strange.extensions.context.impl;
 using strange.extensions.command.api;
 using UnityEngine;
-using com.bribevex.Common.Net;
 using com.bribevex.Common;
 using com.bribevex.Context.Game.Idiom;
 using com.bribevex.Context.UI;

@@ -49,6 +49,12 @@ namespace com.bribevex.Context.Game.Idiom
         /// </summary>
         [NonSerialized]
         public List<KeyValuePair<int, int>> Pos = new List<KeyValuePair<int, int>>();
+
+        [NonSerialized]
+        public Vector2 Scale;
+
+        [NonSerialized]
+        public Vector2 Postion;
         
         public void Init()
         {

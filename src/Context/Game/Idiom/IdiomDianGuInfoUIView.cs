@@ -144,7 +144,7 @@ namespace com.bribevex.Context.Game.Idiom
             {
                 PlayAlpha(Icons[i], 1, 0, 0.55f);
             }
-            Common.ManagerMediator.TaskQueueManager.DelayAction(() =>
+            ManagerMediator.TaskQueueManager.DelayAction(() =>
             {
                 for (int i = 0; i < Icons.Length; i++)
                 {

@@ -341,7 +341,7 @@ namespace com.bribevex.Context.Game.Idiom
                 if (!IdiomAnswerElementViews[i].IdiomWord.IsUsed &&
                     IdiomAnswerElementViews[i].IdiomWord.Word.Equals(SelectedIdiomWord.IdiomWord.Word))
                 {
-                    IdiomAnswerElementViews[i].IdiomWord.Hint();
+                    IdiomAnswerElementViews[i].IdiomWord.Hint(true);
                     IdiomAnswerElementViews[i].SetAnswer(true);
                     isCheckIdiom = true;
                     break;
@@ -360,21 +360,21 @@ namespace com.bribevex.Context.Game.Idiom
                         IdiomWordElementViews[i].IdiomAnswerView != null)
                     {
                         signAnswer = IdiomWordElementViews[i].IdiomAnswerView;
-                        IdiomWordElementViews[i].CancelSign();
+                        IdiomWordElementViews[i].CancelSign(false);
                         break;
                     }
                 }
 
                 if (signAnswer != null)
                 {
-                    signAnswer.IdiomWord.Hint();
+                    signAnswer.IdiomWord.Hint(true);
                     SelectedIdiomWord.SetAnswer(signAnswer, true);
                 }
 
                 CheckIdiom(SelectedIndex);
             }
 
-            Model.AddItem(5);
+            Model.AddItem(5, -1);
             Refresh();
         }
 
@@ -398,7 +398,7 @@ namespace com.bribevex.Context.Game.Idiom
                         ManagerMediator.TextDict.GetString(TextDictType.DontDeblockingCell));
                     return;
                 }
-                Model.AddItem(3);
+                Model.AddItem(3, -1);
                 Refresh();
                 // The item count and the display are updated before the barrier is cleared and the
                 // cell is checked again.
@@ -461,7 +461,7 @@ namespace com.bribevex.Context.Game.Idiom
             {
                 Model.StopCheckRedPackage();
                 _isSuccess = true;
-                System.Guid groupGuid = ManagerMediator.GuidGenerator.GenerateGUID(ObjectType.GroupId);
+                ulong groupGuid = ManagerMediator.GuidGenerator.GenerateGUID(ObjectType.GroupId);
                 string groupName = groupGuid.ToString();
                 List<List<int>> indexsList = Model.GetSortIndexsLeftUpToRightDown();
                 // After 0.2 s the cells are revealed group by group, one group every 0.03 s, with
@@ -628,7 +628,7 @@ namespace com.bribevex.Context.Game.Idiom
                         {
                             if (idiomState.IsRight)
                             {
-                                IdiomWordElementViews[indexs[i]].IdiomWord.Done();
+                                IdiomWordElementViews[indexs[i]].IdiomWord.Done(true);
                             }
                             else if (Data.IsAnswer(indexs[i]))
                             {
@@ -642,7 +642,7 @@ namespace com.bribevex.Context.Game.Idiom
                         }
                     }
 
-                    System.Guid groupGuid = ManagerMediator.GuidGenerator.GenerateGUID(ObjectType.GroupId);
+                    ulong groupGuid = ManagerMediator.GuidGenerator.GenerateGUID(ObjectType.GroupId);
                     string groupName = groupGuid.ToString();
                     int index = 0;
                     // Sorting changes the caller's list in place. The same list is later passed to
@@ -682,6 +682,30 @@ namespace com.bribevex.Context.Game.Idiom
                 }
                 return idiomState;
             }
+        }
+
+        /// <summary>
+        /// 新手引导移到下一个答案：第1关引导开着时指向选中格子对应的未用答案，否则隐藏
+        /// </summary>
+        public void SetBeginnerGuid()
+        {
+            if (_isSuccess || Data == null || Data.Level != 1 || !Model.IsOpenBeginner)
+            {
+                SetBeginnerGuid(-1, false, Vector2.zero);
+                return;
+            }
+
+            for (int i = 0; i < IdiomAnswerElementViews.Count; i++)
+            {
+                if (!IdiomAnswerElementViews[i].IdiomWord.IsUsed &&
+                    IdiomAnswerElementViews[i].IdiomWord.Word.Equals(SelectedIdiomWord.IdiomWord.Word))
+                {
+                    SetBeginnerGuid(0, true, IdiomAnswerElementViews[i].transform.position);
+                    return;
+                }
+            }
+
+            SetBeginnerGuid(-1, false, Vector2.zero);
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 using com.bribevex.Common;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.UIDefine;
+using static com.bribevex.Context.UI.UIDefine;
 
 namespace com.bribevex.Context.Game.Idiom
 {

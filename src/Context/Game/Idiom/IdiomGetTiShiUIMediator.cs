@@ -1,7 +1,6 @@
 using com.bribevex;
 using com.bribevex.Common;
 using com.bribevex.SDK;
-using com.bribevex.SDK.TableManager;
 using com.bribevex.SDK.UI;
 using com.bribevex.Context.UI;
 using System;

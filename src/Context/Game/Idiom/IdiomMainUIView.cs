@@ -8,15 +8,11 @@ using com.bribevex.ChannelSDK;
 using com.bribevex.nativecode;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
-using com.bribevex.Context.Animation;
-using com.bribevex.Context.Trace;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.OpenUICommand;
-using com.bribevex.Context.UI.UIDefine;
-using com.bribevex.Common.Language;
+using static com.bribevex.Context.UI.OpenUICommand;
+using static com.bribevex.Context.UI.UIDefine;
 using com.bribevex.SDK.Audio;
 using com.bribevex.Context;
-using com.bribevex.Context.Reaper.Client;
 
 namespace com.bribevex.Context.Game.Idiom
 {

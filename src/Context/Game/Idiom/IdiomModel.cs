@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using com.bribevex.ChannelSDK;
 using com.bribevex.Common;
-using com.bribevex.Context.Game.Hall;
 using com.bribevex.SDK;
 using IFix;
 using jalrorio;

@@ -1,7 +1,5 @@
 using strange.extensions.context.impl;
 using UnityEngine;
-using com.bribevex.Common.Net;
-using com.bribevex.Common.Serialization;
 using com.bribevex.Context.UI;
 
 namespace com.bribevex.Context.Game.Idiom

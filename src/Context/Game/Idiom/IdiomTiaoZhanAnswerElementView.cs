@@ -1,6 +1,5 @@
 using com.bribevex.Common;
 using com.bribevex.SDK;
-using com.bribevex.SDK.TableManager;
 using com.bribevex.SDK.UI;
 using com.bribevex.Context.UI;
 using System;

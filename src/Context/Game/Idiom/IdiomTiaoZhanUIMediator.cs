@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.bribevex.SDK.UI;
-using SJointFramework.Context.MVCS.Bundle.Launch.Mediator;
 
 namespace com.bribevex.Context.Game.Idiom
 {

@@ -1,6 +1,6 @@
 using com.bribevex.Common;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.OpenUICommand;
+using static com.bribevex.Context.UI.OpenUICommand;
 using com.bribevex.ChannelSDK;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;

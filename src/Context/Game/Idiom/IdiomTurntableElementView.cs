@@ -2,7 +2,9 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using com.bribevex.Common;
+using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
+using com.bribevex.Context.UI;
 
 namespace com.bribevex.Context.Game.Idiom
 {

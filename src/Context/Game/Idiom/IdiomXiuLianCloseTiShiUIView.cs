@@ -2,7 +2,6 @@ using com.bribevex.ChannelSDK;
 using com.bribevex.Common;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK.UI;
-using EventsComponent.Model;
 using IFix;
 using System;
 using UnityEngine;
@@ -31,7 +30,7 @@ namespace com.bribevex.Context.Game.Idiom
         {
             // Closing advances XiuLianLevel, resets the used time and saves before any UI closes.
             ++this.Model.IdiomActivity.XiuLianLevel;
-            this.Model.IdiomActivity.CurrentXiuLianLevel();
+            this.Model.IdiomActivity.CurrentXiuLianLevel(null);
             this.Model.IdiomActivity.XiuLianUseTime = 0;
             this.Model.IdiomActivity.SaveData();
             Singleton<UISignalManager>.Instance.CloseUISignal.Dispatch(this.UIName);

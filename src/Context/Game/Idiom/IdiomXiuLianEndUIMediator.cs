@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.OpenUICommand;
+using static com.bribevex.Context.UI.OpenUICommand;
 using com.bribevex.SDK.UI;
 
 namespace com.bribevex.Context.Game.Idiom

@@ -5,8 +5,6 @@ using com.bribevex.SDK.UI;
 using com.bribevex.Common;
 using com.bribevex.ChannelSDK;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.Common;
-using com.bribevex.Common.PlotData;
 
 namespace com.bribevex.Context.Game.Idiom
 {

@@ -1,6 +1,5 @@
 using com.bribevex.Common;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.Sound;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
 using System.Collections.Generic;

@@ -29,7 +29,7 @@ namespace com.bribevex.Context.Game.Idiom
             }
             // When the item id is 6 a companion id from the model is passed as the third
             // parameter, otherwise 0.
-            Common.Singleton<UI.UISignalManager>.Instance.OpenUISignal.Dispatch(
+            Common.Singleton<Context.UI.UISignalManager>.Instance.OpenUISignal.Dispatch(
                 new OpenUICommand.CommandParam() 
                 {
                     UIName = UIDefine.Name.IdiomGetSomethingSuccess,

@@ -1,4 +1,3 @@
-using com.bribevex.Service;
 using com.bribevex.Common;
 using UnityEngine;
 

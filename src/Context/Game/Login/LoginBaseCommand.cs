@@ -1,5 +1,3 @@
-using com.bribevex.SDK.Network.GodSnow.Runtime;
-using com.bribevex.Service;
 
 namespace com.bribevex.Context.Game.Login
 {

@@ -1,5 +1,3 @@
-using com.bribevex.Context.ExternalResources.Component.ImgeLoader;
-using com.bribevex.Context.ExternalResources.Component.Loader;
 using com.bribevex.Context.UI;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,9 +2,6 @@ using UnityEngine;
 using strange.extensions.context.api;
 using strange.extensions.command.impl;
 using com.bribevex.Common;
-using com.bribevex.Context.Hotfix;
-using com.bribevex.Context.Hotfix.Impl;
-using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.context.impl;
 
 namespace com.bribevex.Context.Game.Login

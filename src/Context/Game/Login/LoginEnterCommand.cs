@@ -1,4 +1,3 @@
-using com.bribevex.Service;
 
 namespace com.bribevex.Context.Game.Login
 {

@@ -1,69 +1,17 @@
 using System;
 using System.Collections.Generic;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.Model;
-using com.bribevex.Common.Event;
-using strange.extensions.promise.api;
-using strange.extensions.promise.impl;
-using com.bribevex.Context.Combat;
-using com.bribevex.Common.ConfigManager;
+using static com.bribevex.Common.ConfigManager;
 using com.bribevex.Common;
-using com.bribevex.Context.UI.Combat;
-using com.bribevex.Config.Paladin;
-using com.bribevex.Context.Game.Hall.Platform;
 using UnityEngine.Networking;
-using com.bribevex.Context.UI.cosidebar;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using com.bribevex.Config.Activity;
 using SevenZip.Compression.LZMA;
 using SevenZip;
 using DG.Tweening;
-using com.bribevex.Animation;
-using com.bribevex.Config.Standard.Recharge;
-using com.bribevex.SDK.Adapter;
-using com.bribevex.Context.UI.HumanInfo;
-using com.bribevex.Config.Standard;
-using com.bribevex.Context.UI.shlbsidebar;
-using com.bribevex.Context.UI.flopcardsidebar;
-using com.bribevex.Context.UI.sidefollow;
-using com.bribevex.Context.UI.facelefttopscreen;
-using com.bribevex.Context.UI.inbox;
-using com.bribevex.Context.UI.topscreen;
-using com.bribevex.Context.UI.tasksidebar;
-using com.bribevex.Context.UI.topactivitybar;
-using com.bribevex.Context.UI.constellsidebar;
-using com.bribevex.Context.UI.chatglobal;
-using com.bribevex.Context.UI.DebugConsole;
-using com.bribevex.Context.UI.Config;
-using com.bribevex.Context.UI.facelefttop;
-using com.bribevex.Context.UI.SideChatUI;
-using com.bribevex.Context.UI.constellside;
-using com.bribevex.Context.UI.heartmelody;
-using com.bribevex.Context.UI.newyear;
-using com.bribevex.Context.UI.HumanPropertyUI.HumanPropertySideBar;
-using com.bribevex.Context.UI.CardSidebar;
-using com.bribevex.Context.UI.boss;
-using com.bribevex.Context.Game.Guide;
-using com.bribevex.Config.Activity.DailyPanPan;
-using com.bribevex.Context.Game.CommonLottery;
-using com.bribevex.Context.UI.EquipBreak;
-using com.bribevex.Context.Game.Fight.component;
-using com.bribevex.Context.UI.forge;
-using com.bribevex.Context.Game.Mail;
-using com.bribevex.Context.Game.Fight;
-using com.bribevex.Context.UI.Monopoly;
-using com.bribevex.Context.UI.Fund;
-using com.bribevex.Config;
-using com.bribevex.Config.Standard.Monopoly.RechargeMonopoly;
-using com.bribevex.Config.Standard.Fund;
-using com.bribevex.Config.activity.rechargemonopoly;
-using com.bribevex.Context.UI.specialbuy;
-using com.bribevex.Config.Standard.SPActivity.ShowPrice;
-using com.bribevex.Context.UI.choosePlatform;
 
 
 namespace com.bribevex.Context.Game.Login
@@ -294,8 +242,8 @@ namespace com.bribevex.Context.Game.Login
             {
                 // Confirm opens the download page; cancel quits the app, so an outdated install
                 // cannot go on playing.
-                Singleton<UISignalManager>.Instance.OpenMessageBoxSignal.Dispatch(new OpenMessageBoxCommand.CommandParam(MessageBoxDictType.MessageBox3, () => { Application.OpenURL(AppInfoConfig.GetAppDownloadUrl()); }, () => { Application.Quit(); },
-                    null, AppInfoConfig.GetAppDownloadInfo()
+                Singleton<UISignalManager>.Instance.OpenMessageBoxSignal.Dispatch(new OpenMessageBoxCommand.CommandParam(MessageBoxDictType.MessageBox3, () => { Application.OpenURL(ConfigManager.AppInfoConfig.GetAppDownloadUrl()); }, () => { Application.Quit(); },
+                    null, ConfigManager.AppInfoConfig.GetAppDownloadInfo()
                 ));
             }
         }
@@ -307,8 +255,8 @@ namespace com.bribevex.Context.Game.Login
         private bool IsRenewInstall()
         {
             var curVerion = com.bribevex.Common.Version.GetVersionNum();
-            var needVersion = AppInfoConfig.GetAppVersion();
-            var isForceUpdate = AppInfoConfig.IsForceUpdate();
+            var needVersion = ConfigManager.AppInfoConfig.GetAppVersion();
+            var isForceUpdate = ConfigManager.AppInfoConfig.IsForceUpdate();
             LogManager.LogWarning(curVerion + "  " + needVersion + "   " + isForceUpdate);
             // Debug builds never get the forced update; otherwise it needs both a lower local
             // version and the force flag, e.g. local 5 and needed 6 with force on gives true.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using strange.extensions.signal.impl;
 using com.bribevex.Common;
-using com.bribevex.Context.ExternalResources;
 
 
 namespace com.bribevex.Context.Game.Login

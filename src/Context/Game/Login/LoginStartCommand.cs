@@ -1,5 +1,4 @@
 using com.bribevex.SDK;
-using com.bribevex.Service;
 using UnityEngine;
 
 namespace com.bribevex.Context.Game.Login

@@ -249,7 +249,7 @@ namespace com.bribevex.Context.Game.Login
         private void ShowCamera()
         {
             Singleton<LogManager>.Instance.StartWatch();
-            ManagerMediator.SceneCamera.gameObject.Format(ManagerMediator.DynamicSceneManager.GetPointData(SceneSubConfig.SceneConfigType.Login));
+            ManagerMediator.DynamicSceneManager.GetPointData(SceneSubConfig.SceneConfigType.Login, 0).Format(ManagerMediator.SceneCamera.gameObject);
             //摄像机视场矫正
             ManagerMediator.SceneCamera.fieldOfView = ManagerMediator.ConfigManager.ClientGameConfig.HallCameraAmendFieldOfView;
         }

@@ -1,8 +1,6 @@
 using com.bribevex.SDK;
-using com.bribevex.SDK.Network.GodSnow.Runtime;
 using com.bribevex.ChannelSDK;
 using com.bribevex.Context.UI;
-using com.bribevex.Service;
 using UnityEngine;
 
 namespace com.bribevex.Context.Game.Login

@@ -2,12 +2,7 @@ using strange.extensions.signal.impl;
 using UnityEngine;
 using com.bribevex.Context.UI;
 using com.bribevex.Common;
-using com.bribevex.Common.ConfigManager;
-using strange.extensions.promise.api;
-using com.bribevex.Context.Game.Hall;
-using strange.extensions.promise.impl;
-using com.bribevex.Context.Game.Hall.Platform;
-using com.bribevex.Context.Game.Guide;
+using static com.bribevex.Common.ConfigManager;
 using UnityEngine.SceneManagement;
 
 

@@ -1,5 +1,4 @@
 using com.bribevex.Common;
-using com.bribevex.Context.Game.Lobby;
 using com.bribevex.SDK;
 
 

@@ -1,0 +1,9 @@
+namespace com.bribevex.SDK.Cameras
+{
+    public enum MotionType
+    {
+        Uniform,
+        UniformAcceleration,
+        UniformRetarded,
+    }
+}

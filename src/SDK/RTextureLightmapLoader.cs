@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace com.bribevex.SDK
+{
+    /// <summary>
+    /// 光照贴图加载器
+    /// </summary>
+    public class RTextureLightmapLoader : RSimpleResourceLoader<RTextureLightmapLoader, Texture2D>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace com.bribevex.SDK
+{
+    /// <summary>
+    /// 贴图加载器
+    /// </summary>
+    public class RTextureLoader : RSimpleResourceLoader<RTextureLoader, Texture>
+    {
+    }
+}
