@@ -117,7 +117,7 @@ namespace com.bribevex.SDK
             if(!ConfigManager.AppInfoConfig.IsNextVersion())
                 return;
             LoadData();
-            Start(true);
+            Start(false);
             if(IsFirstPopupRealnameAuthentication && !IsRealnameAuthentication)
                 Singleton<UISignalManager>.Instance.OpenUISignal.Dispatch(new OpenUICommand.CommandParam { UIName = UIDefine.Name.RealNameAuthentication });
         }

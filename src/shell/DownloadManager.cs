@@ -8,7 +8,7 @@ using UnityEngine;
 namespace com.bribevex.shell
 {
     /// <summary>
-    /// 补丁版本文件：Version为补丁号，Files为补丁文件名（下载到本版本的存档目录）
+    /// 补丁版本文件：Version为补丁号，Files为补丁文件（相对存档目录的路径）
     /// </summary>
     [Serializable]
     public class PatchVersionConfig : JsonData
@@ -19,17 +19,32 @@ namespace com.bribevex.shell
     }
 
     /// <summary>
-    /// The shell's update gate: asks the download server of the shell client config for the patch
-    /// version of this app version (under the channel's patch address) and downloads a newer patch
-    /// into the app version's archive folder, where the table, config and InjectFix loaders look
-    /// first. It also fetches the notice file the login screen reads. A failed or missing answer
-    /// keeps what is installed and lets the game start.
+    /// The shell's update gate. From the download server of the shell client config it reads the
+    /// patch version of this app version (under the channel's patch address) and downloads a newer
+    /// patch into the archive folder: the app info, and in the app version's folder the table,
+    /// config and InjectFix files, which their loaders read before the packed ones. It then loads
+    /// the app info and fetches the server list it names (under the channel's server list address),
+    /// and on request the notice file the login screen reads. A failed or missing answer keeps what
+    /// is in the archive and lets the game start.
     /// </summary>
     public class DownloadManager : UnitySingletonPersistent<DownloadManager>
     {
         private static readonly Regex VersionFolderRegex = new Regex(@"^\d+(\.\d+)*$");
 
         public IEnumerator StartToDownloadAsync()
+        {
+            yield return DownloadPatch();
+
+            Common.ConfigManager.LoadPriority();
+
+            var serverListUrl = GetDownloadUrl(channel => channel.ServerListDownloadURI);
+            if (null != serverListUrl)
+            {
+                yield return Download(PathUtils.CombinePath(serverListUrl, PathUtils.ServerListFileName), PathUtils.ServerListFilePath);
+            }
+        }
+
+        private IEnumerator DownloadPatch()
         {
             var patchUrl = GetDownloadUrl(channel => channel.PatchVersionDownloadURI);
             if (null == patchUrl)
@@ -43,31 +58,29 @@ namespace com.bribevex.shell
             yield return www;
             if (!string.IsNullOrEmpty(www.error))
             {
-                LogManager.LogWarning("补丁版本下载失败", patchVersionUrl, www.error);
+                LogManager.LogWarning("补丁版本下载失败:", patchVersionUrl, " ", www.error);
                 yield break;
             }
 
             var serverPatchVersion = JsonUtility.FromJson<PatchVersionConfig>(www.text);
             if (null == serverPatchVersion)
             {
-                LogManager.LogError("补丁版本无法解析", patchVersionUrl);
+                LogManager.LogError("补丁版本无法解析:", patchVersionUrl);
                 yield break;
             }
 
             var localPatchVersion = JsonUtil.ImportFromJsonFullPath<PatchVersionConfig>(PathUtils.PatchVersionPath);
             if (null != localPatchVersion && localPatchVersion.AppVersion == appVersion && localPatchVersion.Version >= serverPatchVersion.Version)
             {
-                LogManager.Log("补丁已是最新", appVersion, localPatchVersion.Version);
+                LogManager.Log("补丁已是最新:", appVersion, "/", localPatchVersion.Version);
                 yield break;
             }
 
             foreach (var file in serverPatchVersion.Files)
             {
-                var downloader = RHttpDownloader.Load(PathUtils.CombinePath(patchUrl, appVersion, file), PathUtils.CombinePath(PathUtils.DownloadArchivePath, file), null);
-                yield return downloader.WaitForCompleteAsync();
-                var isError = downloader.IsError;
-                downloader.Dispose();
-                if (isError)
+                var isOk = false;
+                yield return Download(PathUtils.CombinePath(patchUrl, file), PathUtils.CombinePath(PathUtils.ArchivePath, file), ok => isOk = ok);
+                if (!isOk)
                 {
                     yield break;
                 }
@@ -75,7 +88,7 @@ namespace com.bribevex.shell
 
             serverPatchVersion.AppVersion = appVersion;
             FileUtils.WriteAllText(PathUtils.PatchVersionPath, JsonUtility.ToJson(serverPatchVersion));
-            LogManager.Log("补丁下载完成", appVersion, serverPatchVersion.Version);
+            LogManager.Log("补丁下载完成:", appVersion, "/", serverPatchVersion.Version);
         }
 
         /// <summary>
@@ -103,9 +116,19 @@ namespace com.bribevex.shell
                 yield break;
             }
 
-            var downloader = RHttpDownloader.Load(PathUtils.CombinePath(afficheUrl, PathUtils.AfficheFileName), PathUtils.AfficheFilePath, null);
+            yield return Download(PathUtils.CombinePath(afficheUrl, PathUtils.AfficheFileName), PathUtils.AfficheFilePath);
+        }
+
+        private static IEnumerator Download(string url, string saveFullPath, Action<bool> finish = null)
+        {
+            var downloader = RHttpDownloader.Load(url, saveFullPath, null);
             yield return downloader.WaitForCompleteAsync();
+            var isError = downloader.IsError;
             downloader.Dispose();
+            if (null != finish)
+            {
+                finish(!isError);
+            }
         }
 
         private static string GetDownloadUrl(Func<TableTemplateChannel, string> getUri)
@@ -119,7 +142,7 @@ namespace com.bribevex.shell
             TableTemplateChannel channel;
             if (!DataManager.LoadTable<TableTemplateChannel>(PathUtils.PublicTableFileResourcePath, "channel").TryGetValue(clientConfig.ChannelID, out channel))
             {
-                LogManager.LogError("找不到渠道", clientConfig.ChannelID);
+                LogManager.LogError("找不到渠道:", clientConfig.ChannelID);
                 return null;
             }
 

@@ -1,6 +1,7 @@
 // Stands in for the red-packet server (route /redpacket/). GET .../{version}.json (or .../test/{version}.json)
 // answers the client config whose remoteUrl points back at this server. The API is POSTed JSON under the
-// config's address, one player per app package (gamePackage header) and device (deviceudid header):
+// config's address (the endpoint is the end of the path, whatever base the client was given), one player
+// per app package (gamePackage header) and device (deviceudid header):
 // login (the player, made on first sight: id, waiting packet, balance), look/ad/v2 (a packet is made to
 // wait, at most packetsPerDay a day), cash/v2 (the waiting packet is opened: an amount is drawn and added to
 // the balance), cash/trigger/v2 (a cash-out: refused with its TIP when a field is missing, the phone is not
@@ -51,6 +52,7 @@ namespace Stubs.Servers
     public static class RedPacketServer
     {
         private const string FileName = "redpacket.json";
+        private static readonly string[] Endpoints = { "login", "look/ad/v2", "cash/v2", "cash/trigger/v2", "cash/record/v2" };
         private static readonly Regex VersionRegex = new Regex(@"^\d+(\.\d+)*$");
         private static readonly Regex PhoneRegex = new Regex(@"^\d{11}$");
         private static readonly object s_lock = new object();
@@ -112,6 +114,11 @@ namespace Stubs.Servers
             }
 
             var path = string.Join("/", segments);
+            path = Endpoints.FirstOrDefault(e => path == e || path.EndsWith("/" + e, StringComparison.Ordinal));
+            if (path == null)
+            {
+                return Reply.Error(404, "not found");
+            }
             if (request.Method != "POST")
             {
                 return Reply.Error(405, "method not allowed");

@@ -45,13 +45,14 @@ namespace UnityPlayer
         }
 
         /// <summary>
-        /// The Shell scene: the main camera and the Shell root with the four objects its serialized
-        /// fields name (the shell canvas, the loading view, the message box view, the event
-        /// system), set before the Shell wakes.
+        /// The Shell scene: the main camera, the native SDK's message target AllSDKCallBack, and the
+        /// Shell root with the four objects its serialized fields name (the shell canvas, the loading
+        /// view, the message box view, the event system), set before the Shell wakes.
         /// </summary>
         public static GameObject CreateShellScene()
         {
             CreateMainCamera();
+            new GameObject("AllSDKCallBack").AddComponent<AllSDKCallBack>();
 
             var root = new GameObject("Shell");
             root.SetActive(false);
@@ -90,12 +91,18 @@ namespace UnityPlayer
         }
 
         /// <summary>
-        /// The red-packet sample's scene: the main camera, an event system and the `example` object.
+        /// The red-packet sample's scene: the main camera, an event system, a canvas holding the
+        /// red-packet panel (its manager wakes first) and the `example` object.
         /// </summary>
         public static GameObject CreateExampleScene()
         {
             CreateMainCamera();
             new GameObject("EventSystem").AddComponent<EventSystem>();
+            var canvas = NewUI("Canvas", null);
+            canvas.AddComponent<Canvas>();
+            canvas.AddComponent<CanvasScaler>();
+            canvas.AddComponent<GraphicRaycaster>();
+            Object.Instantiate(Resources.Load<GameObject>("Prefabs/UIs/Idiom/RedEnvelope1"), canvas.transform).name = "RedEnvelope1";
             var root = new GameObject("example");
             root.AddComponent<example>();
             return root;
@@ -138,7 +145,9 @@ namespace UnityPlayer
 
         /// <summary>
         /// Each active view from the top of the screen down: its name, then the path (from the
-        /// view's object) and text of each of its active Text components.
+        /// view's object) and text of each of its active Text components. Views are the UI views
+        /// (components named *UIView) and what the game puts straight on a layer canvas (prompts,
+        /// effects) while it shows a text.
         /// </summary>
         public static string Screen()
         {
@@ -148,26 +157,35 @@ namespace UnityPlayer
                 order[t] = order.Count;
             }
 
-            var views = Object.FindObjectsOfType<MonoBehaviour>()
-                .Where(IsView)
-                .OrderByDescending(v => SortingLayerIndex(v.transform))
-                .ThenByDescending(v => SortingOrder(v.transform))
-                .ThenByDescending(v => order.TryGetValue(v.transform, out var i) ? i : -1)
-                .ToList();
+            var views = new List<KeyValuePair<GameObject, string>>();
+            foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>())
+            {
+                if (IsView(behaviour))
+                {
+                    var uiView = behaviour as UIView;
+                    views.Add(new KeyValuePair<GameObject, string>(behaviour.gameObject, uiView != null ? uiView.UIName.ToString() : behaviour.GetType().Name));
+                }
+            }
+            foreach (var t in order.Keys)
+            {
+                var parentCanvas = t.parent != null ? t.parent.GetComponent<Canvas>() : null;
+                if (parentCanvas != null && parentCanvas.isRootCanvas && !t.GetComponents<MonoBehaviour>().Any(IsView)
+                    && Texts(t).Any())
+                {
+                    views.Add(new KeyValuePair<GameObject, string>(t.gameObject, t.name.Replace("(Clone)", "")));
+                }
+            }
 
             var sb = new StringBuilder();
-            foreach (var view in views)
+            foreach (var view in views
+                .OrderByDescending(v => SortingLayerIndex(v.Key.transform))
+                .ThenByDescending(v => SortingOrder(v.Key.transform))
+                .ThenByDescending(v => order[v.Key.transform]))
             {
-                var uiView = view as UIView;
-                sb.Append(uiView != null ? uiView.UIName.ToString() : view.GetType().Name);
-                sb.Append(" (").Append(view.gameObject.name).Append(")\n");
-                foreach (var text in view.GetComponentsInChildren<Text>(false))
+                sb.Append(view.Value).Append(" (").Append(view.Key.name).Append(")\n");
+                foreach (var text in Texts(view.Key.transform))
                 {
-                    if (!text.enabled || string.IsNullOrEmpty(text.text))
-                    {
-                        continue;
-                    }
-                    sb.Append("  ").Append(PathOf(text.transform, view.transform)).Append(": ")
+                    sb.Append("  ").Append(PathOf(text.transform, view.Key.transform)).Append(": ")
                         .Append(text.text.Replace("\r", "").Replace("\n", "\\n")).Append('\n');
                 }
             }
@@ -302,6 +320,11 @@ namespace UnityPlayer
         private static bool IsView(MonoBehaviour behaviour)
         {
             return behaviour.isActiveAndEnabled && behaviour.GetType().Name.EndsWith("UIView", StringComparison.Ordinal);
+        }
+
+        private static IEnumerable<Text> Texts(Transform view)
+        {
+            return view.GetComponentsInChildren<Text>(false).Where(text => text.enabled && !string.IsNullOrEmpty(text.text));
         }
 
         private static int SortingLayerIndex(Transform t)

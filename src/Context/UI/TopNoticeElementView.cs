@@ -15,7 +15,7 @@ namespace com.bribevex.Context.UI
     public class TopNoticeElementView : AutoInjectUI
     {
         /// <summary>
-        /// These fields are filled by AutoUIInject. InitUiInfo does not read the content string.
+        /// These fields are filled by AutoUIInject. InitUiInfo shows the content string.
         /// </summary>
         [AutoUIInject]
         public Image img_icon;
@@ -40,6 +40,7 @@ namespace com.bribevex.Context.UI
 
         public void InitUiInfo(string conent)
         {
+            txt_content.text = conent;
         }
 
         

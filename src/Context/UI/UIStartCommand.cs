@@ -148,6 +148,20 @@ namespace com.bribevex.Context.UI
                     
                         Singleton<IdiomModel>.Instance.RedPckageInit();
                     });
+
+                //获取广播栏
+                UIModel.GuangBoColumn = UIModel.Canvases[SortingLayerType.UITop.ToString()]
+                    .transform.GetComponentByName<Transform>(nameof(UIModel.GuangBoColumn)).gameObject;
+
+                //加载跑马灯
+                RInstancePrefabLoader.Load(PathUtils.TopNoticeResourcePath, true,
+                    UIModel.Canvases[SortingLayerType.UITop.ToString()].transform, (ok, go) =>
+                    {
+                        if (ok)
+                        {
+                            UIModel.TopNotice = ((GameObject)go).TouchAutoInjectUI<TopNoticeElementView>();
+                        }
+                    });
                 #endregion
             }
             catch (Exception e)

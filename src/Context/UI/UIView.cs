@@ -294,17 +294,18 @@ namespace com.bribevex.Context.UI
             // new instance.
             RefreshSortingLayerType();
 
+            ShowParams = new ShowParam(showParams);
+            IsBackOpen = isBackOpen;
+            var isViewStartedEver = _isViewStartedEver;
+
             GameObjectHelper.SetActiveSilent(Canvas.gameObject, true);
             GameObjectHelper.SetActiveSilent(transform.gameObject, true);
             IsBlocksRaycasts = true;
             IsActive = true;
 
-            ShowParams = new ShowParam(showParams);
-            IsBackOpen = isBackOpen;
-
             // Until StartView has run, InitAfterShow is left to StartView, so it runs once per
             // opening rather than twice.
-            if (_isViewStartedEver)
+            if (isViewStartedEver)
             {
                 try
                 {

@@ -624,15 +624,15 @@ namespace com.bribevex.SDK.Audio {
                     LogManager.LogError("TableTemplateAudio not id :", (int)PlayingAudioId);
                     return;
                 }
-                // Fade-in is applied after resuming, and only when not muted and the template
+                // Fade-in is applied with the resume, and only when not muted and the template
                 // allows it.
-                AudioSouce.UnPause();
                 if (!AudioSouce.mute && audioTemplate.IsFadeIn) {
                     if (audioTemplate.AudioType == AudioTypeSource.AudioType.Bgm && AudioSouce.isPlaying) {
                         return;
                     }
                     ContextEntranceUtils.StaticStartCoroutine(Fade(AudioSouce, AudioManager.FadeTimeInSeconds, 0.0f, audioTemplate.DefaultVolume));
                 }
+                AudioSouce.UnPause();
             }
 
             public bool IsPlayAudio(AudioId audioID) {

@@ -25,13 +25,13 @@ namespace com.bribevex.Context.Game.GuangBo
             // error and also leaves the bar untouched.
             if (null != UIModel.GuangBoColumn)
             {
-                Tween tween = UIModel.GuangBoColumn.GetComponentInChildren<Tween>();
+                Tween tween = UIModel.GuangBoColumn.GetComponentInChildren<Tween>(true);
                 if (tween == null) 
                 {
                     LogManager.LogError("tween == null");
                     return;    
                 }
-                Text text = UIModel.GuangBoColumn.GetComponentInChildren<Text>();
+                Text text = UIModel.GuangBoColumn.GetComponentInChildren<Text>(true);
                 if (null == text) 
                 {
                     LogManager.LogError("null == text");

@@ -23,6 +23,7 @@ namespace com.bribevex.Context.Game.GuangBo
         private Tween tween;
         public TopNoticeCommand(){}
 
+        [Inject]
         public string Content { get; set; }
 
         public override void Execute()
@@ -42,7 +43,7 @@ namespace com.bribevex.Context.Game.GuangBo
                 // Removing the timer keyed "TopNoticeCommand" cancels any pending slide-out before
                 // a new banner is shown; the same key is used for adding and removing.
                 Singleton<CountDownTimeManager>.Instance.RemoveFromTimeCalc("TopNoticeCommand");
-                tween = UIModel.TopNotice.GetComponentInChildren<Tween>();
+                tween = UIModel.TopNotice.GetComponentInChildren<Tween>(true);
                 if (tween == null) 
                 {
                     LogManager.LogError("tween == null");

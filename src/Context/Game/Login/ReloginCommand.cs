@@ -13,8 +13,20 @@ namespace com.bribevex.Context.Game.Login
         /// relogin.
         /// </summary>
         public static bool IsCanUse = true;
+        /// <summary>
+        /// Logs in again: the account that entered is dropped and the login screen opens. It runs
+        /// once until the next login enters the game.
+        /// </summary>
         public override void Execute()
         {
+            if (!IsCanUse)
+            {
+                return;
+            }
+            IsCanUse = false;
+            Model.AccountId = string.Empty;
+            Model.Password = string.Empty;
+            UISignalManager.OpenUISignal.Dispatch(new OpenUICommand.CommandParam() {UIName = UIDefine.Name.Login});
         }
     }
 }

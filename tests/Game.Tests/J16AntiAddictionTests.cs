@@ -1,0 +1,102 @@
+using System;
+using System.Linq;
+using com.bribevex;
+using com.bribevex.Common;
+using com.bribevex.Context.Game.Login;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// J16: with the app info asking for it (the installed version is the app info's next version),
+    /// AntiAddictionManager.Init runs two seconds after GotoLogin.
+    /// </summary>
+    [Collection("Game")]
+    public class J16AntiAddictionTests : IDisposable
+    {
+        private const string RealName = "RealNameAuthentication(Clone)/Panel/";
+        private readonly AppInfoConfig.AppInfo _row = ConfigManager.AppInfoConfig.GetAppByBundleID(Application.identifier);
+        private readonly string _nextVersion;
+        private readonly SystemSetting _system = ManagerMediator.GameRecord.System;
+        private readonly string _name, _idCard;
+        private readonly long _stopTime, _endTime;
+
+        public J16AntiAddictionTests(GameFixture game)
+        {
+            _nextVersion = _row.NextVersion;
+            _name = _system.Name;
+            _idCard = _system.IdCard;
+            _stopTime = _system.StopTime;
+            _endTime = _system.EndTime;
+            _row.NextVersion = Application.version;
+        }
+
+        public void Dispose()
+        {
+            _row.NextVersion = _nextVersion;
+            _system.Name = _name;
+            _system.IdCard = _idCard;
+            _system.StopTime = _stopTime;
+            _system.EndTime = _endTime;
+            ManagerMediator.GameRecord.Save();
+        }
+
+        [Fact]
+        public void WithNoStoredNameTheRealNameCheckOpensRefusesBadInputAndSetsTheLimitsByAge()
+        {
+            _system.Name = string.Empty;
+            _system.IdCard = string.Empty;
+            Singleton<LoginModel>.Instance.GotoLogin();
+            Assert.True(GameFixture.WaitUntil(() => GameFixture.Screen().Contains("RealNameAuthentication"), 3), GameFixture.Screen());
+
+            GameFixture.Do("click " + RealName + "Sure");
+            Assert.True(Prompted("请输入姓名！"));
+            GameFixture.Do("type " + RealName + "NameInputField 张小明");
+            GameFixture.Do("type " + RealName + "IDNumberInputField 11010120101");
+            GameFixture.Do("click " + RealName + "Sure");
+            Assert.True(Prompted("请输入有效的身份证号！"));
+
+            var idNumber = IdNumber(DateTime.Now.Year - 15);
+            GameFixture.Do("type " + RealName + "IDNumberInputField " + idNumber.Substring(0, 17) + (idNumber[17] == '0' ? '1' : '0'));
+            GameFixture.Do("click " + RealName + "Sure");
+            Assert.True(Prompted("身份证件号无效"));
+            Assert.Empty(_system.Name);
+
+            GameFixture.Do("type " + RealName + "IDNumberInputField " + idNumber);
+            GameFixture.Do("click " + RealName + "Sure");
+            Assert.True(GameFixture.WaitUntil(() => !GameFixture.Screen().Contains("RealNameAuthentication"), 5), GameFixture.Screen());
+            Assert.Equal("张小明", _system.Name);
+            Assert.InRange(_system.StopTime - ManagerMediator.SystemTimeManager.ServerTime, 119 * 60000L, 120 * 60000L);
+            Assert.Equal(10 * 60000L, _system.EndTime - _system.StopTime);
+        }
+
+        [Fact]
+        public void ABreakKeptInTheRecordHoldsAcrossARestartAndItsWindowCountsDownToTheEnd()
+        {
+            _system.Name = "张小明";
+            _system.IdCard = IdNumber(DateTime.Now.Year - 15);
+            var now = ManagerMediator.SystemTimeManager.ServerTime;
+            _system.StopTime = now - 60000;
+            _system.EndTime = now + 60000;
+            Singleton<LoginModel>.Instance.GotoLogin();
+            Assert.True(GameFixture.WaitUntil(() => GameFixture.Screen().Contains("AntiAddiction(Clone)/Panel/Tip: 根据健康游戏规定"), 3), GameFixture.Screen());
+            Assert.Equal(now + 60000, _system.EndTime);
+            Assert.True(GameFixture.WaitUntil(() => !GameFixture.Screen().Contains("AntiAddiction"), 65), GameFixture.Screen());
+        }
+
+        private static bool Prompted(string text)
+        {
+            return GameFixture.WaitUntil(() => UnityEngine.Object.FindObjectsOfType<Text>().Any(t => t.text == text), 2);
+        }
+
+        private static string IdNumber(int birthYear)
+        {
+            var id = "110101" + birthYear + "0615" + "123";
+            var weights = new[] { 7, 9, 10, 5, 8, 4, 2, 1, 6, 3, 7, 9, 10, 5, 8, 4, 2 };
+            var sum = id.Select((c, i) => (c - '0') * weights[i]).Sum();
+            return id + "10X98765432"[sum % 11];
+        }
+    }
+}
