@@ -154,7 +154,7 @@ namespace com.bribevex.SDK
         {
             if (null == asset)
             {
-                LogManager.LogWarningFormat("[RAssetFileLoader] Asset is NULL: {0}", ResourcePathWithExtension);
+                LogManager.LogErrorFormat("[RAssetFileLoader] Asset is NULL: {0}", ResourcePathWithExtension);
                 return;
             }
             Singleton<ResourceManager>.Instance.LogRequest(typeof(T).Name, ResourcePathWithExtension);

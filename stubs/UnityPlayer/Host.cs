@@ -227,7 +227,7 @@ namespace UnityPlayer
 
         private static string Click(string path)
         {
-            var target = GameObject.Find(path);
+            var target = Find(path);
             if (target == null)
             {
                 return "click: no active object " + path;
@@ -239,17 +239,18 @@ namespace UnityPlayer
 
         private static string Type(string rest)
         {
-            var parts = rest.Split(new[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length == 0)
+            var end = rest.StartsWith("\"", StringComparison.Ordinal) ? rest.IndexOf('"', 1) + 1 : rest.IndexOfAny(new[] { ' ', '\t' });
+            var path = end > 0 ? rest.Substring(0, end) : rest;
+            if (path.Length == 0)
             {
                 return "type: PATH TEXT";
             }
-            var target = GameObject.Find(parts[0]);
+            var target = Find(path);
             if (target == null || target.GetComponent<InputField>() == null)
             {
-                return "type: no active input field " + parts[0];
+                return "type: no active input field " + path;
             }
-            InputFeed.Type(target, parts.Length > 1 ? parts[1] : "");
+            InputFeed.Type(target, end > 0 ? rest.Substring(end).Trim() : "");
             RunInput();
             return "";
         }
@@ -310,6 +311,47 @@ namespace UnityPlayer
                 Advance(0);
             }
             Advance(0);
+        }
+
+        /// <summary>
+        /// The active object at a path or name (GameObject.Find's rules). A path in double quotes
+        /// keeps its spaces; a path ending in #N takes the N-th such object (from 1) in hierarchy
+        /// order, for objects that share a name.
+        /// </summary>
+        private static GameObject Find(string path)
+        {
+            if (path.Length > 1 && path[0] == '"' && path[path.Length - 1] == '"')
+            {
+                path = path.Substring(1, path.Length - 2);
+            }
+            int index;
+            var hash = path.LastIndexOf('#');
+            if (hash < 0 || !int.TryParse(path.Substring(hash + 1), NumberStyles.None, CultureInfo.InvariantCulture, out index) || index < 1)
+            {
+                return GameObject.Find(path);
+            }
+            var names = path.Substring(0, hash).Trim('/').Split('/');
+            var absolute = path.StartsWith("/", StringComparison.Ordinal);
+            foreach (var t in Object.FindObjectsOfType<Transform>())
+            {
+                if (IsAt(t, names, absolute) && --index == 0)
+                {
+                    return t.gameObject;
+                }
+            }
+            return null;
+        }
+
+        private static bool IsAt(Transform t, string[] names, bool absolute)
+        {
+            for (var i = names.Length - 1; i >= 0; i--, t = t.parent)
+            {
+                if (t == null || t.name != names[i])
+                {
+                    return false;
+                }
+            }
+            return !absolute || t == null;
         }
 
         private static IEnumerable<GameObject> Roots()

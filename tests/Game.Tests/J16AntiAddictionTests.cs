@@ -3,6 +3,7 @@ using System.Linq;
 using com.bribevex;
 using com.bribevex.Common;
 using com.bribevex.Context.Game.Login;
+using com.bribevex.Context.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -41,6 +42,8 @@ namespace Game.Tests
             _system.StopTime = _stopTime;
             _system.EndTime = _endTime;
             ManagerMediator.GameRecord.Save();
+            Singleton<UISignalManager>.Instance.OpenUISignal.Dispatch(new OpenUICommand.CommandParam { UIName = UIDefine.Name.IdiomMain });
+            GameFixture.Do("wait 0.1");
         }
 
         [Fact]

@@ -16,8 +16,8 @@ namespace com.bribevex.Context.UI
         public override void OnRegister()
         {
             View.OnClickSignal.AddListener(OnClick);
-            // The Cancel button is wired here rather than in the view, so its behaviour is fixed:
-            // play the close sound and close this UI.
+            // Without a show parameter the Cancel button keeps this action: play the close sound
+            // and close this UI.
             ViewEventTriggerActions = new Dictionary<EventTriggerListener, Action>
             {
                 {

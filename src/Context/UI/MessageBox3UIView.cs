@@ -5,8 +5,8 @@ using UnityEngine.UI;
 namespace com.bribevex.Context.UI
 {
     /// <summary>
-    /// Single-confirm box; only the confirm action is taken from the parameter, cancel is handled
-    /// by the mediator.
+    /// Single-confirm box; the confirm and cancel actions are taken from the parameter, the
+    /// mediator's cancel only serves a box shown without one.
     /// </summary>
     public class MessageBox3UIView : UIBaseUIView
     {
@@ -31,6 +31,7 @@ namespace com.bribevex.Context.UI
 
             // Replaced on each show so a reused view runs only the current action.
             Confirm.OnClickDelegate = (go, data) => { openParam.ConfirmAction(); };
+            Cancel.OnClickDelegate = (go, data) => { openParam.CancelAction(); };
         }
     }
 

@@ -59,9 +59,10 @@ namespace com.bribevex.Context.UI
 
         public override void OnRegister()
         {
-            // Finds the first scroll content under this transform. It stays null when there is
-            // none, and the calls below then throw.
-            UIWrapContent = Transform.gameObject.GetComponentInChildren<SDK.UI.UIScrollViewContent>();
+            // Finds the first scroll content under this transform, inactive ones too, since the
+            // view registers while it is still hidden. It stays null when there is none, and the
+            // calls below then throw.
+            UIWrapContent = Transform.gameObject.GetComponentInChildren<SDK.UI.UIScrollViewContent>(true);
         }
 
         /// <summary>

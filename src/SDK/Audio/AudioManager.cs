@@ -616,7 +616,7 @@ namespace com.bribevex.SDK.Audio {
 
             // 恢复播放本声边
             public void UnPause() {
-                if (null == AudioSouce || AudioSouce.isPlaying) {
+                if (null == AudioSouce || Empty || AudioSouce.isPlaying) {
                     return;
                 }
                 var audioTemplate = ManagerMediator.DataManager.GetTableData<TableTemplateAudio>((int)PlayingAudioId);

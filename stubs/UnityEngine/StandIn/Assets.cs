@@ -8,7 +8,8 @@
 //    the prefab's root (added blank to a placeholder).
 //  - Untyped Load: a text file, else a prefab description, else a placeholder GameObject.
 //  - Any other UnityEngine.Object type (Sprite, Font, AudioClip, Material, Texture, ScriptableObject...): a blank
-//    instance made by reflection, named after the asset.
+//    instance made by reflection, named after the asset. LoadAll of such a path (a sheet of missing art, e.g. a
+//    sprite atlas) gives MissingArtSubAssets blanks: the Load one, then blanks named `<asset>_1`, `<asset>_2`...
 // Loaded assets stay outside the scene (they get no messages); Instantiate copies them into it. The same
 // path and type give the same instance until Engine.Reset.
 //
@@ -50,6 +51,7 @@ namespace UnityStandIn
     {
         static readonly string[] s_textExtensions = { ".bytes", ".txt", ".json", ".xml", ".csv", ".html", ".htm", ".yaml", ".fnt" };
         const string PrefabExtension = ".prefab.json";
+        const int MissingArtSubAssets = 64;
         static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
         static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
         static readonly object s_lock = new object();
@@ -186,6 +188,20 @@ namespace UnityStandIn
             var single = Load(path, type == typeof(Object) ? null : type);
             if (single != null)
                 result.Add(single);
+            if (single != null && !(single is TextAsset || single is GameObject || single is Component))
+            {
+                lock (s_lock)
+                {
+                    for (int i = 1; i < MissingArtSubAssets; i++)
+                    {
+                        var key = single.GetType().FullName + "|" + path + "#" + i;
+                        Object blank;
+                        if (!s_cache.TryGetValue(key, out blank) || !blank)
+                            s_cache[key] = blank = CreateBlank(single.GetType(), AssetName(path) + "_" + i);
+                        result.Add(blank);
+                    }
+                }
+            }
             return result.ToArray();
         }
 

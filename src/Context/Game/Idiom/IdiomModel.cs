@@ -1137,7 +1137,7 @@ namespace com.bribevex.Context.Game.Idiom
 					DeblockingCount += (int)count;
 					break;
 				case 4:
-					TiLi = Math.Min(MaxTiLiCount, TiLi + (int)count);
+					SetTiLi((int)count);
 					break;
 				case 5:
 					HintCount += (int)count;

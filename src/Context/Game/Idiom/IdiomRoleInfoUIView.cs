@@ -54,6 +54,7 @@ namespace com.bribevex.Context.Game.Idiom
             }
             LanguageManager.SetText(Name, _role.Name);
             LanguageManager.SetText(Desc, _role.Desc);
+            GameObjectHelper.SetActiveSilent(Level.gameObject, _role.FinishLevel > 0);
             LanguageManager.SetText(Level, ManagerMediator.TextDict.GetString(TextDictType.LevelCount, _role.FinishLevel));
         }
     }

@@ -176,6 +176,7 @@ namespace com.bribevex.Context.Game.Idiom
                     Singleton<IdiomModel>.Instance.SetYangChengIcon(Icon, "Player", "Head", role.Level);
                 }
                 LanguageManager.SetText(Name, role.Name);
+                GameObjectHelper.SetActiveSilent(Level.gameObject, role.FinishLevel > 0);
                 LanguageManager.SetText(Level, ManagerMediator.TextDict.GetString(TextDictType.LevelCount, role.FinishLevel));
                 GameObjectHelper.SetActiveSilent(Current, role.Level == currentLevel);
                 GameObjectHelper.SetActiveSilent(Lock, role.Level > currentLevel);

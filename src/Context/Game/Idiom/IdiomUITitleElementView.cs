@@ -64,7 +64,7 @@ namespace com.bribevex.Context.Game.Idiom
                         if (Singleton<IdiomModel>.Instance.IsMaxTiLi)
                         {
                             LanguageManager.SetText(this.TiLiState, ManagerMediator.TextDict.GetString(TextDictType.AlreadyFull));
-                            Singleton<CountDownTimeManager>.Instance.RemoveFromTimeCalc(this.ToString());
+                            Singleton<CountDownTimeManager>.Instance.RemoveFromTimeCalc(timeKey);
                         }
                         else
                         {
