@@ -29,6 +29,7 @@ namespace Game.Tests
         public void TheShellStartsTheGameAndTheMainScreenShows()
         {
             Assert.True(_game.BootCompleted, GameFixture.Screen());
+            Assert.Empty(_game.BootErrors);
             Assert.Null(GameObject.Find("Shell"));
             Assert.Contains("IdiomMain (IdiomMain(Clone))", GameFixture.Screen());
 

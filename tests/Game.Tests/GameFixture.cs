@@ -16,8 +16,18 @@ namespace Game.Tests
     {
         public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
+        public readonly System.Collections.Generic.List<string> BootErrors = new System.Collections.Generic.List<string>();
+
         public GameFixture()
         {
+            UnityEngine.Application.LogCallback collect = (message, stackTrace, type) =>
+            {
+                if (type == UnityEngine.LogType.Exception || type == UnityEngine.LogType.Error)
+                {
+                    BootErrors.Add(message);
+                }
+            };
+            UnityEngine.Application.logMessageReceived += collect;
             Engine.Setup(persistentDataPath: Path.Combine(DataFolder, "persistent"),
                 temporaryCachePath: Path.Combine(DataFolder, "cache"),
                 streamingAssetsPath: Path.Combine(DataFolder, "streaming"),
@@ -26,6 +36,7 @@ namespace Game.Tests
             Host.StartServers();
             Host.CreateShellScene();
             BootCompleted = WaitUntil(() => Screen().Contains("IdiomMain") && UnityEngine.GameObject.Find("Shell") == null, 60);
+            UnityEngine.Application.logMessageReceived -= collect;
         }
 
         public bool BootCompleted { get; }

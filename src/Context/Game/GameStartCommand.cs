@@ -77,7 +77,6 @@ namespace com.bribevex.Context.Game
             GameRoot.Instance.WhenAppInactive += Singleton<GuangBoModel>.Instance.StopGuangBo;
             GameRoot.Instance.WhenAppActive += Singleton<GuangBoModel>.Instance.PlayGuangBo;
 
-            Singleton<CommonManager>.Instance.HttpManager.UploadLogFiles();
             yield return InitLoginAsync();
         }
 

@@ -79,7 +79,7 @@ namespace com.bribevex.Context.Game.Idiom{
             XiuLianTimes = roleSetting.XiuLianTimes;
             XiuLianUseTime = roleSetting.XiuLianUseTime;
             IdiomDianGuDictionary = roleSetting.IdiomDianGuDictionary;
-            RandomLevel = Math.Max(1, roleSetting.RandomLevel);
+            RandomLevel = Math.Max(1, roleSetting.XiuLianRandomLevel);
 
             // A day that ended with time spent on a level moves the player on. This must run
             // before the block below, because that block resets PreTiaoZhanTime and the check here
@@ -131,8 +131,6 @@ namespace com.bribevex.Context.Game.Idiom{
             UnitySDKManager.Instance.GameRecord.Role.PreXiuLianTime = PreXiuLianTime;
             UnitySDKManager.Instance.GameRecord.Role.XiuLianTimes = XiuLianTimes;
             UnitySDKManager.Instance.GameRecord.Role.XiuLianUseTime = XiuLianUseTime;
-            // RandomLevel is written to XiuLianRandomLevel, but LoadData reads
-            // RoleSetting.RandomLevel back.
             UnitySDKManager.Instance.GameRecord.Role.XiuLianRandomLevel = RandomLevel;
 
             UnitySDKManager.Instance.GameRecord.Save();

@@ -52,9 +52,9 @@ namespace com.bribevex.Context.Game.Idiom
             int getThroughXunTypeId = ShowParams.GetParam<int>(2, -1);
             string wordString = ShowParams.GetParam<string>(3);
 
-            // Only a positive third parameter counts as a companion-search result; the default of
-            // -1 and zero both mean an ordinary reward.
-            IsXunXian = getThroughXunTypeId > 0;
+            // A third parameter of zero or more marks a companion-search result (zero when the
+            // search gave no companion); the default of -1 means an ordinary reward.
+            IsXunXian = getThroughXunTypeId >= 0;
 
             //已寻仙和获得字用的都是这个面板
 

@@ -511,9 +511,9 @@ namespace com.bribevex.Context.Game.Idiom
 		
 		private void GetXiuLianReward()
 		{
-			// The chest is given only when TiaoZhanUseTime is 60 or less, and only when a template
+			// The chest is given only when XiuLianUseTime is 60 or less, and only when a template
 			// row exists for the reward id.
-			if(Model.IdiomActivity.TiaoZhanUseTime <= 60)
+			if(Model.IdiomActivity.XiuLianUseTime <= 60)
 			{
 				int itemid = Model.IdiomActivity.GetXiuLianRewardTemplateId();
 				TableTemplateXiuLian templateRow = ManagerMediator.DataManager.GetTableData<TableTemplateXiuLian>(itemid);
