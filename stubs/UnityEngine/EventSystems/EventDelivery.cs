@@ -1,7 +1,8 @@
 // Stands in for the event delivery of Unity's input module: a pointer press, move and release of one finger
 // turned into enter/down/potential-drag, begin-drag/drag, and up/click/drop/end-drag/exit calls on the
 // handlers of the target object (the first active and enabled handler up its parents); a handler that throws
-// is logged and the delivery goes on.
+// is logged and the delivery goes on. A target whose graphics are all off as raycast targets, or under a
+// CanvasGroup that blocks no raycasts, gets nothing.
 using System;
 using System.Collections.Generic;
 
@@ -25,6 +26,11 @@ namespace UnityEngine.EventSystems
 
         private static bool Blocked(GameObject target)
         {
+            var graphics = target.GetComponentsInChildren<UI.Graphic>(false);
+            if (graphics.Length > 0 && Array.TrueForAll(graphics, g => !g.enabled || !g.raycastTarget))
+            {
+                return true;
+            }
             for (var t = target.transform; t != null; t = t.parent)
             {
                 foreach (var group in t.GetComponents<CanvasGroup>())

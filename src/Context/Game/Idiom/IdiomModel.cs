@@ -1062,15 +1062,14 @@ namespace com.bribevex.Context.Game.Idiom
 			XunXianTimes++;
 			
 			int weightTotle = 0;
-			ManagerMediator.DataManager.TableTemplatesForeach<TableTemplateZhuanPan>((tableRow) =>
+			ManagerMediator.DataManager.TableTemplatesForeach<TableTemplateChouXianYou>((tableRow) =>
 			{
 				if (tableRow.Weight <= 0)
 				{
 					return;
 				}
 
-				// The companion row is dropped from the total when no companion can be drawn. This
-				// total is summed over the ZhuanPan table but used to draw from ChouXianYou.
+				// The companion row is dropped from the total when no companion can be drawn.
 				if (tableRow.ItemId == XianYouItemId && !isCanChouXianYou)
 				{
 					return;
