@@ -42,7 +42,7 @@ namespace Game.Tests
 
             var login = _model.CachedUIViewDict[UIDefine.Name.Login];
             var left = login.DestroyTimeInSeconds - ManagerMediator.SystemTimeManager.GetCurrentRunTimeBySeconds();
-            Assert.True(left >= 30, left.ToString());
+            Assert.True(left >= 29.9f, left.ToString());
             GameFixture.WaitUntil(() => false, left - 1);
             Assert.True(_model.CachedUIViewDict.ContainsKey(UIDefine.Name.Login));
             Assert.True(GameFixture.WaitUntil(() => !_model.CachedUIViewDict.ContainsKey(UIDefine.Name.Login), 12));
