@@ -4,6 +4,7 @@ using com.bribevex;
 using com.bribevex.Common;
 using com.bribevex.Context.Game.Login;
 using com.bribevex.Context.UI;
+using com.bribevex.SDK;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -87,6 +88,29 @@ namespace Game.Tests
             Assert.True(GameFixture.WaitUntil(() => GameFixture.Screen().Contains("AntiAddiction(Clone)/Panel/Tip: 根据健康游戏规定"), 3), GameFixture.Screen());
             Assert.Equal(now + 60000, _system.EndTime);
             Assert.True(GameFixture.WaitUntil(() => !GameFixture.Screen().Contains("AntiAddiction"), 65), GameFixture.Screen());
+        }
+
+        [Fact]
+        public void AnUnderThirteenPlayerStartingAfterNineInTheEveningIsBarredUntilEightTheNextMorning()
+        {
+            var clock = ManagerMediator.SystemTimeManager;
+            var manager = Singleton<AntiAddictionManager>.Instance;
+            _system.Name = "张小明";
+            _system.IdCard = IdNumber(DateTime.Now.Year - 10);
+            _system.StopTime = 0;
+            _system.EndTime = 0;
+            clock.ServerTime = clock.GetStartTimeOfToday() + 22 * 3600000L;
+            try
+            {
+                Singleton<LoginModel>.Instance.GotoLogin();
+                Assert.True(GameFixture.WaitUntil(() => GameFixture.Screen().Contains("AntiAddiction(Clone)/Panel/Tip"), 3), GameFixture.Screen());
+                Assert.InRange(clock.ServerTime - _system.StopTime, 0, 5000);
+                Assert.Equal(manager.Tomorrow8Timestamp, _system.EndTime);
+            }
+            finally
+            {
+                clock.ServerTime = SystemTimeManager.ConvertDateTimeToUTC(DateTime.Now);
+            }
         }
 
         private static bool Prompted(string text)
