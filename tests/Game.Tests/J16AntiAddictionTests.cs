@@ -110,6 +110,10 @@ namespace Game.Tests
             finally
             {
                 clock.ServerTime = SystemTimeManager.ConvertDateTimeToUTC(DateTime.Now);
+                _system.StopTime = _stopTime;
+                _system.EndTime = _endTime;
+                manager.LoadData();
+                Singleton<UISignalManager>.Instance.CloseUISignal.Dispatch(UIDefine.Name.AntiAddiction);
             }
         }
 
