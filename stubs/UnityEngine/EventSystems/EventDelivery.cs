@@ -31,21 +31,7 @@ namespace UnityEngine.EventSystems
             {
                 return true;
             }
-            for (var t = target.transform; t != null; t = t.parent)
-            {
-                foreach (var group in t.GetComponents<CanvasGroup>())
-                {
-                    if (group.enabled && !group.blocksRaycasts)
-                    {
-                        return true;
-                    }
-                    if (group.enabled && group.ignoreParentGroups)
-                    {
-                        return false;
-                    }
-                }
-            }
-            return false;
+            return UI.GraphicRaycaster.BlocksNothing(target.transform);
         }
 
         internal static bool Execute<T>(GameObject target, Action<T> call) where T : class, IEventSystemHandler

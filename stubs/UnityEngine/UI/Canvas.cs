@@ -200,7 +200,7 @@ namespace UnityEngine.UI
             base.OnDisable();
         }
 
-        private static bool BlocksNothing(Transform start)
+        internal static bool BlocksNothing(Transform start)
         {
             for (var t = start; t != null; t = t.parent)
             {
