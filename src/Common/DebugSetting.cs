@@ -613,6 +613,11 @@ namespace com.bribevex.Common
 
         private void SendGMCmd(string command)
         {
+            string[] words = (command ?? string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (CheckAndExcuteLocalCmd(words.FirstOrDefault(), words.Skip(1).ToArray()))
+            {
+                LogManager.Log("GM command not local, no game server to send it to:", command);
+            }
         }
 
         /// <summary>

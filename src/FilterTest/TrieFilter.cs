@@ -94,7 +94,10 @@ namespace FilterTest
                     continue;
                 }
 
-                // Single-character words are never returned here, since a match needs j > i.
+                if (k.IsOneWord)
+                {
+                    return c.ToString();
+                }
                 for (int j = i + 1; j < text.Length; j++)
                 {
                     if (k.TrieNodedic.TryGetValue(text[j], out k))
@@ -121,6 +124,10 @@ namespace FilterTest
                 {
                     continue;
                 }
+                if (node.IsOneWord)
+                {
+                    yield return text.Substring(i, 1);
+                }
                 for (var j = i + 1; j < text.Length; j++)
                 {
                     if (node.TrieNodedic.TryGetValue(text[j], out node))
@@ -128,7 +135,7 @@ namespace FilterTest
                         if (node.IsEnd)
                         {
                             // Returns every word ending along the path, so overlapping and nested
-                            // matches all come back; one-character words are not reported.
+                            // matches all come back.
                             yield return text.Substring(i, j + 1 - i);
                         }
                         continue;

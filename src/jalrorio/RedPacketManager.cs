@@ -439,6 +439,8 @@ namespace jalrorio
             closeCashRecordButton.onClick.AddListener(CloseCashRecord);
             closeCashTipsButton.onClick.AddListener(CloseCashTips);
             haveOpenGetCashButton.onClick.AddListener(OpenCashTips);
+            getAdButton.onClick.AddListener(() => GetADHandler(true));
+            getCashButton.onClick.AddListener(GetCashHandler);
             // Instance is set after the buttons are wired but before SetPlayerMoney and the
             // tweens, which may reach it through messages.
             Instance = this;

@@ -129,6 +129,10 @@ namespace UnityPlayer
                     return Type(rest);
                 case "key":
                     return Key(rest);
+                case "tap2":
+                    InputFeed.TwoFingerTap(new Vector2(20, 20), new Vector2(60, 20));
+                    RunInput();
+                    return "";
                 case "send":
                     return Send(rest);
                 case "wait":

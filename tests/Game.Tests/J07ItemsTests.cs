@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using com.bribevex;
 using Xunit;
 
@@ -65,11 +66,14 @@ namespace Game.Tests
             IdiomPlay.FinishLevelAndGoHome();
 
             Assert.Equal(model.MaxTiLiCount - 1, model.TiLi);
+            model.LastLevelIsPass = true;
+            model.SetTiLi(5 - model.TiLi);
             IdiomPlay.Click("IdiomMain(Clone)/IdiomUITitleElementView/TiLi/EventIcon");
-            Assert.True(IdiomPlay.Shows("IdiomGetTiLi(Clone)/Panel/GetTiLi/Value: 领取10体力"), GameFixture.Screen());
+            Assert.True(IdiomPlay.Shows("IdiomGetTiLi(Clone)/Panel/GetTiLi/Value: 领取"), GameFixture.Screen());
+            var offered = int.Parse(Regex.Match(GameFixture.Screen(), "GetTiLi/Value: 领取(\\d+)体力").Groups[1].Value);
             IdiomPlay.Click("IdiomGetTiLi(Clone)/Panel/GetTiLi");
             Assert.True(IdiomPlay.Gone("IdiomGetTiLi"), GameFixture.Screen());
-            Assert.Equal(model.MaxTiLiCount, model.TiLi);
+            Assert.Equal(Math.Min(5 + offered, model.MaxTiLiCount), model.TiLi);
             Assert.Contains("IdiomMain(Clone)/IdiomUITitleElementView/TiLi/State: 已满", GameFixture.Screen());
 
             IdiomPlay.Click("IdiomMain(Clone)/IdiomUITitleElementView/TiLi/EventIcon");

@@ -88,6 +88,23 @@ namespace Game.Tests
             Assert.Equal(3, ManagerMediator.GameRecord.Role.XiuLianLevel);
         }
 
+        [Fact]
+        public void ARoundFinishedAfterSixtySecondsRaisesTheLevelWithoutTheChest()
+        {
+            OpenPractice();
+            var activity = IdiomPlay.Model.IdiomActivity;
+            IdiomPlay.Click(Practice + "WeiKaiShi/Start");
+            GameFixture.Do("wait 61");
+            for (int i = 0; i < 6; i++)
+            {
+                Answer(true);
+            }
+            Assert.True(GameFixture.WaitUntil(() => activity.XiuLianLevel == 2, 5), GameFixture.Screen());
+            GameFixture.Do("wait 3");
+            Assert.DoesNotContain("IdiomGetSomethingSuccess", GameFixture.Screen());
+            Assert.Equal(0, ManagerMediator.GameRecord.Role.XiuLianUseTime);
+        }
+
         private static void OpenPractice()
         {
             IdiomPlay.Seed(role =>

@@ -25,6 +25,9 @@ namespace Game.Tests
             var id = manager.playerId;
             Assert.True(id > 0);
 
+            Click("RedEnvelope/GetCash");
+            Assert.True(GameFixture.WaitUntil(() => TextOf("AllRedNum") == "余额：0元", 2), GameFixture.Screen());
+            CloseEnvelope();
             Click("RedPacketButtonElementView/Button/GetCash");
             Click("GoCashButton");
             Assert.True(GameFixture.WaitUntil(() => TextOf("CashTipsText") == "红包金额达到1.00元方可提现", 2), GameFixture.Screen());

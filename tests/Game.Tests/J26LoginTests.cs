@@ -46,6 +46,20 @@ namespace Game.Tests
 
             GameFixture.Do(LoginCallback);
             Assert.True(GameFixture.WaitUntil(() => GameFixture.Screen().Contains("IdiomMain (IdiomMain(Clone))") && !GameFixture.Screen().Contains("Login"), 3), GameFixture.Screen());
+
+            var relogin = Singleton<LoginSignalManager>.Instance.CommandSignalManager.ShowReloginMessageBoxSignal;
+            relogin.Dispatch();
+            Assert.True(GameFixture.WaitUntil(() => GameFixture.Screen().Contains("MessageBox(Clone)/Panel/TipText: 确定要进行此操作吗？"), 3), GameFixture.Screen());
+            GameFixture.Do("click MessageBox(Clone)/Panel/LeftButton");
+            Assert.True(GameFixture.WaitUntil(() => !GameFixture.Screen().Contains("MessageBox"), 2), GameFixture.Screen());
+            Assert.DoesNotContain("Login", GameFixture.Screen());
+            relogin.Dispatch();
+            Assert.True(GameFixture.WaitUntil(() => GameFixture.Screen().Contains("MessageBox (MessageBox(Clone))"), 3), GameFixture.Screen());
+            GameFixture.Do("wait 0.2");
+            GameFixture.Do("click MessageBox(Clone)/Panel/RightButton");
+            Assert.True(GameFixture.WaitUntil(() => GameFixture.Screen().Contains("Login (Login(Clone))") && !GameFixture.Screen().Contains("MessageBox"), 3), GameFixture.Screen());
+            GameFixture.Do(LoginCallback);
+            Assert.True(GameFixture.WaitUntil(() => GameFixture.Screen().Contains("IdiomMain (IdiomMain(Clone))") && !GameFixture.Screen().Contains("Login"), 3), GameFixture.Screen());
         }
     }
 }

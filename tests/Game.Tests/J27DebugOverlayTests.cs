@@ -1,7 +1,8 @@
+using System.Reflection;
 using com.bribevex;
 using com.bribevex.Common;
+using com.bribevex.Context.Game.Scene;
 using UnityEngine;
-using UnityStandIn;
 using Xunit;
 
 namespace Game.Tests
@@ -37,6 +38,11 @@ namespace Game.Tests
                 Taps(11, 0f);
                 Assert.All(parts, p => Assert.True(p.enabled));
                 Assert.True(GameFixture.WaitUntil(() => ((WFPS)parts[2]).FPS > 0, 2));
+                var scene = Singleton<SceneModel>.Instance;
+                typeof(DebugSetting).GetMethod("SendGMCmd", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(parts[1], new object[] { "changescene 2" });
+                Assert.True(GameFixture.WaitUntil(() => !scene.IsChangeScene && scene.CurrentSceneType == SceneType.Login, 5), GameFixture.Screen());
+                Singleton<SceneSignalManager>.Instance.CommandSignalManager.ChangeSceneSignal.Dispatch(new ChangeSceneCommand.CommandParam { SceneId = SceneId.Hall, IsReturnToOldScene = true });
+                Assert.True(GameFixture.WaitUntil(() => !scene.IsChangeScene && scene.CurrentSceneType == SceneType.Hall, 5), GameFixture.Screen());
 
                 Taps(11, 0f);
                 Assert.All(parts, p => Assert.False(p.enabled));
@@ -51,8 +57,7 @@ namespace Game.Tests
         {
             for (int i = 0; i < count; i++)
             {
-                InputFeed.TwoFingerTap(new Vector2(20, 20), new Vector2(60, 20));
-                Assert.True(GameFixture.WaitUntil(() => !InputFeed.Pending, 1));
+                GameFixture.Do("tap2");
                 if (gap > 0)
                 {
                     GameFixture.Do("wait " + gap.ToString(System.Globalization.CultureInfo.InvariantCulture));

@@ -25,7 +25,8 @@ namespace Game.Tests
             Assert.True(filter.HasBadWord("别骂"));
             Assert.False(filter.HasBadWord("好人好事"));
             Assert.Equal("坏蛋", filter.FindOne(text));
-            Assert.Equal(new[] { "坏蛋", "坏蛋头" }, filter.FindAll(text));
+            Assert.Equal("骂", filter.FindOne("别骂"));
+            Assert.Equal(new[] { "坏蛋", "坏蛋头", "骂" }, filter.FindAll(text));
             Assert.Equal("你这个***别*人", filter.Replace(text, '*'));
         }
 

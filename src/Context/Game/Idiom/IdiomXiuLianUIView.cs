@@ -426,8 +426,9 @@ namespace com.bribevex.Context.Game.Idiom
 							
 							if(finish)
 							{
-								// Finish path: the tip shows for 0.4s, then the level is advanced
-								// and saved, the timer is stopped, and the reward is offered.
+								// Finish path: the tip shows for 0.4s, then the level is advanced,
+								// the timer is stopped, the reward is offered for the time used,
+								// and the cleared time is saved.
 								GameObjectHelper.SetActiveSilent(FinishTip.gameObject,true);
 								FinishTip.transform.localScale=Vector2.zero;
 								FinishTip.PerformActing();
@@ -436,11 +437,11 @@ namespace com.bribevex.Context.Game.Idiom
 									GameObjectHelper.SetActiveSilent(FinishTip.gameObject,false);
 									_activity.XiuLianLevel++;
 									_activity.CurrentXiuLianLevel(null);
+									StopTime();
+									GetXiuLianReward();
 									_activity.XiuLianUseTime = 0;
 									
 									_activity.SaveData();
-									StopTime();
-									GetXiuLianReward();
 								},0.4f);
 							}
 							else
