@@ -128,6 +128,20 @@ namespace Game.Tests
             IdiomPlay.FinishLevelAndGoHome();
             Assert.Equal(6, model.Level);
         }
+
+        [Fact]
+        public void LevelTwentyOneComesFromTheSecondLevelFileWithItsExplanations()
+        {
+            IdiomPlay.Seed(role => role.Level = 21);
+            IdiomPlay.Click("IdiomMain(Clone)/GoToAnswer");
+            var board = IdiomPlay.OpenBoard();
+            Assert.Contains("IdiomFillInTheBlank(Clone)/Panel/Level: 第21关", GameFixture.Screen());
+            Assert.Equal("如坐针毡坐井观天天花乱坠磨杵成针", string.Join("", board.Data.Idioms));
+            Assert.True(GameFixture.WaitUntil(() => board.Data.IdiomExplainLevelData != null, 2));
+            Assert.Equal(board.Data.Idioms, board.Data.IdiomExplainLevelData.IdiomDatas.Select(e => e.Idiom));
+            IdiomPlay.FinishLevelAndGoHome();
+            Assert.Equal(22, IdiomPlay.Model.Level);
+        }
     }
 
     /// <summary>

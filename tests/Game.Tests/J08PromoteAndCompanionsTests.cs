@@ -104,6 +104,27 @@ namespace Game.Tests
             Assert.True(IdiomPlay.Gone("IdiomXianYouTuJian"), GameFixture.Screen());
         }
 
+        [Fact]
+        public void PastTheThirdSeekTheFourthSeekRowOpensADrawFromTheWeightedPool()
+        {
+            IdiomPlay.Seed(role =>
+            {
+                role.Level = 71;
+                role.RoleLevel = 5;
+                role.HomeLevel = 4;
+                role.XunXianTimes = 3;
+            });
+            Assert.Contains("IdiomMain(Clone)/Promote/Text: 去寻仙", GameFixture.Screen());
+            IdiomPlay.Click("IdiomMain(Clone)/Promote");
+            Assert.True(GameFixture.WaitUntil(() => GameObject("IdiomXunXian(Clone)/Panel/Buttons/Xun1"), 3), GameFixture.Screen());
+            IdiomPlay.Click("IdiomXunXian(Clone)/Panel/Buttons/Xun1");
+            Assert.True(GameFixture.WaitUntil(() => GameObject("IdiomGetSomethingSuccess(Clone)/Panel/Ok"), 3), GameFixture.Screen());
+            Assert.Equal(4, IdiomPlay.Model.XunXianTimes);
+            IdiomPlay.Click("IdiomGetSomethingSuccess(Clone)/Panel/Ok");
+            Assert.True(IdiomPlay.Gone("IdiomXunXian"), GameFixture.Screen());
+            Assert.True(IdiomPlay.Shows("IdiomMain(Clone)/NoEnoughTip: 再过10关可提升境界"), GameFixture.Screen());
+        }
+
         private static bool GameObject(string path)
         {
             return UnityEngine.GameObject.Find(path) != null;
