@@ -173,7 +173,7 @@ public class CameraLookAtController : MonoBehaviour
                 Vector2 nextPosition = lastPosition - (Input.touches[0].deltaPosition - Input.touches[1].deltaPosition);
                 // The finger-spread ratio is limited to 0.5..2 before the log, so one frame zooms
                 // by at most a factor of 2.
-                float offsetMagnitude = nextPosition.magnitude / lastPosition.magnitude;
+                float offsetMagnitude = lastPosition.magnitude / nextPosition.magnitude;
                 offsetMagnitude = Mathf.Max(0.5f, offsetMagnitude);
                 offsetMagnitude = Mathf.Min(2, offsetMagnitude);  
                 offsetMagnitude = Mathf.Log(offsetMagnitude);
