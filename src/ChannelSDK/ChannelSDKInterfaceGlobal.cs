@@ -68,7 +68,7 @@ namespace com.bribevex.ChannelSDK
 
 		/// <summary>
 		/// Posts a third-party registration and reports the outcome through exactly one of the two
-		/// callbacks, except while the body is still empty. succeedAction receives two fields from
+		/// callbacks. succeedAction receives two fields from
 		/// a colon-separated "OK" reply that has at least four fields.
 		/// </summary>
 		public static IEnumerator RegisterFeiDouBeforeLogin(string account, Action<string, string> succeedAction, Action failAction)
@@ -117,13 +117,12 @@ namespace com.bribevex.ChannelSDK
 				yield break;
 			}
 			string content;
-			// This loop polls one frame at a time until the body is non-empty, so a reply with an
-			// empty body keeps the coroutine waiting and neither succeedAction nor failAction is
-			// ever called.
+			// This loop polls one frame at a time until the body is non-empty or the request is
+			// done, so a reply with an empty body reaches the "OK" check below and calls failAction.
 			do {
 				yield return null;
 				content = www.downloadHandler.text;
-			} while (string.Empty.Equals(content));
+			} while (!www.isDone && string.Empty.Equals(content));
 			LogManager.LogWarning(new object[] { "register report", content });
 			// string.Split always returns at least one element, so a reply without a colon still
 			// reaches the "OK" check as a single field.
@@ -202,7 +201,7 @@ namespace com.bribevex.ChannelSDK
 			do {
 				yield return null;
 				content = www.downloadHandler.text;
-			} while (string.Empty.Equals(content));
+			} while (!www.isDone && string.Empty.Equals(content));
 			LogManager.LogWarning(new object[] { "start report", content });
 			string[] textDatas = content.Split(':');
 			if (textDatas.Length <= 0)
@@ -279,7 +278,7 @@ namespace com.bribevex.ChannelSDK
 			do {
 				yield return null;
 				content = www.downloadHandler.text;
-			} while (string.Empty.Equals(content));
+			} while (!www.isDone && string.Empty.Equals(content));
 			LogManager.LogWarning(new object[] { "login report", content });
 			string[] textDatas = content.Split(':');
 			if (textDatas.Length <= 0)
@@ -333,7 +332,7 @@ namespace com.bribevex.ChannelSDK
 			do {
 				yield return null;
 				content = www.downloadHandler.text;
-			} while (string.Empty.Equals(content));
+			} while (!www.isDone && string.Empty.Equals(content));
 			LogManager.LogWarning(new object[] { "getdata ", content });
 			string[] textDatas = content.Split(':');
 			if (textDatas.Length <= 0)
