@@ -125,10 +125,16 @@ namespace com.bribevex.Common
             }
             return _bundleIDInfoDict[bundleID];
         }
+        private static AppInfo DefaultApp()
+        {
+            AppInfo app = new AppInfo();
+            app.initDefaultData();
+            return app;
+        }
         public string GetAppFValue()
         {
             string packageName = nativecode.NativeCodeGlobalInterface.GetPackageName();
-            AppInfo app = GetAppByBundleID(packageName.Trim());
+            AppInfo app = GetAppByBundleID(packageName.Trim()) ?? DefaultApp();
             return app.FValue.Trim();
         }
         /// <summary>
@@ -147,13 +153,13 @@ namespace com.bribevex.Common
         public string GetAppDownloadUrl()
         {
             string packageName = nativecode.NativeCodeGlobalInterface.GetPackageName();
-            AppInfo app = GetAppByBundleID(packageName.Trim());
+            AppInfo app = GetAppByBundleID(packageName.Trim()) ?? DefaultApp();
             return app.DownloadUrl;
         }
         public string GetAppDownloadInfo()
         {
             string packageName = nativecode.NativeCodeGlobalInterface.GetPackageName();
-            AppInfo app = GetAppByBundleID(packageName.Trim());
+            AppInfo app = GetAppByBundleID(packageName.Trim()) ?? DefaultApp();
             return app.DownloadInfo;
         }
         /// <summary>
@@ -171,7 +177,7 @@ namespace com.bribevex.Common
 
             string packageName = nativecode.NativeCodeGlobalInterface.GetPackageName();
             UnityEngine.Debug.Log("GetAppAdRate:packageName:" + packageName);
-            AppInfo app = GetAppByBundleID(packageName.Trim());
+            AppInfo app = GetAppByBundleID(packageName.Trim()) ?? DefaultApp();
             UnityEngine.Debug.Log(app);
             UnityEngine.Debug.Log(app.ShowRate);
             return StringUtils.ToInt(app.ShowRate);
@@ -183,7 +189,7 @@ namespace com.bribevex.Common
         {
             string packageName = nativecode.NativeCodeGlobalInterface.GetPackageName();
             UnityEngine.Debug.Log("GetAppAdRate:packageName:" + packageName);
-            AppInfo app = GetAppByBundleID(packageName.Trim());
+            AppInfo app = GetAppByBundleID(packageName.Trim()) ?? DefaultApp();
             UnityEngine.Debug.Log(app);
             UnityEngine.Debug.Log(app.TiliTime);
             return StringUtils.ToInt(app.TiliTime);
@@ -205,7 +211,7 @@ namespace com.bribevex.Common
         {
             string packageName = nativecode.NativeCodeGlobalInterface.GetPackageName();
             UnityEngine.Debug.Log("GetAppAdRate:packageName:" + packageName);
-            AppInfo app = GetAppByBundleID(packageName.Trim());
+            AppInfo app = GetAppByBundleID(packageName.Trim()) ?? DefaultApp();
             UnityEngine.Debug.Log(app);
             UnityEngine.Debug.Log(app.RedTime);
             return StringUtils.ToInt(app.RedTime);
@@ -215,19 +221,19 @@ namespace com.bribevex.Common
             string packageName = nativecode.NativeCodeGlobalInterface.GetPackageName();
             UnityEngine.Debug.Log("GetAppDebugVersion:packageName:"+packageName);
             AppInfo app = GetAppByBundleID(packageName.Trim());
-            return app.DebugVersion.Trim();
+            return null == app ? string.Empty : app.DebugVersion.Trim();
         }
         public string GetAppNextVersion()
         {
             string packageName = nativecode.NativeCodeGlobalInterface.GetPackageName();
             AppInfo app = GetAppByBundleID(packageName.Trim());
-            return app.NextVersion.Trim();
+            return null == app ? string.Empty : app.NextVersion.Trim();
         }
         public string GetAppNextVersions()
         {
             string packageName = nativecode.NativeCodeGlobalInterface.GetPackageName();
             AppInfo app = GetAppByBundleID(packageName.Trim());
-            return app.NextVersions.Trim();
+            return null == app ? string.Empty : app.NextVersions.Trim();
         }
         /// <summary>
         /// True only when Turn trims to "1".
@@ -236,23 +242,23 @@ namespace com.bribevex.Common
         {
             string packageName = nativecode.NativeCodeGlobalInterface.GetPackageName();
             AppInfo app = GetAppByBundleID(packageName.Trim());
-            return app.Turn.Trim() == "1";
+            return null != app && app.Turn.Trim() == "1";
         }
         public bool GetAppIsIOSScore()
         {
             string packageName = nativecode.NativeCodeGlobalInterface.GetPackageName();
             AppInfo app = GetAppByBundleID(packageName.Trim());
-            return app.IOSScore.Trim() == "1";
+            return null != app && app.IOSScore.Trim() == "1";
         }
         public bool GetAppIsQuick()
         {
             string packageName = nativecode.NativeCodeGlobalInterface.GetPackageName();
-            AppInfo app = GetAppByBundleID(packageName.Trim());
+            AppInfo app = GetAppByBundleID(packageName.Trim()) ?? DefaultApp();
             return app.IsQuick.Trim() == "1";
         }
 
         /// <summary>
-        /// The only row getter here that handles a missing row: unknown packages are never forced
+        /// A missing row returns false: unknown packages are never forced
         /// to update. Any value other than "0", such as "2", forces an update.
         /// </summary>
         public bool IsForceUpdate()
