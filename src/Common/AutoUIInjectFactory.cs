@@ -190,8 +190,10 @@ namespace com.bribevex.Common
             EventTriggerListener.PointerDelegate onClickDelegate)
         {
             //如果该组件是gameObject或者为Sprite
-            if (typeof(GameObject) == fieldType || typeof(Sprite) == fieldType)
+            if (typeof(GameObject) == fieldType)
                 return transform.gameObject;
+            if (typeof(Sprite) == fieldType)
+                return GetNodeSprite(transform);
             // The click delegate is attached only when the field type is exactly
             // EventTriggerListener; other component types get no click wiring.
             if (typeof(EventTriggerListener) == fieldType)
@@ -206,6 +208,18 @@ namespace com.bribevex.Common
 
             // Any other Object type is fetched from the node, or added when absent.
             return GameObjectHelper.TouchComponent(transform.gameObject, fieldType);
+        }
+
+        /// <summary>
+        ///     取节点上Image或SpriteRenderer的Sprite
+        /// </summary>
+        private Sprite GetNodeSprite(Transform transform)
+        {
+            UnityEngine.UI.Image image = transform.GetComponent<UnityEngine.UI.Image>();
+            if (null != image)
+                return image.sprite;
+            SpriteRenderer spriteRenderer = transform.GetComponent<SpriteRenderer>();
+            return null != spriteRenderer ? spriteRenderer.sprite : null;
         }
 
         /// <summary>

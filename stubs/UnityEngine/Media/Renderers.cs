@@ -1,7 +1,7 @@
 // Stands in for Unity's renderers and particle systems, holding settings and drawing nothing: Renderer
 // (enabled, material/sharedMaterial, sorting, lightmap index and offset), MeshRenderer, SkinnedMeshRenderer,
-// TrailRenderer, and ParticleSystem with its main module (loop, duration), Play/Stop and a particle count that
-// stays 0 because nothing is simulated.
+// SpriteRenderer with its sprite, TrailRenderer, and ParticleSystem with its main module (loop, duration),
+// Play/Stop and a particle count that stays 0 because nothing is simulated.
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -78,6 +78,17 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
+    }
+
+    public sealed class SpriteRenderer : Renderer
+    {
+        [SerializeField] private Sprite m_Sprite;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
     }
 
     public sealed class TrailRenderer : Renderer
