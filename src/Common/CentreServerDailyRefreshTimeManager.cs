@@ -140,9 +140,8 @@ namespace com.bribevex.Common
                     {
                         if (currentTime > actionPair.LastRefreshTime && currentTime < ManagerMediator.CentreServerSystemTimeManager.ServerTime)
                         {
-                            // Server times here appear to be in milliseconds; multiplying by 0.001
-                            // gives seconds, for example 5000 becomes 5.
-                            return (long)(currentTime * 0.001f);
+                            // The refresh is already due, so there is no wait left.
+                            return 0;
                         }
                     }
                 }
