@@ -186,9 +186,10 @@ namespace com.bribevex.Common
         public static bool CompareTowListIsEqualUnSorted<T>(List<T> ListA,List<T> ListB)
         {
             if (ListA.Count != ListB.Count) { return false; }
+            List<T> remaining = new List<T>(ListA);
             for (int i = 0; i < ListA.Count; i++)
             {
-                if (!ListA.Contains(ListB[i]))
+                if (!remaining.Remove(ListB[i]))
                 {
                     return false;
                 }
