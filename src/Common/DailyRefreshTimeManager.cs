@@ -145,9 +145,8 @@ namespace com.bribevex.Common
                 {
                     if (resetTime > refreshAction.LastRefreshTime && resetTime < ManagerMediator.SystemTimeManager.ServerTime)
                     {
-                        // resetTime is scaled by 0.001, so a value of 5000 gives 5; float
-                        // precision can round large values.
-                        return (long) (resetTime * 0.001f);
+                        // Today's reset has already passed without a refresh, so it is due now.
+                        return 0;
                     }
                 }
             }
