@@ -608,7 +608,13 @@ namespace com.bribevex.Common
         {
             string curCmdName = s_GMCommandNames[_selectedGMCmd];
             string curCmd = s_GMCmds[curCmdName].First;
-            SendGMCmd(curCmd);
+            string[] curCmdParams = s_GMCmds[curCmdName].Second;
+            StringBuilder cmdBuilder = new StringBuilder(curCmd);
+            for (int i = 0; i < curCmdParams.Length; i++)
+            {
+                cmdBuilder.Append(' ').Append(_gmCmdParams[i]);
+            }
+            SendGMCmd(cmdBuilder.ToString());
         }
 
         private void SendGMCmd(string command)
