@@ -181,7 +181,7 @@ namespace com.bribevex.Common
          public static void DeleteUnityFile(string filePath)
         {
             FileDelete(filePath);
-            FileDelete(Path.ChangeExtension(filePath, MetaFileExtension));
+            FileDelete(filePath + "." + MetaFileExtension);
 
             string dirPath= Path.GetDirectoryName(filePath);
             // The containing directory is deleted only once it is empty.

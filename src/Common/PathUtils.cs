@@ -3599,7 +3599,7 @@ namespace com.bribevex.Common
             // Unity keeps a ".meta" file beside each folder, so it is removed as well to avoid an
             // orphaned entry. Example: "Assets/X" also deletes "Assets/X.meta".
             DirectoryDelete(path);
-            FileUtils.FileDelete(Path.ChangeExtension(path, "meta"));
+            FileUtils.FileDelete(path + "." + FileUtils.MetaFileExtension);
         }
 
         public static DirectoryInfo[] GetChildDirectorys(string path)
