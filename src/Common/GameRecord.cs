@@ -110,7 +110,7 @@ namespace com.bribevex.Common
         [IFix.Core.IDTag(1)]
         public void SaveAccoundInfo(string account, string password)
         {
-            SaveAccoundInfo(account, password, _account.LastChannel, _account.SDKData);
+            SaveAccoundInfo(account, password, Account.LastChannel, Account.SDKData);
         }
 
         /// <summary>
@@ -133,6 +133,7 @@ namespace com.bribevex.Common
             if (this.System.LastAccount != account)
             {
                 this.System.LastAccount = account;
+                _account = null;
                 if (_role != null)
                 {
                     //将角色信息也切换到当前账户下
