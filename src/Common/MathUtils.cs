@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace com.bribevex.Common
@@ -100,7 +101,7 @@ namespace com.bribevex.Common
 
         public static float StringToFloat( this string value )
         {
-            return Convert.ToSingle( value );
+            return Convert.ToSingle( value, CultureInfo.InvariantCulture );
         }
 
         /// <summary>
@@ -178,10 +179,9 @@ namespace com.bribevex.Common
         /// </summary>
         public static bool IsShortAddOverflow( this short a, short b )
         {
-            int c = a + b;
+            short c = ( short ) (a + b);
             // Overflow is only possible when both operands share a sign and the sum's sign differs
-            // from them. For short the sum is computed in int and never wraps, so this stays false
-            // except for pairs like -32768 + -1, whose int sum already has a different sign.
+            // from them. For short the sum is cast back to short, so it wraps like the operands.
             return (((a ^ b) >= 0) & ((a ^ c) < 0));
         }
 
