@@ -216,7 +216,7 @@ namespace com.bribevex.Common
             // key.
             if (_objects.ContainsKey(obj.Guid) || _needAdds.ContainsKey(obj.Guid))
             {
-                DestroyObjectImmediately(obj);
+                DestroyObjectImmediately(_objects.TryGetValue(obj.Guid, out var live) ? live : _needAdds[obj.Guid]);
             }
 
             _needAdds.Add(obj.Guid, obj);
