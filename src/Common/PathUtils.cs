@@ -2783,9 +2783,9 @@ namespace com.bribevex.Common
 
         public static string GetArchivePathFromAssetPath(string assetPath)
         {
-            // The result is lowercased along with the archive prefix, so lookups are
-            // case-insensitive only if files were also written in lowercase.
-            return CombinePath(DownloadArchivePath, assetPath).ToLower();
+            // The asset part is lowercased while the archive prefix keeps its case, so lookups
+            // are case-insensitive only if files were also written in lowercase.
+            return CombinePath(DownloadArchivePath, assetPath.ToLower());
         }
 
         /// <summary>
@@ -2875,8 +2875,8 @@ namespace com.bribevex.Common
             // "Assets/StreamingAssets/ui/a.bundle".
             string archivePath = CombinePath(
                 AssetsName, StreamingAssetsName, filePath.Substring(StreamingAssetsWWWPath.Length)).TrimStart('/');
-            // GetArchivePathFromAssetPath lowercases the whole path, so the downloaded copy must
-            // be stored with a lowercase name to be found.
+            // GetArchivePathFromAssetPath lowercases the asset part of the path, so the downloaded
+            // copy must be stored with a lowercase name to be found.
             var streamingAssetsBundlePath = GetArchivePathFromAssetPath(archivePath);
             // A downloaded copy takes precedence over the packaged one; without a download, the
             // original path is returned.
