@@ -437,12 +437,19 @@ namespace com.bribevex.Common
                     lastTimeSinceStartup += deltaTime;
 
                     int particleCount = 0;
-                    // Only the last copy is sampled, and inactive emitters are skipped here,
+                    // Every live copy is sampled, and inactive emitters are skipped here,
                     // unlike TotalPsCount.
-                    var particleSystems = lastCopyObj.GetComponentsInChildren<ParticleSystem>();
-                    for (int i = particleSystems.Length - 1; i >= 0; i--)
+                    foreach (var copyPrefab in report.CopyPrefabs)
                     {
-                        particleCount += particleSystems[i].particleCount;
+                        if (null == copyPrefab)
+                        {
+                            continue;
+                        }
+                        var particleSystems = copyPrefab.GetComponentsInChildren<ParticleSystem>();
+                        for (int i = particleSystems.Length - 1; i >= 0; i--)
+                        {
+                            particleCount += particleSystems[i].particleCount;
+                        }
                     }
 
                     // MaxParticleOccurTime is read after the current delta is added, while
@@ -456,7 +463,7 @@ namespace com.bribevex.Common
                     yield return new WaitForEndOfFrame();
                 }
                 // Per-copy estimates: with CopyCount 2, a 0.04 s worst frame reports 0.02.
-                // MaxParticleCount comes from a single copy yet is divided as well.
+                // MaxParticleCount is summed over all copies and divided as well.
                 report.MinRenderTime /= CopyCount;
                 report.MaxRenderTime /= CopyCount;
                 report.MaxParticleCount /= CopyCount;
