@@ -36,7 +36,10 @@ namespace com.bribevex.Common
         {
             // Pausing scaled time keeps particle counts from changing while both passes below take
             // their snapshot.
+            var oldTimeScale = Time.timeScale;
             Time.timeScale = 0;
+            _reports.Clear();
+            _totalParticleCount = 0;
             //场景内特效
             var allGo = TransformHelper.GetComponentsByNames<Transform>(ContextEntranceUtils.EntranceRoot.transform, new[] { "BFX_", "UIFX_", "SceneFX_", "ScenesFX_" }, false);
             foreach (var tran in allGo)
@@ -69,7 +72,7 @@ namespace com.bribevex.Common
                 foreach (var emitter in emitters)
                 {
                     report.TotalParticleCount += emitter.particleCount;
-                    // Neither total is reset, so a second call adds on top of the first.
+                    // Both totals are reset at the start of each call.
                     _totalParticleCount += emitter.particleCount;
                 }
             }
@@ -107,6 +110,7 @@ namespace com.bribevex.Common
             }
             //排序
             _reports.Sort((report1, report2) => report1.TotalParticleCount - report2.TotalParticleCount);
+            Time.timeScale = oldTimeScale;
         }
 
         /// <summary>
