@@ -10,8 +10,8 @@ namespace com.bribevex.Common
     [Serializable]
     public abstract class SerializableMultiDConstantSizeArray<T> : ICloneable
     {
-        [SerializeField] private readonly T[] _values;
-        [SerializeField] private readonly int[] _multiDCount;
+        [SerializeField] private T[] _values;
+        [SerializeField] private int[] _multiDCount;
 
         /// <summary>
         /// A null or empty shape leaves both arrays null, and every Get/Set then logs an error. The
@@ -61,7 +61,9 @@ namespace com.bribevex.Common
 
         public object Clone()
         {
-            return this.MemberwiseClone();
+            var clone = (SerializableMultiDConstantSizeArray<T>)this.MemberwiseClone();
+            clone._values = _values?.Clone() as T[];
+            return clone;
         }
 
         /// <summary>
