@@ -57,7 +57,7 @@ namespace com.bribevex.Common
         public const string Blank             = " ";
         public const string Green             = "#00FF00";
         public const string Red               = "#FF0000";
-        public const string Yellow            = "#0000FF";
+        public const string Yellow            = "#FFFF00";
         public const string White             = "#FFFFFF";
         public const string Black             = "#000000";
         public const string LineBreakInUI     = "#n";
@@ -179,8 +179,8 @@ namespace com.bribevex.Common
         }
 
         /// <summary>
-        /// ToHtmlStringRGB gives six hex digits without '#' and drops alpha. The string overload
-        /// then puts them straight into the colour tag.
+        /// ToHtmlStringRGB gives six hex digits without '#' and drops alpha. A '#' is added before
+        /// the string overload puts them into the colour tag.
         /// </summary>
         public static string FormatColor(this string text, Color color)
         {
@@ -189,7 +189,7 @@ namespace com.bribevex.Common
                 return string.Empty;
             }
 
-            return text.FormatColor(ColorUtility.ToHtmlStringRGB(color));
+            return text.FormatColor("#" + ColorUtility.ToHtmlStringRGB(color));
         }
         
         /// <summary>
