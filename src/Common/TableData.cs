@@ -84,10 +84,11 @@ namespace com.bribevex.Common
 		}
 
 		/// <summary>
-		/// Skips only one field although MapData reads two (WeekDay and time).
+		/// Skips both fields that MapData reads (WeekDay and time).
 		/// </summary>
 		public void SkipField(ITableSerializer s, int lineIndex)
 		{
+			s.SkipField(lineIndex);
 			s.SkipField(lineIndex);
 		}
 
