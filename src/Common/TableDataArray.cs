@@ -54,10 +54,10 @@ namespace com.bribevex.Common {
 		}
 
 		public void SkipField(ITableSerializer s, int lineIndex) {
-			// Skips one field per group; element types with wider groups skip more columns through
-			// their own SkipField.
+			// Skips each group through the element's own SkipField, so wider groups skip all their
+			// columns.
 			for (int i = 0; i < _maxCount; i++) {
-				s.SkipField(lineIndex);
+				_mapElement.SkipField(s, lineIndex);
 			}
 		}
 
