@@ -157,12 +157,12 @@ namespace com.bribevex.Common
         /// </summary>
         public bool CheckRow(int lineIndex)
         {
-            _currentColumns[lineIndex] = 0;
             if (lineIndex < 0 || lineIndex >= _fieldStrings.Count)
             {
-                LogManager.LogError("table[", _fileName, "] _fieldStrings[", lineIndex, "][", _currentColumns[lineIndex], "], max row count[", _fieldStrings.Count, "]");
+                LogManager.LogError("table[", _fileName, "] _fieldStrings[", lineIndex, "][", 0, "], max row count[", _fieldStrings.Count, "]");
                 return false;
             }
+            _currentColumns[lineIndex] = 0;
             // Row 0 fixes the expected column count. A row with a different width is rejected, and
             // its cursor is still advanced so the logs point past the first field.
             if (_fieldStrings[lineIndex].Count != ColumnCount)
