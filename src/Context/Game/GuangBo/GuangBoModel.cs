@@ -199,9 +199,15 @@ namespace com.bribevex.Context.Game.GuangBo
                 }
                 _currentPlayingGuangBoInfo = DefaultChannelGuangBoInfos[_defaultGuangBoInfoIndex];
                 // Skips controllable client messages while IsGuangBoShow is false; if every
-                // default message is of that kind this loop never ends.
+                // default message is of that kind nothing is played.
+                int skippedCount = 0;
                 while (!Singleton<LoginModel>.Instance.IsGuangBoShow && _currentPlayingGuangBoInfo.IsClientGuangBo && _currentPlayingGuangBoInfo.IsCanControl)
                 {
+                    if (++skippedCount >= DefaultChannelGuangBoInfos.Count)
+                    {
+                        _currentPlayingGuangBoInfo = null;
+                        return;
+                    }
                     _defaultGuangBoInfoIndex++;
                     if (DefaultChannelGuangBoInfos.Count == _defaultGuangBoInfoIndex)
                     {
