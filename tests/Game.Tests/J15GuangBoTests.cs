@@ -43,6 +43,22 @@ namespace Game.Tests
             Assert.True(GameFixture.WaitUntil(() => !notice.gameObject.activeSelf, 8));
         }
 
+        [Fact]
+        public void ATopNoticeArrivingWhileOneIsShownWaitsForItsTurn()
+        {
+            var signals = Singleton<GuangBoSignalManager>.Instance.CommandSignalManager;
+            var notice = Singleton<UIModel>.Instance.TopNotice;
+            var first = Notice(GuangBoDefine.ClientGuangBoType.Level);
+            var second = Notice(GuangBoDefine.ClientGuangBoType.HelloWord);
+            signals.TopNoticeSignal.Dispatch(first);
+            GameFixture.Do("wait 1");
+            signals.TopNoticeSignal.Dispatch(second);
+            GameFixture.Do("wait 1");
+            Assert.Equal(first, notice.txt_content.text);
+            Assert.True(GameFixture.WaitUntil(() => notice.txt_content.text == second, 8));
+            Assert.True(GameFixture.WaitUntil(() => !notice.gameObject.activeSelf, 8));
+        }
+
         private static string Notice(GuangBoDefine.ClientGuangBoType type)
         {
             return ManagerMediator.DataManager.GetTableData<TableTemplateClientGuangbo>((int)type).Content;

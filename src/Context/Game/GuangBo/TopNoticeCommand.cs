@@ -33,6 +33,11 @@ namespace com.bribevex.Context.Game.GuangBo
             // The model queue is created in GuangBoModel.Init; enqueuing before Init has run fails
             // on a null queue.
             Model._topNoticeObject.Enqueue(topNoticeObject);
+            // While a banner is on screen the new notice waits; the running countdown shows it next.
+            if (null != UIModel.TopNotice && UIModel.TopNotice.gameObject.activeSelf)
+            {
+                return;
+            }
             refTopNoticeInfo(Model._topNoticeObject.Count);
         }
 
