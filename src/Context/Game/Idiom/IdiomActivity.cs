@@ -346,7 +346,7 @@ namespace com.bribevex.Context.Game.Idiom{
                     if (index == -1) break;
                     IdiomWord idiomWord = CurrentIdiomData.IdiomWords[index];
                     if (idiomWord.IsSignWord) continue;
-                    if (CurrentIdiomData.IsAnswer(index) && !idiomWord.IsSignWord && answerIndexUp == -1) {
+                    if (CurrentIdiomData.IsAnswer(index) && !idiomWord.IsDone && answerIndexUp == -1) {
                         answerIndexUp = index;
                     }
                 }

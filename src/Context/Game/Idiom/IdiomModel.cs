@@ -876,7 +876,7 @@ namespace com.bribevex.Context.Game.Idiom
 						continue;
 					}
 					
-					if (CurrentIdiomData.IsAnswer(index) && !word.IsSignWord && verIndex == -1)
+					if (CurrentIdiomData.IsAnswer(index) && !word.IsDone && verIndex == -1)
 					{
 						verIndex = index;
 					}
