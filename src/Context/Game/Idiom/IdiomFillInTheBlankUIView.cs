@@ -237,6 +237,11 @@ namespace com.bribevex.Context.Game.Idiom
                 }
             }
 
+            if (Data == null)
+            {
+                yield break;
+            }
+
             // Passing null lets the model choose the first cell to fill on a fresh board.
             SetSelected(null);
             if (Data.Level == 1 && !UnitySingletonPersistent<UnitySDKManager>.Instance.GameRecord.Role.BeginnerGuidFirstLevel)
