@@ -137,8 +137,9 @@ namespace com.bribevex.Context.Game.Idiom
                         {
                             // Missing views load asynchronously, so the callbacks can finish after
                             // this loop. i1 and word are captured per iteration so each callback
-                            // sets up its own cell, and the view count reaches the word count only
-                            // after every load has succeeded.
+                            // sets up its own cell in the slot reserved at its word index, and the
+                            // list holds no empty slot only after every load has succeeded.
+                            IdiomWordElementViews.Add(null);
                             RInstancePrefabLoader.Load(PathUtils.IdiomWordElementViewResourcePath, true,  FillInTheBlank.transform, (ok, go) =>
                             {
                                 if (!ok)
@@ -146,7 +147,7 @@ namespace com.bribevex.Context.Game.Idiom
                                     return;
                                 }
                                 IdiomWordElementView idiomWord = ((GameObject) go).TouchAutoInjectUI<IdiomWordElementView>();
-                                IdiomWordElementViews.Add(idiomWord);
+                                IdiomWordElementViews[i1] = idiomWord;
                                 Singleton<IdiomModel>.Instance.SetIdiomWordPosition(idiomWord.RectTransform,
                                     word.Index,
                                     false);
@@ -231,7 +232,7 @@ namespace com.bribevex.Context.Game.Idiom
                     // end.
                     yield return new WaitUntil(() =>
                     {
-                        return IdiomWordElementViews.Count >= Data.IdiomWords.Count &&
+                        return IdiomWordElementViews.Count >= Data.IdiomWords.Count && !IdiomWordElementViews.Contains(null) &&
                                IdiomAnswerElementViews.Count >= Data.Answers.Count;
                     });
                 }

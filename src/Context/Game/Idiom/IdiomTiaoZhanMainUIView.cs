@@ -125,16 +125,16 @@ namespace com.bribevex.Context.Game.Idiom
                         // Copy of the loop index for the load callback, so each loaded view gets
                         // its own position rather than the final loop value.
                         var i1 = i;
-                        // Views are pooled: missing ones are loaded asynchronously and added in
-                        // the order the loads finish, so their list order can differ from the word
-                        // order.
+                        // Views are pooled: missing ones are loaded asynchronously into a slot
+                        // reserved at their word index, so list order matches word order.
                         if (i >= IdiomWordElementViews.Count)
                         {
+                            IdiomWordElementViews.Add(null);
                             RInstancePrefabLoader.Load(PathUtils.IdiomWordElementViewResourcePath, true, FillInTheBlank.transform, (ok, go) =>
                             {
                                 if (!ok)return;
                                 var v = AutoInjectUI.TouchAutoInjectUI<IdiomTiaoZhanWordElementView>((GameObject)go);
-                                IdiomWordElementViews.Add(v);
+                                IdiomWordElementViews[i1] = v;
                                 Singleton<IdiomModel>.Instance.SetIdiomWordPosition(v.RectTransform,
                                     word.Index, false);
                                 v.Init(this, i1, Data, word);
@@ -208,7 +208,7 @@ namespace com.bribevex.Context.Game.Idiom
                     // since SetSelected reads the view lists.
                     yield return new WaitUntil(() =>
                     {
-                        return IdiomWordElementViews.Count >= Data.IdiomWords.Count && IdiomAnswerElementViews.Count >= Data.Answers.Count;
+                        return IdiomWordElementViews.Count >= Data.IdiomWords.Count && !IdiomWordElementViews.Contains(null) && IdiomAnswerElementViews.Count >= Data.Answers.Count;
                     });
                     SetSelected(null);
                 }
