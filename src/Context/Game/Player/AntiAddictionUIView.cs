@@ -17,7 +17,7 @@ namespace com.bribevex.Context.Game.Player
         [AutoUIInject("Panel/Tip")]
         public Text Tip;
 
-        private string _timeKey;
+        private string _timeKey = "AntiAddictionUIView";
 
         protected override void InitAfterShow()
         {
