@@ -46,8 +46,6 @@ namespace com.bribevex.Context.Game.Scene
 
             // 预加载模型
             ContextEntranceUtils.StaticStartCoroutine(PreloadOtherAsync());
-
-            Model.PreloadedPrefabPools.Clear();
         }
 
         /// <summary>
