@@ -34,9 +34,13 @@ namespace com.bribevex.Context.UI
             if (null != uiLoadState.UIView) uiLoadState.UIView.Hide(true);
 
             #region 不是我们这么想的那样子 但反过来用可以节省一个字段 但逻辑就困难了
-            // A popup just closes; nothing is reopened.
+            // A popup is removed from the popup lists and input goes back to the screen now on top.
             if (uiLoadState.UIData.Type == UIDefine.OpenType.PopUp)
             {
+                foreach (var popupNames in UIModel.PopupUINames.Values)
+                    popupNames.Remove(UIName);
+                var topActiveUIView = UIModel.GetTopActiveUI();
+                if (topActiveUIView) topActiveUIView.IsBlocksRaycasts = true;
                 return;
             }
             #endregion
