@@ -132,7 +132,7 @@ namespace com.bribevex.Context.UI
                 ContentString1 = string.IsNullOrEmpty(content) ? template.Content1 : content;
                 // Stored as passed; the table does not supply it.
                 CurrencyTypeCount = currencyCount;
-                ContentString2 = string.IsNullOrEmpty(content) ? template.Content2 : content;
+                ContentString2 = template.Content2;
                 WarningContentString = string.IsNullOrEmpty(warningContent) ? template.WarningContent : warningContent;
 
                 // With no confirm callback, confirm only closes the box. With one, the callback
