@@ -110,6 +110,10 @@ namespace com.bribevex.Context.UI
                 }
 
                 uiLoadState.UIView.Show(true, Param.ShowParams, false);
+                if (null != Param.FinishCallback)
+                {
+                    Param.FinishCallback(uiLoadState);
+                }
             }
             else
             {
