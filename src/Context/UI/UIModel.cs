@@ -227,7 +227,7 @@ namespace com.bribevex.Context.UI
             {
                 if (uiLoadState == null || null == uiLoadState.UIView)
                 {
-                    return;
+                    continue;
                 }
 
                 uiLoadState.UIView.OnTickSignal.Dispatch(deltaTimeInSecond);
