@@ -469,12 +469,12 @@ namespace com.bribevex.Context.UI
                     return;
                 }
 
-                if (UIActorGroups[0] == null)
+                if (UIActorGroups[(int)newGroup.UiActorGroupType] == null)
                 {
-                    UIActorGroups[0] = new UIActorGroupList();
+                    UIActorGroups[(int)newGroup.UiActorGroupType] = new UIActorGroupList();
                 }
 
-                UIActorGroups[0].UIActorGroups.Add(newGroup);
+                UIActorGroups[(int)newGroup.UiActorGroupType].UIActorGroups.Add(newGroup);
                 return;
             }
 
