@@ -24,7 +24,7 @@ namespace com.bribevex
             }
             // The first MonoBehaviour found is cached, so later stop calls reach the same object.
             // Its routines end if that object is disabled or destroyed.
-            EntranceRoot = EntranceRoot ?? UnityEngine.Object.FindObjectOfType<UnityEngine.MonoBehaviour>();
+            if (null == EntranceRoot) EntranceRoot = UnityEngine.Object.FindObjectOfType<UnityEngine.MonoBehaviour>();
             if (null == EntranceRoot)
             {
                 Common.LogManager.LogError("EntranceRoot == null");
