@@ -69,7 +69,7 @@ namespace com.bribevex.Logic.UI
             // The line start offset runs from zero to start minus end. For example, start
             // (100,0,0) and end (40,0,0) give To (60,0,0).
             tween.TweenData.To = transform1Position - transform2Position;
-            View.transform.position = transform1Position;
+            View.gameObject.GetComponent<RectTransform>().anchoredPosition3D = transform1Position;
         }
     }
 }
