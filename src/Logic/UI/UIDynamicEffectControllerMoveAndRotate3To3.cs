@@ -31,6 +31,10 @@ namespace com.bribevex.Logic.UI
 			// Reads the same two transforms from modeParams as the base class, so the rotation and
 			// the movement share their endpoints.
 			GetTwo(out from, out to, modeParams);
+			if (from == null || to == null || RotationTween == null)
+			{
+				return;
+			}
 			
 			// Uses Euler angles, so the rotation is interpolated per axis in degrees.
 			RotationTween.TweenData.From = from.eulerAngles;
