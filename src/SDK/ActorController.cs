@@ -559,9 +559,9 @@ namespace com.bribevex.SDK
 
         public void RemoveAllEffect(bool isFadeOut = true)
         {            
-            // Id-based effects are only dropped from the map here, not stopped, unlike
+            // Id-based effects are stopped and dropped from the map through
             // RemoveAllEffectsWithId.
-            this.IActor.EffectsWithId.Clear();
+            this.RemoveAllEffectsWithId(isFadeOut);
             for (int i = 0, length = this.IActor.Effects.Count; i < length; ++i)
             {
                 this.DestroyEffect(this.IActor.Effects[i], isFadeOut);
@@ -679,7 +679,7 @@ namespace com.bribevex.SDK
                 moveSpeedType,
                 moveSpeedParam,
                 curvyInterpolation,
-                true,
+                isRefreshToAimedTarget,
                 aimedTargetPosition,
                 aimedTargetTransform,
                 offset,
