@@ -34,9 +34,9 @@ namespace com.bribevex.SDK.Cameras
            
             var startAngle = Quaternion.LookRotation(ChangeEvent.CameraTransform.position - ChangeEvent.AttackerTransform.position).eulerAngles.y;
             var endAngle = ChangeEvent.AttackerTransform.eulerAngles.y;
-            // Maps the yaw into -180..180, so 270 becomes -90 and the channel turns the short way
+            // Places the end yaw within 180 of the start yaw, so the channel turns the short way
             // instead of sweeping nearly a full circle.
-            endAngle = endAngle >= 180 ? endAngle - 360 : endAngle;      
+            endAngle = startAngle + Mathf.DeltaAngle(startAngle, endAngle);
             _motionController.Init(MotionType.UniformRetarded, 1, startAngle,
                 endAngle, ChangeEvent.MoveTimes[1]);
 
