@@ -237,8 +237,8 @@ namespace com.bribevex.SDK.Cameras
             _isBackToOriginal = true;
 
             _process = 0;
-            // The easing restarts at rest from the current pose.
-            _currentProcessSpeed = 0;
+            // The easing restarts from the current pose, at rest unless the move is uniform.
+            _currentProcessSpeed = (_processAcceleration > 0 || _totalMoveTimeInSeconds <= 0) ? 0 : 1f / _totalMoveTimeInSeconds;
             _fromPosition = transform.position;
             _fromRotation = transform.rotation;
         }
@@ -379,7 +379,6 @@ namespace com.bribevex.SDK.Cameras
                 {
                     _currentTurnAmount = 1;
                 }
-                _currentTurnAmount = 1;
             
                 _lastFlatAngle = flatAngle;
             }
