@@ -40,11 +40,12 @@ namespace com.bribevex.SDK.Cameras
 
             var startAngle = Quaternion.LookRotation(ChangeEvent.CameraTransform.position -
                                                  ChangeEvent.AttackerTransform.position).eulerAngles.y;
-            // Only the start yaw is wrapped into -180..180. The end yaw stays in 0..360, so the
-            // two can differ by more than 180 and the orbit may take the long way round.
+            // Only the start yaw is wrapped into -180..180. The end yaw is expressed relative to it,
+            // so the orbit follows the shorter arc.
             startAngle = startAngle >= 180 ? startAngle - 360 : startAngle;
             var endAngle = Quaternion.LookRotation(defaultCameraPosition - ChangeEvent.AttackerTransform.position)
                 .eulerAngles.y;
+            endAngle = startAngle + Mathf.DeltaAngle(startAngle, endAngle);
             _motionController.Init(MotionType.UniformRetarded, 1, startAngle, endAngle, ChangeEvent.MoveTimes[1]);
 
 
