@@ -155,6 +155,7 @@ namespace com.bribevex.SDK.Cameras
             StopAllCamera();
             _isBackToOriginalPosition = isBackToOriginalPosition;
             _backTimeInSeconds = backTimeInSeconds;
+            _isStartToBack = false;
             if (null == target)
             {
                 LogManager.LogError("Invalid auto camera target");
@@ -215,6 +216,7 @@ namespace com.bribevex.SDK.Cameras
             }
             if (null == _autoCamera)
             {
+                AbstractResourceLoader.Release(ref _autoCameraLoader);
                 return;
             }
             // The camera returns to its original pose only when that was requested at creation.
@@ -249,7 +251,12 @@ namespace com.bribevex.SDK.Cameras
         /// </summary>
         private void TickAutoCamera()
         {
-            if (_isStartToBack || !_isBackToOriginalPosition || Time.deltaTime < _backTimeInSeconds)
+            if (_isStartToBack || !_isBackToOriginalPosition || null == _autoCamera)
+            {
+                return;
+            }
+            _backTimeInSeconds -= Time.deltaTime;
+            if (_backTimeInSeconds > 0)
             {
                 return;
             }
@@ -321,6 +328,7 @@ namespace com.bribevex.SDK.Cameras
                 _cameraAnimator = ((GameObject)obj).GetComponentInChildren<Animator>();
                 if (null == _cameraAnimator)
                 {
+                    TransformHelper.SetParentSilent(transform, _originalParent);
                     AbstractResourceLoader.Release(ref _cameraAnimatorLoader);
                     LogManager.LogError("Not found Animator");
                     return;
@@ -341,6 +349,7 @@ namespace com.bribevex.SDK.Cameras
         {
             if (null == _cameraAnimator || _cameraAnimatorLoader == null)
             {
+                AbstractResourceLoader.Release(ref _cameraAnimatorLoader);
                 return;
             }
             // Cancelling covers a stop that came early through StopAllCamera.
@@ -557,7 +566,10 @@ namespace com.bribevex.SDK.Cameras
             CancelInvoke("StopPlayCameraShake");
             // Destroys the instance loaded from the shake prefab; only its component settings were
             // needed.
-            GameObjectHelper.Destroy(_cameraShakePrefabLoader.InstanceAsset.gameObject);
+            if (null != _cameraShakePrefabLoader && null != _cameraShakePrefabLoader.InstanceAsset)
+            {
+                GameObjectHelper.Destroy(_cameraShakePrefabLoader.InstanceAsset.gameObject);
+            }
         }
         #endregion
 
