@@ -44,6 +44,8 @@ namespace com.bribevex.SDK
 		/// placement used when spawning.
 		/// </summary>
 		private readonly Dictionary<int, Pair<PrefabPool, TransformHelper.TransformData>> _prefabPools = new Dictionary<int, Pair<PrefabPool, TransformHelper.TransformData>>();
+		/// <summary>Which variant ShowJianZuAsync spawned for each building index (true = dead).</summary>
+		private readonly Dictionary<int, bool> _jianZhuIsDead = new Dictionary<int, bool>();
 		#endregion
 
 		#region ctor
@@ -158,13 +160,15 @@ namespace com.bribevex.SDK
 			// 先回收公共非批处理的实例
 			foreach (var item in _dynamicSceneConfigs[(int)SceneSubConfig.SceneConfigType.Public].Instances)
 			{
-				// Public instances are despawned here but the dictionary is not cleared, so the
-				// reverse loop below despawns them again through HideAllInstances.
+				// Public instances are despawned here and the dictionary is cleared afterwards, so
+				// the reverse loop below finds nothing left to despawn for Public.
 				if (_prefabPools.ContainsKey(item.Key))
 				{
 					_prefabPools[item.Key].First.Despawn(item.Value);
 				}
 			}
+
+			_dynamicSceneConfigs[(int)SceneSubConfig.SceneConfigType.Public].Instances.Clear();
 
 			// 回收所有批处理模型
 			for (var type = _dynamicSceneConfigs.Length - 1; type >= 0; type--)
@@ -509,6 +513,7 @@ namespace com.bribevex.SDK
 				// 分类处理，不同的类型可能会放置于其他管理器管理
 				go.transform.SetParent(RootTransform);
 				JianZhus[jianZhuIndex].Instance = go;
+				_jianZhuIsDead[jianZhuIndex] = isDead;
 				GameObjectHelper.SetActiveSilent(go, true);
 			});
 		}
@@ -548,15 +553,15 @@ namespace com.bribevex.SDK
 			// 清除所有
 			foreach (var item in JianZhus.Keys)
 			{
-				// Both variants are tried, but they share one Instance slot, so the first call
-				// that finds it set despawns it through the dead variant's pool and the second
-				// returns early.
+				// Both variants are tried; they share one Instance slot, and only the call matching
+				// the shown variant despawns it.
 				HideJianZhu(item, true);
 				HideJianZhu(item, false);
 			}
 
 			// 清除数据
 			JianZhus.Clear();
+			_jianZhuIsDead.Clear();
 		}
 
 		public void HideJianZhu(int jianZhuIndex, bool isDead)
@@ -574,8 +579,13 @@ namespace com.bribevex.SDK
 			if (null == JianZhus[jianZhuIndex].Instance)
 				return;
 
+			bool shownDead;
+			if (_jianZhuIsDead.TryGetValue(jianZhuIndex, out shownDead) && shownDead != isDead)
+				return;
+
 			// 回收
 			_prefabPools[prefabInstanceId].First.Despawn(JianZhus[jianZhuIndex].Instance);
+			_jianZhuIsDead.Remove(jianZhuIndex);
 			// Clearing the slot lets ShowJianZuAsync show this building again.
 			JianZhus[jianZhuIndex].Instance = null;
 		}
