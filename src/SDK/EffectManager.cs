@@ -275,10 +275,10 @@ namespace com.bribevex.SDK
         /// </summary>
         private void FadeOut(GameObject effect, Action endAction)
         {
-            // An inactive or null effect returns without calling endAction. The effect then stays
-            // registered and is not despawned.
+            // An inactive or null effect skips the fade and calls endAction at once.
             if (null == effect || !effect.activeSelf)
             {
+                endAction();
                 return;
             }
             var particleSystems = effect.GetComponentsInChildren<ParticleSystem>();
