@@ -166,6 +166,7 @@ namespace com.bribevex.SDK
         /// <param name="trans">播放特效的父节点，如果没有，可以设置为null</param>
         public void Play(Transform trans)
         {
+            _isNeedDestroy = false;
             _delayTimeInSeconds = EffectDatabaseValue.DelayTime;
             _durationTimeInSeconds = EffectDatabaseValue.DurationTime;
             if (IsPlaying)
@@ -295,6 +296,13 @@ namespace com.bribevex.SDK
             {
                 yield break;
             }
+            if (null != _effectGameObject)
+            {
+                ulong sourceActorGuid = SourceActorGuid;
+                Stop(false);
+                SourceActorGuid = sourceActorGuid;
+                IsPlaying = true;
+            }
             // The gas-vent body point with an actor model places one copy of the effect on each
             // vent point. The first copy becomes _effectGameObject, and the rest go into the
             // parallel lists.
@@ -339,6 +347,11 @@ namespace com.bribevex.SDK
                     {
                         continue;
                     }
+                    if (!IsPlaying && !_isNeedDestroy)
+                    {
+                        ManagerMediator.EffectManager.HideEffect(tempEffectGameObject, false);
+                        yield break;
+                    }
                     GameObjectHelper.SetActiveSilent(tempEffectGameObject, false);
                     Emit(tempEffectGameObject, tmp_parent_transform);
                     if (null == _effectGameObject)
@@ -346,8 +359,7 @@ namespace com.bribevex.SDK
                         _effectGameObject = tempEffectGameObject;
                         _bodyPointTransform = tmp_parent_transform;
                         // A Stop that came in during loading releases the first copy here. Clear
-                        // then empties the lists, but later loop passes can still add copies
-                        // afterwards.
+                        // then empties the lists, and later loop passes release their copies.
                         if (_isNeedDestroy)
                         {
                             Stop(false);
