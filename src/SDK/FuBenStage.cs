@@ -175,10 +175,19 @@ namespace com.bribevex.SDK
             public SpriteId[] JianTouSpriteIds {
                 get {
                     JianTouSpriteId = new SpriteId[_jianTouSpriteIdInt.Length];
+                    for (int i = 0; i < _jianTouSpriteIdInt.Length; ++i)
+                    {
+                        JianTouSpriteId[i] = (SpriteId)_jianTouSpriteIdInt[i];
+                    }
                     return JianTouSpriteId;
                 }
                 set {
                     JianTouSpriteId = value;
+                    _jianTouSpriteIdInt = new int[value.Length];
+                    for (int i = 0; i < value.Length; ++i)
+                    {
+                        _jianTouSpriteIdInt[i] = (int)value[i];
+                    }
                 }
             }
 
