@@ -109,12 +109,12 @@ namespace com.bribevex.SDK
         }
 
         /// <summary>
-        /// A single finger resets dz, so a zoom left over from before does not go on being sent.
+        /// Any touch count other than two resets dz, so a zoom left over from before does not go on being sent.
         /// </summary>
         private void TickZoom(float deltaTimeInSecond)
         {
             //缩放
-           if (Input.touchCount==1)
+           if (Input.touchCount != 2)
             {
                 dz = 0;
             }
@@ -144,8 +144,8 @@ namespace com.bribevex.SDK
                 oldPos2 = touchPos2;
                 center = (oldPos1 + oldPos2) / 2;
             }
-            // With no touches dz keeps its last value and is sent again every frame; only
-            // one-finger input clears it.
+            // dz is cleared whenever the touch count is not two, so it is not sent again
+            // after the fingers lift.
             if (MathUtils.IsEqual(dz, 0f))
             {
                 return;
@@ -237,6 +237,7 @@ namespace com.bribevex.SDK
         {
             return
                 IsPress() &&
+                !IsDown() &&
                 ManagerMediator.SystemTimeManager.GetCurrentRunTimeBySeconds() - _downStartTimeInSeconds >= ManagerMediator.ConfigManager.ClientConfig.ClickSwipeTimeSensitivity && // 打开拖动
                 !IsZoom(); // 不处于缩放状态
         }
