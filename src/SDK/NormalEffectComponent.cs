@@ -103,6 +103,11 @@ namespace com.bribevex.SDK
             {
                 EffectObjects[i].Stop(true);
             }
+            for (int i = 0, sz = _sequencesTemp.Count; i < sz; i++)
+            {
+                _sequencesTemp[i].Stop(true);
+            }
+            _sequencesTemp.Clear();
         }
 
         public IEnumerator PreloadAsync()
