@@ -20,10 +20,10 @@ namespace com.bribevex.SDK
                 "viewportPoint",
                 viewportPoint
             });
-            // Scales by the monitor resolution, not by Screen.width and Screen.height, which can
+            // Scales by Screen.width and Screen.height, not by the monitor resolution, which can
             // differ in windowed mode.
-            screenPosition.x = Screen.currentResolution.width * viewportPoint.x;
-            screenPosition.y = Screen.currentResolution.height * viewportPoint.y;
+            screenPosition.x = Screen.width * viewportPoint.x;
+            screenPosition.y = Screen.height * viewportPoint.y;
             LogManager.LogWarning(new object[]
             {
                 "screenPosition",
