@@ -75,8 +75,8 @@ namespace com.bribevex.SDK
             get
             {
                 // Template-backed pools have no loader and count as complete at once.
-                // Loader-backed pools count only once an asset is present.
-                return null == _assetFileLoader || (_assetFileLoader.IsCompleted && _assetFileLoader.Asset != null);
+                // Loader-backed pools count once the load has finished, whether or not it succeeded.
+                return null == _assetFileLoader || _assetFileLoader.IsCompleted;
             }
         }
 
@@ -122,13 +122,13 @@ namespace com.bribevex.SDK
                 Clear();
                 _assetFileLoader = RInstancePrefabLoader.Preload(Name, null);
                 // 加载预设串池就行
-                while (null != _assetFileLoader && _assetFileLoader.Asset == null)
+                while (null != _assetFileLoader && _assetFileLoader.Asset == null && !_assetFileLoader.IsCompleted)
                 {
                     yield return null;
                 }
 
                 // Only a Clear during the wait leaves the loader null here.
-                if (null == _assetFileLoader)
+                if (null == _assetFileLoader || null == _assetFileLoader.Asset)
                 {
                     LogManager.LogError("预设池加载的预设为null");
                     yield break;
@@ -162,12 +162,12 @@ namespace com.bribevex.SDK
                 Clear();
                 _assetFileLoader = RInstancePrefabLoader.Preload(Name, null);
                 // 加载预设串池就行
-                while (null != _assetFileLoader && _assetFileLoader.Asset == null)
+                while (null != _assetFileLoader && _assetFileLoader.Asset == null && !_assetFileLoader.IsCompleted)
                 {
                     yield return null;
                 }
 
-                if (null == _assetFileLoader)
+                if (null == _assetFileLoader || null == _assetFileLoader.Asset)
                 {
                     LogManager.LogError("预设池加载的预设为null");
                     yield break;
