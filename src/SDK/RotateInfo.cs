@@ -104,7 +104,12 @@ namespace com.bribevex.SDK
                 }
                 else
                 {
+                    Vector3 rot = transform.eulerAngles;
                     transform.rotation = Quaternion.Lerp(FromRotation, ToRotation, t);
+                    if(_isOnlyRotateY)
+                    {
+                        transform.eulerAngles = new Vector3(rot.x, transform.eulerAngles.y, rot.z);
+                    }
                     if (transform.rotation.Equals(ToRotation))
                     {
                         IsNeedRotate = false;
