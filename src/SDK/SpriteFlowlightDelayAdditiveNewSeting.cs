@@ -8,7 +8,7 @@ namespace com.bribevex.SDK
 {
     /// <summary>
     /// Moves the flow-light texture offset from start to end in loops, grouped by this.ToString()
-    /// so it can be stopped.
+    /// plus the instance id so it can be stopped.
     /// </summary>
     public class SpriteFlowlightDelayAdditiveNewSeting : MonoBehaviour
     {
@@ -62,16 +62,21 @@ namespace com.bribevex.SDK
         }
 
         /// <summary>
-        /// Unity never calls this name by itself, so disabling does not stop the loop.
+        /// Unity never calls this name by itself; OnDisable stops the loop.
         /// </summary>
         public void OnDisEnable()
         {
             Distory();
         }
 
+        private void OnDisable()
+        {
+            Distory();
+        }
+
         private void Distory()
         {
-            ManagerMediator.TaskQueueManager.StopGroup(this.ToString());
+            ManagerMediator.TaskQueueManager.StopGroup(this.ToString() + GetInstanceID());
         }
 
         private void Move()
@@ -89,13 +94,13 @@ namespace com.bribevex.SDK
                     // With looping off, it stops after _count passes; the pass that reaches the
                     // count still plays.
                     if (_isLoop == false && count >= _count)
-                        ManagerMediator.TaskQueueManager.StopGroup(this.ToString());
+                        ManagerMediator.TaskQueueManager.StopGroup(this.ToString() + GetInstanceID());
 
                     DoValueActing(_offsetStartValue, _offsetEndValue);
 
                 }, () => { return _duraturnTime + _intervalTime; }
-                , false, this.ToString());
-            }, _delayTime);
+                , false, this.ToString() + GetInstanceID());
+            }, _delayTime, this.ToString() + GetInstanceID());
         }
 
         private void DoValueActing(float start,float end)
