@@ -13,6 +13,7 @@ namespace com.bribevex.SDK
     public abstract class TankActorController : ActorController
     {
         private string _baseTexturePath;
+        private string _aliveTexturePath;
 
         protected TankActorController(ulong guid, IActor actor) : base(guid, actor)
         {
@@ -130,16 +131,21 @@ namespace com.bribevex.SDK
             ulong tempId = (ulong) (TankActor.QuataTiaData == null ? ulong.MaxValue : TankActor.QuataTiaData.QuataTiaId);
             QuataTiaHelper quataTiaHelper = TankActor.Transform.gameObject.TouchComponent<QuataTiaHelper>();
             TableTemplateModel tank = ManagerMediator.DataManager.GetTableData<TableTemplateModel>(TankActor.ModelId);
-            // When a skin is set and the tank is alive, neither branch runs and the previously
-            // stored path is reapplied.
+            // When a skin is set and the tank is alive, the path stored before death is reapplied.
             if (TankActor.IsDead)
             {
+                if (_baseTexturePath != PathUtils.TankDeathTextureResourcePath)
+                    _aliveTexturePath = _baseTexturePath;
                 _baseTexturePath = PathUtils.TankDeathTextureResourcePath;
             } else if (tempId <= 0 || tempId == ulong.MaxValue)
             {
                 // Without a skin the base texture comes from the model's table entry under the
                 // Base textures folder.
                 _baseTexturePath = PathUtils.CombinePath("Models/Roles/Tanks/Textures/Base",tank.BaseTexturePath);
+            }
+            else if (_baseTexturePath == PathUtils.TankDeathTextureResourcePath)
+            {
+                _baseTexturePath = _aliveTexturePath ?? PathUtils.CombinePath("Models/Roles/Tanks/Textures/Base",tank.BaseTexturePath);
             }
 
             foreach (SkinnedMeshRenderer baseRenderer in IActor.ModelHelper.BaseRenderers)
@@ -238,11 +244,11 @@ namespace com.bribevex.SDK
             }
             else
             {
-                // Time is set after IsNeedRotate here; the ratio is computed in the IsNeedRotate
+                // Time is set before IsNeedRotate; the ratio is computed in the IsNeedRotate
                 // setter from the turning time held at that moment.
+                TankActor.TurretRotateInfo.TurningTimeInSeconds = turningTimeInSeconds;
                 TankActor.TurretRotateInfo.IsNeedRotate = true;
                 TankActor.TurretRotateInfo.IsKeepRotation = false;
-                TankActor.TurretRotateInfo.TurningTimeInSeconds = turningTimeInSeconds;
                 TankActor.TurretRotateInfo.FromRotation = TankActor.TurretTransform.rotation;
                 TankActor.TurretRotateInfo.ToRotation = Quaternion.Euler(TankActor.TurretTransform.eulerAngles + rotateEulerAngle);
             }
