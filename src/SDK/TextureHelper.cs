@@ -106,6 +106,8 @@ namespace com.bribevex.SDK
             Texture2D combinedTexture = new Texture2D(w, h);
             for (int i = 0; i < sources.Length; i++)
             {
+                if (tempYPos >= h)
+                { break; }
                 for (int j = 0; j < sources[i].Length; j++)
                 {
                     var sprite = sources[i][j];
