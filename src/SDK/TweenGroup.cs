@@ -47,15 +47,17 @@ namespace com.bribevex.SDK
         /// Once one tween loops, the group has no finite length.
         /// </summary>
         private bool _isLoop { get; set; }
+        private bool _isInited;
 
         private void Init()
         {
-            // Runs only once: a non-null array, even an empty one, counts as already set up, and
-            // TimeInSeconds is not computed again.
-            if (_tweens != null)
+            // Runs only once per instance: after the first call, TimeInSeconds is not computed
+            // again.
+            if (_isInited)
             {
                 return;
             }
+            _isInited = true;
             if (_tweens == null || _tweens.Length <= 0)
             {
                 _tweens = transform.GetComponentsInChildren<Tween>(true);
