@@ -63,6 +63,11 @@ namespace com.bribevex.SDK.UI
         [SerializeField]
         bool _isUseEnum = true;
 
+        /// <summary>
+        /// Start 是否已被调用过（第一次调用可能来自 Unity 的消息）
+        /// </summary>
+        bool _isStartCalled;
+
         void OnEnable()
         {
             if (!_isAuto)
@@ -76,6 +81,15 @@ namespace com.bribevex.SDK.UI
 
         public void Start()
         {
+            // The first call may be Unity's own Start message, which only starts the cycle when auto is on.
+            if (!_isStartCalled)
+            {
+                _isStartCalled = true;
+                if (!_isAuto)
+                {
+                    return;
+                }
+            }
             // Any pending Show or Hide is cancelled first, so the cycles never stack.
             if (IsInvoking())
             {
@@ -119,7 +133,7 @@ namespace com.bribevex.SDK.UI
             _endAction = null;
         }
 
-        void OnDisEnable()
+        void OnDisable()
         {
             if (!_isAuto)
             {
