@@ -129,11 +129,12 @@ namespace com.bribevex.SDK.UI
             }
             StartPosition = eventData.position;
             base.OnBeginDrag(eventData);
-            // The shared static field is set before the permission check, so a drop target can
-            // still see this object even when the drag is refused.
+            // The shared static field is set before the permission check and cleared again when
+            // the drag is refused, so a drop target never sees a refused drag.
             _draggingObject = this;
             if (null != _isDragAndDropFunc && !_isDragAndDropFunc(Index))
             {
+                _draggingObject = null;
                 return;
             }
             _beginDragAction?.Invoke(Index, eventData);
