@@ -172,7 +172,7 @@ namespace com.bribevex.SDK.UI
             {
                 uiDynamicEffectGroup.PrefabPool.Despawn(controller.View.gameObject);
             }
-            else
+            else if (null != controller.View)
             {
                 controller.View.transform.SetParentSilent(null);
                 controller.View.gameObject.Destroy();
@@ -334,6 +334,11 @@ namespace com.bribevex.SDK.UI
                     if (null == go)
                     {
                         LogManager.LogError("Can not instantiate ui ", data.Id, " of ", data.PrefabPath);
+                        return;
+                    }
+                    if (!uiDynamicEffectController.Active)
+                    {
+                        uiDynamicEffectGroup.PrefabPool.Despawn(go);
                         return;
                     }
                     uiDynamicEffectController.View = go.TouchComponent<TweenGroup>();
