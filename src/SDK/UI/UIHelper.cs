@@ -43,6 +43,8 @@ namespace com.bribevex.SDK.UI
 
         private readonly Set<int> _dataIndexs = new Set<int>();
 
+        private int _resetVersion;
+
         public bool IsDelayShowOneByOne;
 
         [UnityEngine.Serialization.FormerlySerializedAs("AsynTimeInterval")]
@@ -192,6 +194,7 @@ namespace com.bribevex.SDK.UI
 
             DataCount = 0;
 
+            _resetVersion++;
             _dataIndexs.Clear();
         }
 
@@ -394,9 +397,21 @@ namespace com.bribevex.SDK.UI
             }
 
             _dataIndexs.Add(dataIndex);
+            var version = _resetVersion;
+            var pool = _elementPrefabPool;
 
             GameObject child = null;
             yield return AddChildAsync(Content, (go) => child = go);
+
+            // A spawn started before the last Reset is returned to the pool and not registered.
+            if (version != _resetVersion)
+            {
+                if (null != child)
+                {
+                    (pool ?? _elementPrefabPool)?.Despawn(child);
+                }
+                yield break;
+            }
 
             if (null == child)
             {
