@@ -85,9 +85,11 @@ namespace com.bribevex.SDK.UI
             value.y = Math.Max(0, value.y);
             if (null != ScrollRect.verticalScrollbar) 
             {
-                // This branch also writes the horizontal scrollbar, so it expects both scrollbars
-                // to exist whenever the vertical one does.
-                ScrollRect.horizontalScrollbar.value = value.x;
+                // This branch also writes the horizontal scrollbar when one exists.
+                if (null != ScrollRect.horizontalScrollbar)
+                {
+                    ScrollRect.horizontalScrollbar.value = value.x;
+                }
                 ScrollRect.verticalScrollbar.value = value.y;
                 ScrollRect.onValueChanged.Invoke(value);
                 OnValueChanged(value);
@@ -98,9 +100,9 @@ namespace com.bribevex.SDK.UI
                 if (MathUtils.IsEqual(changeTime, 0))
                 {
                     // With no scrollbars the content is placed by hand: y = 1 is the top, so the
-                    // bottom inset is -(overflow * (1 - y)); for example 1000 high content, 400
-                    // viewport, y = 0.25 gives -450.
-                    Content.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, Math.Max(Content.rect.height * Content.transform.localScale.y - ScrollRect.viewport.rect.height, 0) * -(1 - value.y), Content.rect.height);
+                    // bottom inset is -(overflow * y); for example 1000 high content, 400
+                    // viewport, y = 0.25 gives -150.
+                    Content.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, Math.Max(Content.rect.height * Content.transform.localScale.y - ScrollRect.viewport.rect.height, 0) * -value.y, Content.rect.height);
                     Content.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, Math.Max(Content.rect.width * Content.transform.localScale.x - ScrollRect.viewport.rect.width, 0) * -value.x, Content.rect.width);
                     ScrollRect.onValueChanged.Invoke(value);
                     OnValueChanged(value);
@@ -108,13 +110,12 @@ namespace com.bribevex.SDK.UI
                 else 
                 {
                     // Tweens a local copy of the value and moves the content on each update;
-                    // unlike the immediate path, this path does not apply the content's local
-                    // scale.
+                    // like the immediate path, this path applies the content's local scale.
                     DOTween.To(() =>scrollbarValue, pos => scrollbarValue = pos, value, changeTime)
                            .OnUpdate(() =>
                            {
-                               Content.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, Math.Max(Content.rect.height - ScrollRect.viewport.rect.height, 0) * -scrollbarValue.y, Content.rect.height);
-                               Content.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, Math.Max(Content.rect.width - ScrollRect.viewport.rect.width, 0) * -scrollbarValue.x, Content.rect.width);
+                               Content.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, Math.Max(Content.rect.height * Content.transform.localScale.y - ScrollRect.viewport.rect.height, 0) * -scrollbarValue.y, Content.rect.height);
+                               Content.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, Math.Max(Content.rect.width * Content.transform.localScale.x - ScrollRect.viewport.rect.width, 0) * -scrollbarValue.x, Content.rect.width);
                                ScrollRect.onValueChanged.Invoke(scrollbarValue);
                                OnValueChanged(scrollbarValue);
                            });
