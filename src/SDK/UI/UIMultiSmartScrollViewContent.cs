@@ -447,7 +447,7 @@ namespace com.bribevex.SDK.UI
                 return;
             }
             Vector3 v3 = GetLocalPositionByDataIndex(lineIndex * _maxPerLine);
-            int cellIndex = _onGetElementIndexFunc.Invoke(lineIndex);
+            int cellIndex = lineIndex * _maxPerLine;
             float normalizedPositon; 
             if (_arrangement == Arrangement.Horizontal)
             {
@@ -459,7 +459,7 @@ namespace com.bribevex.SDK.UI
             }
             else
             {
-                float positionToLeft = v3.y + MathUtils.SafeDivideFloat(GetHeighOrWidthByDataIndex(cellIndex), 2);
+                float positionToLeft = -v3.y + MathUtils.SafeDivideFloat(GetHeighOrWidthByDataIndex(cellIndex), 2);
                 float totalWidthToLeft = Content.rect.height - ScrollRect.viewport.rect.height;
                 normalizedPositon = MathUtils.SafeDivideFloat((positionToLeft - MathUtils.SafeDivideFloat(ScrollRect.viewport.rect.height, 2)), totalWidthToLeft);
             }
