@@ -168,8 +168,24 @@ namespace com.bribevex.SDK.UI
                 }
                 // Rows scrolled out of range are masked rather than destroyed, so a control the
                 // user is still operating during the scroll stays usable.
-                RectTransformHelper.SetElementMask(mask.gameObject, true);
+                RectTransformHelper.SetElementMask(mask.gameObject, IsOutsideViewport(element.transform));
             }
+        }
+
+        private bool IsOutsideViewport(Transform target)
+        {
+            var rect = target as RectTransform;
+            if (null == rect)
+            {
+                return false;
+            }
+            var corners = new Vector3[4];
+            rect.GetWorldCorners(corners);
+            var elementMin = corners[0];
+            var elementMax = corners[2];
+            ScrollRect.viewport.GetWorldCorners(corners);
+            return elementMax.x < corners[0].x || elementMin.x > corners[2].x ||
+                   elementMax.y < corners[0].y || elementMin.y > corners[2].y;
         }
 
 

@@ -1,5 +1,6 @@
-// Stands in for UnityEngine.RectTransform: anchors, pivot, anchoredPosition, sizeDelta, offsets and the
-// rect derived from the parent's rect, with localPosition kept in step with the anchored position.
+// Stands in for UnityEngine.RectTransform: anchors, pivot, anchoredPosition, sizeDelta, offsets, the rect
+// derived from the parent's rect and its world corners, with localPosition kept in step with the anchored
+// position.
 using System;
 
 namespace UnityEngine
@@ -174,6 +175,15 @@ namespace UnityEngine
             m_anchorMax = max;
             m_sizeDelta = sd;
             m_anchoredPosition = ap;
+        }
+
+        public void GetWorldCorners(Vector3[] fourCornersArray)
+        {
+            var r = rect;
+            fourCornersArray[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0f));
+            fourCornersArray[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0f));
+            fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
+            fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
         }
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
