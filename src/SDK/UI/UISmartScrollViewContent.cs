@@ -524,7 +524,7 @@ namespace com.bribevex.SDK.UI
                     diffSide = Content.rect.height - ScrollRect.viewport.rect.height;
                     // The y position is negative downward, so the absolute value turns it into a
                     // distance before it is normalized by the overflow.
-                    value = Math.Abs(contentSide - (ScrollRect.viewport.rect.height).SafeDivideFloat(2))
+                    value = (Math.Abs(contentSide) - (ScrollRect.viewport.rect.height).SafeDivideFloat(2))
                         .SafeDivideFloat(diffSide);
                     break;
             }
