@@ -119,9 +119,13 @@ namespace com.bribevex.SDK.UI
 
         void UpdateFrame()
         {
-            if (!_isPlaying || SpriteFrames.Count == 0)
+            // A paused animation keeps its current frame and waits for Resume.
+            if (!_isPlaying)
+                return;
+
+            if (SpriteFrames.Count == 0)
             {
-                // A paused or empty animation hides its GameObject on the next tick, which also
+                // An empty animation hides its GameObject on the next tick, which also
                 // fires OnDisable and Stop.
                 gameObject.SetActiveSilent(false);
                 return;
