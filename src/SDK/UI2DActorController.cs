@@ -21,8 +21,9 @@ namespace com.bribevex.SDK
 
             EnableGravity(false);
             EnableCollider(false);
-            GameObjectHelper.SetLayer(IActor.Transform.gameObject, UI2DActor.UIStand.gameObject.layer);
-            // Needs UIStand to be set; the layer copy before it reads UIStand directly.
+            if (null != UI2DActor.UIStand)
+                GameObjectHelper.SetLayer(IActor.Transform.gameObject, UI2DActor.UIStand.gameObject.layer);
+            // Needs UIStand to be set; the layer copy before it is skipped when UIStand is missing.
             ShowOnUI(UI2DActor.UIStand);
         }
 
