@@ -204,7 +204,7 @@ namespace com.bribevex.shell
                 if (startPos > 0)
                 {
                     //设置下载的开始位置.
-                    _uwr.SetRequestHeader("Range", StringUtils.LinkText("bytes = ", startPos, "-"));
+                    _uwr.SetRequestHeader("Range", StringUtils.LinkText("bytes=", startPos, "-"));
                 }
 
                 //开始下载
@@ -213,14 +213,18 @@ namespace com.bribevex.shell
                 downloadFileStream.Dispose();
             }
 
-            // This reads the status of the GET after the using block has disposed it. Both 200 and
-            // 206 count as success.
-            if (string.IsNullOrEmpty(_uwr.error) && (_uwr.responseCode == 200 || _uwr.responseCode == 206))
+            // This reads the status of the GET after the using block has disposed it. 206 counts as
+            // success, and 200 only when the download started from the beginning.
+            if (string.IsNullOrEmpty(_uwr.error) && (_uwr.responseCode == 206 || (_uwr.responseCode == 200 && startPos == 0)))
             {
                 FileUtils.FileMove(_tempDownloadPath, _saveFullPath);
             }
             else
             {
+                if (_uwr.responseCode == 200 && startPos > 0)
+                {
+                    FileUtils.FileDelete(_tempDownloadPath);
+                }
                 LogManager.LogErrorFormat("下载{0}失败, code:{1}, error:{2}", url, _uwr.responseCode, _uwr.error);
                 ErrorFlag = true;
             }
