@@ -52,7 +52,7 @@ namespace com.bribevex.shell
                 return;
             }
 
-            _slider.gameObject.SetActive(false);
+            _slider.gameObject.SetActive(true);
             UpdateProgress(percent);
         }
 

@@ -30,6 +30,7 @@ namespace Game.Tests
         {
             Assert.True(_game.BootCompleted, GameFixture.Screen());
             Assert.Empty(_game.BootErrors);
+            Assert.True(_game.ShellProgressShown);
             Assert.Null(GameObject.Find("Shell"));
             Assert.Contains("IdiomMain (IdiomMain(Clone))", GameFixture.Screen());
 

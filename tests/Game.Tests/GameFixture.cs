@@ -35,11 +35,21 @@ namespace Game.Tests
             Host.RealTime = false;
             Host.StartServers();
             Host.CreateShellScene();
-            BootCompleted = WaitUntil(() => Screen().Contains("IdiomMain") && UnityEngine.GameObject.Find("Shell") == null, 60);
+            BootCompleted = WaitUntil(() =>
+            {
+                var slider = UnityEngine.GameObject.Find("Shell/ShellCanvas/Default/ShellLoadingUIView/Slider");
+                ShellProgressShown |= slider != null && slider.GetComponent<UnityEngine.UI.Slider>().value > 0;
+                return Screen().Contains("IdiomMain") && UnityEngine.GameObject.Find("Shell") == null;
+            }, 60);
             UnityEngine.Application.logMessageReceived -= collect;
         }
 
         public bool BootCompleted { get; }
+
+        /// <summary>
+        /// Whether the Shell's loading bar was seen on screen while it filled during the boot.
+        /// </summary>
+        public bool ShellProgressShown { get; private set; }
 
         public static string Do(string commandLine)
         {
