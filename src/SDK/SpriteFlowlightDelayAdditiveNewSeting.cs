@@ -105,7 +105,7 @@ namespace com.bribevex.SDK
 
         private void DoValueActing(float start,float end)
         {
-            TweenBase.DoValueActing(bho, start, end, _duraturnTime, Ease.Linear);
+            TweenBase.DoValueActing(SetFlowlightOffset, start, end, _duraturnTime, Ease.Linear);
         }
 
         private void MaterialInit()
@@ -113,7 +113,7 @@ namespace com.bribevex.SDK
         }
 
         #region 方法
-        private void bho(float value)
+        private void SetFlowlightOffset(float value)
         {
             bool IsHorizontal = _moveDirection == MoveDirection.Horizontal;
             // Horizontal moves x with y fixed at 1; vertical moves y with x at 0.
