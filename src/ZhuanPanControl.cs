@@ -48,12 +48,12 @@ public class ZhuanPanControl : MonoBehaviour
     /// </summary>
     public void StartTurn(int randomTime, int index, int count)
     {
-        _index = index;
-        _count = count;
         if (Spinning)
         {
             return;
         }
+        _index = index;
+        _count = count;
 
         // count must be above zero; with 8 prizes each slot is 45 degrees.
         _everyAngle = 360.0f / count;

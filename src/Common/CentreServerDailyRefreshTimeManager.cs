@@ -27,9 +27,10 @@ namespace com.bribevex.Common
         
         /// <summary>
         /// int.MaxValue means no last refresh time was given, so the current server time is used
-        /// and nothing fires until the next matching time.
+        /// and nothing fires until the next matching time. Returns the observer's name for the
+        /// query methods.
         /// </summary>
-        public void AddObserver(string timeString,Action refreshAction,long lastRefreshTimeFunc = int.MaxValue)
+        public string AddObserver(string timeString,Action refreshAction,long lastRefreshTimeFunc = int.MaxValue)
         {
             var observerName = ManagerMediator.GuidGenerator.GenerateGUID(ObjectType.Observer).ToString();
             // A server time of int.MaxValue means it has not been set yet, which happens before
@@ -37,7 +38,7 @@ namespace com.bribevex.Common
             if (ManagerMediator.CentreServerSystemTimeManager.ServerTime == int.MaxValue)
             {
                 LogManager.LogError("服务器时间未初始化，说明还未登陆，那你不能在这个时刻注册，改到OnHumanLogin去注册");
-                return;
+                return null;
             }
             var lastRefreshTime = lastRefreshTimeFunc != int.MaxValue ? lastRefreshTimeFunc : ManagerMediator.CentreServerSystemTimeManager.ServerTime;
             
@@ -64,14 +65,15 @@ namespace com.bribevex.Common
                 _observers[observerName].TimeSpans = (new WeekTimeSpanOfDayArray(timeSpanArray));
                 _observers[observerName].ActionPairs.Add(refreshActionPair);
             }
+            return observerName;
         }
         
         
-        public void AddZeroObserver(Action refreshAction,long lastRefreshTimeFunc = int.MaxValue)
+        public string AddZeroObserver(Action refreshAction,long lastRefreshTimeFunc = int.MaxValue)
         {
             // Three seconds past midnight, so the callback runs just after the day rolls over on
             // the server.
-            AddObserver("00:00:03",refreshAction,lastRefreshTimeFunc);
+            return AddObserver("00:00:03",refreshAction,lastRefreshTimeFunc);
         }
         
         /// <summary>

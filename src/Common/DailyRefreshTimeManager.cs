@@ -47,17 +47,18 @@ namespace com.bribevex.Common
         }
 
         // 传入的时间是UTC时间
-        public void AddObserver(string timeString, Action refreshAction, long lastRefreshTimeFunc = int.MaxValue)
+        public string AddObserver(string timeString, Action refreshAction, long lastRefreshTimeFunc = int.MaxValue)
         {
             // A new key is generated on every call, so each registration becomes its own entry and
-            // the update branch below is reached only if the generator repeats a key.
+            // the update branch below is reached only if the generator repeats a key. The key is
+            // returned as the observer's name for GetNextRefreshIntervalTime.
             string guid = ManagerMediator.GuidGenerator.GenerateGUID(ObjectType.Observer).ToString();
             // int.MaxValue marks server time as unset; registering before login is refused, and
             // the caller must register from the login handler instead.
             if (ManagerMediator.SystemTimeManager.ServerTime == int.MaxValue)
             {
                 LogManager.LogError("服务器时间未初始化，说明还未登陆，那你不能在这个时刻注册，改到OnHumanLogin去注册");
-                return;
+                return null;
             }
             // The same int.MaxValue sentinel means no last-refresh time was supplied, so the
             // action counts as refreshed now and will not fire until the next reset.
@@ -83,11 +84,12 @@ namespace com.bribevex.Common
                 _observers[guid].TimeSpans = weekTimeSpans;
                 _observers[guid].ActionPairs.Add(action);
             }
+            return guid;
         }
 
-        public void AddZeroObserver(Action refreshAction, long lastRefreshTimeFunc = int.MaxValue)
+        public string AddZeroObserver(Action refreshAction, long lastRefreshTimeFunc = int.MaxValue)
         {
-            AddObserver("00:00:00", refreshAction, lastRefreshTimeFunc);
+            return AddObserver("00:00:00", refreshAction, lastRefreshTimeFunc);
         }
 
         // 检查刷新

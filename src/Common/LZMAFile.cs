@@ -65,9 +65,10 @@ namespace com.bribevex.Common
             }
             catch (Exception exception)
             {
-                // Errors are logged and swallowed, so callers and the async wrappers can't tell a
-                // failed run from a finished one.
+                // A failed run is logged and leaves no output file, which is how callers and the
+                // async wrappers tell it from a finished one.
                 LogManager.LogException(new object[] { exception });
+                FileUtils.FileDelete(outFile);
             }
         }
 
@@ -117,6 +118,7 @@ namespace com.bribevex.Common
             catch (Exception exception)
             {
                 LogManager.LogException(new object[] { exception });
+                FileUtils.FileDelete(outFile);
             }
         }
 

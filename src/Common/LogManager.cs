@@ -770,6 +770,12 @@ namespace com.bribevex.Common
             // Yielding the async handle lets the coroutine resume once compression completes.
             yield return async;
 
+            // A failed compression leaves no archive; the logs are then kept.
+            if (File.Exists(logZipFilePath) == false)
+            {
+                yield break;
+            }
+
             try
             {
                 //删除文件
@@ -878,9 +884,11 @@ namespace com.bribevex.Common
             }
             catch (IOException e)
             {
-                // LogException calls Debug.LogException, which raises logMessageReceived again and
-                // re-enters OutPutLog. If the file keeps failing, this can recurse.
+                // LogException calls Debug.LogException, which raises logMessageReceived again;
+                // OutPutLog is unhooked meanwhile so that a file that keeps failing cannot recurse.
+                Application.logMessageReceived -= OutPutLog;
                 LogException(e);
+                Application.logMessageReceived += OutPutLog;
             }
         }
          

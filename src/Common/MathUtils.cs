@@ -137,9 +137,10 @@ namespace com.bribevex.Common
         public static List<T> Random<T>( List<T> values, int count )
         {
             // Every guard returns the caller's own list rather than a copy, including a request
-            // for more items than the list holds. On the normal path the picked items are removed
-            // from values, so the caller's list shrinks by count.
+            // for more items than the list holds. On the normal path the items are picked from a
+            // copy, so the caller's list is left as it is.
             if (values == null || count <= IntZero || values.Count <= IntZero || values.Count < count) { return values; }
+            values = new List<T>( values );
             List<T> list = new List<T>();
             while (list.Count < count)
             {

@@ -232,9 +232,9 @@ namespace com.bribevex.Common
         private IEnumerator AnalyzeSinglePrefab(string fxPath)
         {
             // All coroutines start in the same frame; the post-increment gives each a distinct
-            // start delay of index * TestInterval, so prefabs run one after another rather than
-            // together.
-            yield return new WaitForSeconds(_currentIndex++ * TestInterval);
+            // start delay of index * (TestInterval + TestDuration), so prefabs run one after
+            // another rather than together.
+            yield return new WaitForSeconds(_currentIndex++ * (TestInterval + TestDuration));
 
             // Stop only clears IsStart, so every pending coroutine must still decrement
             // UnfinishedCount on its own way out, or TotalTime never reaches zero.

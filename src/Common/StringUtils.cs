@@ -1300,10 +1300,12 @@ namespace com.bribevex.Common
         /// <returns></returns>
         public static string ArabNumberToChn(decimal arab)
         {
-            // The first pass rewrites the invariant-culture digits into letter and digit codes,
-            // keeping only the zeros that must be read aloud. The second pass maps each character
-            // to one entry of the table by its offset from '-'.
-            string growth = Regex.Replace(arab.ToString(CultureInfo.InvariantCulture), @"((?<=-|^)[^1-9]*)|((?'z'0)[0A-E]*((?=[1-9])|(?'-z'(?=[F-L\.]|$))))|((?'b'[F-L])(?'z'0)[0A-L]*((?=[1-9])|(?'-z'(?=[\.]|$))))", "${b}${z}");
+            // The format interleaves the digits with unit letters (C to E for ten to thousand, F
+            // to L for the larger units, B and A for the decimals); the first pass drops the
+            // leading letters and the units of zeros, keeping only the zeros that must be read
+            // aloud. The second pass maps each character to one entry of the table by its offset
+            // from '-'.
+            string growth = Regex.Replace(arab.ToString("#L#E#D#C#K#E#D#C#J#E#D#C#I#E#D#C#H#E#D#C#G#E#D#C#F#E#D#C#.0B0A", CultureInfo.InvariantCulture), @"((?<=-|^)[^1-9]*)|((?'z'0)[0A-E]*((?=[1-9])|(?'-z'(?=[F-L\.]|$))))|((?'b'[F-L])(?'z'0)[0A-L]*((?=[1-9])|(?'-z'(?=[\.]|$))))", "${b}${z}");
             // Every character left by the first pass must fall inside the table's range counted
             // from '-', otherwise the indexer throws.
             return Regex.Replace(growth, @".", m => "负 空零一二三四五六七八九空空空空空空空分角十百千万亿兆京垓秭穰"[m.Value[0] - '-'].ToString());

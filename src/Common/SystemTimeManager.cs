@@ -11,10 +11,10 @@ namespace com.bribevex.Common
 		public const string ZeroTime = "00:00:00"; //0点
 		public const string ZeroRefreshTime = "00:00:03";
 		/// <summary>
-		/// The epoch is midnight 1970-01-01 in the device's local zone, not UTC. So every
-		/// millisecond value below is counted from local midnight, and every DateTime produced by
-		/// ConvertUTCDateTime already carries local hours. Day, week and month boundaries therefore
-		/// follow the device time zone.
+		/// The Unix epoch in the device's local time, at the zone's 1970 offset. The millisecond
+		/// values below are Unix milliseconds, and every DateTime produced by ConvertUTCDateTime
+		/// carries the device's local hours at that moment, daylight saving included. Day, week and
+		/// month boundaries therefore follow the device time zone.
 		/// </summary>
 		public static readonly DateTime EpochTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
 		public const long MaxDaysPerMonth = 31;
@@ -175,8 +175,8 @@ namespace com.bribevex.Common
         {
             var time = ConvertUTCDateTime(utc);
             // Subtracting the time-of-day fields gives local midnight. The fields come from
-            // DateTime rather than from a modulo by a day's length, so the local epoch above keeps
-            // this consistent.
+            // DateTime rather than from a modulo by a day's length, so they follow the device's
+            // local time.
             utc -= time.Hour * SecondsPerHour * MilliSecondsPerSecond;
             utc -= time.Minute * SecondsPerMinute * MilliSecondsPerSecond;
             utc -= time.Second * MilliSecondsPerSecond;
@@ -605,12 +605,12 @@ namespace com.bribevex.Common
 
 		public static DateTime ConvertUTCDateTime(long utc)
 		{
-			return EpochTime.AddMilliseconds(utc);
+			return DateTimeOffset.FromUnixTimeMilliseconds(utc).LocalDateTime;
 		}
 
 		public static long ConvertDateTimeToUTC(DateTime time)
 		{
-			return (long)((time - EpochTime).TotalMilliseconds);
+			return new DateTimeOffset(time).ToUnixTimeMilliseconds();
 		}
 
 		public static string GetTimeHourMinuteSecondFormat(long seconds)

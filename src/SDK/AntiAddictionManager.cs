@@ -107,7 +107,9 @@ namespace com.bribevex.SDK
             get
             {
                 var idCard = ManagerMediator.GameRecord.System.IdCard;
-                return DateTime.Now.Year - StringUtils.ToInt(idCard.Substring(6, 4));
+                var birthday = StringUtils.ToInt(idCard.Substring(10, 4));
+                var today = DateTime.Now.Month * 100 + DateTime.Now.Day;
+                return DateTime.Now.Year - StringUtils.ToInt(idCard.Substring(6, 4)) - (today < birthday ? 1 : 0);
             }
         }
 
@@ -137,7 +139,7 @@ namespace com.bribevex.SDK
             var port = "http://api.realname-service.example/local.faceid.php?timestamp={0}&userid={1}&gameid={2}&name={3}&idcard={4}&sign={5}";
             //md5(timestamp+idcard+gameid+userid+key)
             var sign = StringUtils.GetMD5(timestamp + idCard + gameId + userId + key);
-            var url = string.Format(port, timestamp.ToString(CultureInfo.InvariantCulture), userId, gameId, name, idCard, sign);
+            var url = string.Format(port, timestamp.ToString(CultureInfo.InvariantCulture), userId, gameId, Uri.EscapeDataString(name), Uri.EscapeDataString(idCard), sign);
             ManagerMediator.HttpManager.DownloadFile(url, str =>
             {
                 LogManager.LogError(str);

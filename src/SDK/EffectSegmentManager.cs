@@ -7,8 +7,8 @@ using com.bribevex.Common;
 namespace com.bribevex.SDK
 {
     /// <summary>
-    /// Owns every segment it hands out; each played segment stays in the list and is ticked every
-    /// frame, and nothing here removes it.
+    /// Owns every segment it hands out; each played segment is ticked every frame and leaves the
+    /// list once it is no longer playing.
     /// </summary>
     public class EffectSegmentManager
     {
@@ -25,7 +25,7 @@ namespace com.bribevex.SDK
         public EffectSegment Play(EffectSegment effectSegment)
         {
             // The segment joins the ticked list before validation, so even an invalid request
-            // returns a tracked segment that is never played.
+            // returns a segment that is never played; the next tick drops it.
             var newSegment = GetNewSegment();
             newSegment.EffectDatabaseValue  = effectSegment.EffectDatabaseValue.DeepCopy() as EffectDatabase;
             // A null copy or an empty resource path only logs an error; the caller still gets a
@@ -50,6 +50,7 @@ namespace com.bribevex.SDK
             {
                 _segments[i].Tick(deltaTimeInSecond);
             }
+            _segments.RemoveAll(segment => !segment.IsPlaying);
         }
 
         /// <summary>

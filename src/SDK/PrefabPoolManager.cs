@@ -88,9 +88,8 @@ namespace com.bribevex.SDK
                 _priorities[(int)priority].Add(resourcePath);
             }
 
-            // The eviction can remove the pool just added if it is the oldest entry in the lowest
-            // listed priority.
-            DeleteOverflowPrefab();
+            // The pool just added is never the one evicted.
+            DeleteOverflowPrefab(resourcePath);
 
             return pool;
         }
@@ -135,7 +134,7 @@ namespace com.bribevex.SDK
                 _priorities[(int)priority].Add(resourcePath);
             }
 
-            DeleteOverflowPrefab();
+            DeleteOverflowPrefab(resourcePath);
 
             return pool;
         }
@@ -212,7 +211,7 @@ namespace com.bribevex.SDK
             return prefabPoolDespawnRoot;
         }
 
-        private void DeleteOverflowPrefab()
+        private void DeleteOverflowPrefab(string newName)
         {
             // Example: MaxSize 10 with 12 pools evicts 2, leaving 10. With exactly 10, the loop
             // runs zero times.
@@ -227,7 +226,7 @@ namespace com.bribevex.SDK
                 // find item to be deleted
                 for (int j = _priorities.Length - 1; j >= 0; --j)
                 {
-                    if (_priorities[j].Count <= 0)
+                    if (_priorities[j].Count <= 0 || _priorities[j][0] == newName)
                         continue;
 
                     delName = _priorities[j][0];

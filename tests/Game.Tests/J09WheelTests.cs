@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using com.bribevex;
 using com.bribevex.Common;
+using com.bribevex.Context.Game.Idiom;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -67,6 +69,21 @@ namespace Game.Tests
             Assert.Equal(0, model.RemainTimesTurntable);
             IdiomPlay.Click(Wheel + "CloseTurntable");
             Assert.Null(UnityEngine.GameObject.Find(Wheel + "StartTurn"));
+        }
+
+        [Fact]
+        public void AStartWhileTheWheelSpinsLeavesTheRunningSpinAndTheSlotItReports()
+        {
+            IdiomPlay.Click("\"IdiomMain(Clone)/Turntable \"");
+            var pointer = UnityEngine.Object.FindObjectOfType<IdiomMainUIView>().Pointer;
+            var reported = new System.Collections.Generic.List<int>();
+            pointer.Init(reported.Add);
+            pointer.StartTurn(1, 2, 8);
+            pointer.StartTurn(1, 5, 8);
+            Assert.True(GameFixture.WaitUntil(() => reported.Count > 0, 3));
+            Assert.Equal(new[] { 2 }, reported);
+            Assert.Equal(0f, Mathf.DeltaAngle(pointer.transform.eulerAngles.z, -360 - 2 * 45 + 25), 3);
+            IdiomPlay.Click(Wheel + "CloseTurntable");
         }
 
         private static TableTemplateZhuanPan[] Rows()

@@ -68,12 +68,32 @@ namespace Game.Tests
             Assert.True(Prompted("身份证件号无效"));
             Assert.Empty(_system.Name);
 
+            GameFixture.Do("type " + RealName + "NameInputField 张小明&");
             GameFixture.Do("type " + RealName + "IDNumberInputField " + idNumber);
+            GameFixture.Do("click " + RealName + "Sure");
+            Assert.True(Prompted("真实姓名无效"));
+            Assert.Empty(_system.Name);
+
+            GameFixture.Do("type " + RealName + "NameInputField 张小明");
             GameFixture.Do("click " + RealName + "Sure");
             Assert.True(GameFixture.WaitUntil(() => !GameFixture.Screen().Contains("RealNameAuthentication"), 5), GameFixture.Screen());
             Assert.Equal("张小明", _system.Name);
             Assert.InRange(_system.StopTime - ManagerMediator.SystemTimeManager.ServerTime, 119 * 60000L, 120 * 60000L);
             Assert.Equal(10 * 60000L, _system.EndTime - _system.StopTime);
+        }
+
+        [Fact]
+        public void APlayerWhoseBirthdayIsStillToComeThisYearIsCountedAtTheYoungerAge()
+        {
+            var tomorrow = DateTime.Today.AddDays(1);
+            _system.Name = "张小明";
+            _system.IdCard = IdNumber(tomorrow.Year - 18, tomorrow.ToString("MMdd"));
+            _system.StopTime = 0;
+            _system.EndTime = 0;
+            Singleton<LoginModel>.Instance.GotoLogin();
+            Assert.True(GameFixture.WaitUntil(() => _system.StopTime != 0, 3), "an adult has no play limit");
+            Assert.Equal(17, Singleton<AntiAddictionManager>.Instance.Age);
+            Assert.InRange(_system.StopTime - ManagerMediator.SystemTimeManager.ServerTime, 119 * 60000L, 120 * 60000L);
         }
 
         [Fact]
@@ -117,14 +137,33 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TimesFollowTheDevicesClockInSummerTime()
+        {
+            var zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Europe/Berlin");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                var noon = new DateTimeOffset(2026, 7, 1, 12, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds();
+                Assert.Equal(new DateTime(2026, 7, 1, 14, 0, 0), SystemTimeManager.ConvertUTCDateTime(noon));
+                Assert.Equal(noon, SystemTimeManager.ConvertDateTimeToUTC(new DateTime(2026, 7, 1, 14, 0, 0)));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
         private static bool Prompted(string text)
         {
             return GameFixture.WaitUntil(() => UnityEngine.Object.FindObjectsOfType<Text>().Any(t => t.text == text), 2);
         }
 
-        private static string IdNumber(int birthYear)
+        private static string IdNumber(int birthYear, string monthDay = "0615")
         {
-            var id = "110101" + birthYear + "0615" + "123";
+            var id = "110101" + birthYear + monthDay + "123";
             var weights = new[] { 7, 9, 10, 5, 8, 4, 2, 1, 6, 3, 7, 9, 10, 5, 8, 4, 2 };
             var sum = id.Select((c, i) => (c - '0') * weights[i]).Sum();
             return id + "10X98765432"[sum % 11];

@@ -50,6 +50,34 @@ namespace Game.Tests
             Assert.Contains("J20 error " + tag, uploaded);
         }
 
+        [Fact]
+        public void ALogFileThatCannotBeWrittenReportsItsErrorOnceInsteadOfRecursing()
+        {
+            var exceptionLog = Path.Combine(Application.persistentDataPath, "log", "Exception.log");
+            var kept = File.Exists(exceptionLog) ? File.ReadAllText(exceptionLog) : string.Empty;
+            Directory.CreateDirectory(Path.GetDirectoryName(exceptionLog));
+            File.Delete(exceptionLog);
+            File.CreateSymbolicLink(exceptionLog, "/dev/full");
+            var reported = new System.Collections.Generic.List<string>();
+            Application.LogCallback collect = (message, stackTrace, type) => reported.Add(message);
+            Application.logMessageReceived += collect;
+            try
+            {
+                LogManager.LogException("J20 storage full");
+            }
+            finally
+            {
+                Application.logMessageReceived -= collect;
+                File.Delete(exceptionLog);
+                File.WriteAllText(exceptionLog, kept);
+            }
+            Assert.Equal(2, reported.Count);
+            Assert.Contains("No space left", reported[0]);
+            Assert.Contains("J20 storage full", reported[1]);
+            LogManager.LogException("J20 storage back");
+            Assert.Contains("J20 storage back", File.ReadAllText(exceptionLog));
+        }
+
         private static string Decompress(byte[] data)
         {
             var properties = data.Take(5).ToArray();

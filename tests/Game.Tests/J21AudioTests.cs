@@ -98,6 +98,30 @@ namespace Game.Tests
             Assert.Empty(_errors);
         }
 
+        [Fact]
+        public void APausedSoundResumesAndATypeClearedOfItsChannelsTakesLaterCallsQuietly()
+        {
+            ManagerMediator.AudioManager.PlayAudio(AudioId.Right);
+            GameFixture.Do("wait 0.1");
+            Assert.Contains(":right", Sounding());
+            ManagerMediator.AudioManager.PauseAudio(AudioManager.AudioTypeSource.AudioType.UI);
+            GameFixture.Do("wait 0.1");
+            Assert.DoesNotContain(":right", Sounding());
+            ManagerMediator.AudioManager.UnPauseAudio(AudioManager.AudioTypeSource.AudioType.UI);
+            GameFixture.Do("wait 0.1");
+            Assert.Contains(":right", Sounding());
+
+            var cleared = new AudioManager.AudioTypeSource(AudioManager.AudioTypeSource.AudioType.UI, new GameObject("J21 model").transform);
+            ManagerMediator.AudioManager.Clear(cleared);
+            cleared.Mute = true;
+            cleared.Play(AudioId.Right);
+            cleared.Pause();
+            cleared.Pause(AudioId.Right);
+            cleared.UnPause(AudioId.Right);
+            ManagerMediator.AudioManager.StopAudio(AudioId.Right, cleared);
+            Assert.False(cleared.IsPlay(AudioId.Right));
+        }
+
         private void CollectErrors(string condition, string stackTrace, LogType type)
         {
             if (type == LogType.Error || type == LogType.Exception)

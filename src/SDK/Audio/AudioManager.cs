@@ -433,6 +433,9 @@ namespace com.bribevex.SDK.Audio {
             // 1.一个音发播放的声音ID
             public AudioId PlayingAudioId { get; private set; }
 
+            // A paused channel is not playing, but keeps its clip until it is resumed or stopped.
+            bool _isPause;
+
             // 音源是否可用
             // AudioSource不为空可用
             public bool Valid {
@@ -507,9 +510,9 @@ namespace com.bribevex.SDK.Audio {
 
                 var audioSourceIsPlaying = AudioSouce.isPlaying;
 
-                // A non-looping clip that has stopped playing is released at once, without fade,
-                // so its channel counts as free again.
-                if (!audioSourceIsPlaying) {
+                // A non-looping clip that has stopped playing, and is not paused, is released at
+                // once, without fade, so its channel counts as free again.
+                if (!audioSourceIsPlaying && !_isPause) {
                     Stop(true);
                 }
             }
@@ -543,6 +546,7 @@ namespace com.bribevex.SDK.Audio {
                 }
 
                 AudioSouce.Play();
+                _isPause = false;
                 // The id is set only after Play, so a failed early exit leaves the channel's
                 // previous id in place.
                 PlayingAudioId = audioId;
@@ -603,6 +607,7 @@ namespace com.bribevex.SDK.Audio {
                     LogManager.LogError("TableTemplateAudio not id :", (int)PlayingAudioId);
                     return;
                 }
+                _isPause = true;
                 // A muted channel or one without fade-out pauses at once; otherwise it pauses only
                 // after its volume reaches 0.
                 if (AudioSouce.mute || !audioTemplate.IsFadeOut) {
@@ -624,6 +629,7 @@ namespace com.bribevex.SDK.Audio {
                     LogManager.LogError("TableTemplateAudio not id :", (int)PlayingAudioId);
                     return;
                 }
+                _isPause = false;
                 // Fade-in is applied with the resume, and only when not muted and the template
                 // allows it.
                 if (!AudioSouce.mute && audioTemplate.IsFadeIn) {
@@ -719,6 +725,9 @@ namespace com.bribevex.SDK.Audio {
                     // it in PlayAsync.
                     _mute = value;
                     foreach (var audioSource in _audioSources) {
+                        if (null == audioSource) {
+                            continue;
+                        }
                         audioSource.Mute = value;
                     }
                 }
@@ -757,7 +766,7 @@ namespace com.bribevex.SDK.Audio {
                 for (int i = 0; i < _audioSources.Length; i++) {
                     // A channel already playing this id restarts the clip instead of taking a
                     // second channel.
-                    if (_audioSources[i].PlayingAudioId == audioId && _audioSources[i].IsPlaying) {
+                    if (null != _audioSources[i] && _audioSources[i].PlayingAudioId == audioId && _audioSources[i].IsPlaying) {
                         _audioSources[i].AudioSouce.Play();
                         return;
                     }
@@ -769,6 +778,9 @@ namespace com.bribevex.SDK.Audio {
                         LogManager.LogError("Can't get empty audio of ", _audioType);
                         string currAudioString = string.Empty;
                         foreach (var audio in _audioSources) {
+                            if (null == audio) {
+                                continue;
+                            }
                             currAudioString = StringUtils.LinkText(currAudioString, audio.ToString(), "\n");
                         }
                         LogManager.LogError("Current Audio Sources:", currAudioString);
@@ -800,7 +812,7 @@ namespace com.bribevex.SDK.Audio {
                     ContextEntranceUtils.StaticStartCoroutine(foundEmptyAudio.PlayAsync(audioId, isMute));
                 } else {
                     // An explicit source always uses its first channel and plays unmuted.
-                    if (audioTypeSource._audioSources.Length == 0)
+                    if (audioTypeSource._audioSources.Length == 0 || null == audioTypeSource._audioSources[0])
                         return;
                     ContextEntranceUtils.StaticStartCoroutine(audioTypeSource._audioSources[0].PlayAsync(audioId, false, audioTypeSource));
                 }
@@ -810,7 +822,7 @@ namespace com.bribevex.SDK.Audio {
             public bool IsPlay(AudioId audioId) {
                 for (int i = 0; i < _audioSources.Length; i++) {
                     // Matches by assigned id only, whether or not the channel is still sounding.
-                    if (audioId != _audioSources[i].PlayingAudioId) {
+                    if (null == _audioSources[i] || audioId != _audioSources[i].PlayingAudioId) {
                         continue;
                     }
                     return true;
@@ -837,7 +849,7 @@ namespace com.bribevex.SDK.Audio {
                     return;
                 }
                 for (int i = 0; i < _audioSources.Length; i++) {
-                    if (audioId != _audioSources[i].PlayingAudioId) {
+                    if (null == _audioSources[i] || audioId != _audioSources[i].PlayingAudioId) {
                         continue;
                     }
                     // Stops every channel holding this id, each with its own fade-out.
@@ -848,6 +860,9 @@ namespace com.bribevex.SDK.Audio {
             // 暂停所有声音通道的声音
             public void Pause() {
                 for (int i = 0; i < _audioSources.Length; i++) {
+                    if (null == _audioSources[i]) {
+                        continue;
+                    }
                     _audioSources[i].Pause();
                 }
             }
@@ -859,7 +874,7 @@ namespace com.bribevex.SDK.Audio {
                     return;
                 }
                 for (int i = 0; i < _audioSources.Length; i++) {
-                    if (audioId != _audioSources[i].PlayingAudioId) {
+                    if (null == _audioSources[i] || audioId != _audioSources[i].PlayingAudioId) {
                         continue;
                     }
                     _audioSources[i].Pause();
@@ -882,7 +897,7 @@ namespace com.bribevex.SDK.Audio {
                     return;
                 }
                 for (int i = 0; i < _audioSources.Length; i++) {
-                    if (audioId != _audioSources[i].PlayingAudioId) {
+                    if (null == _audioSources[i] || audioId != _audioSources[i].PlayingAudioId) {
                         continue;
                     }
                     _audioSources[i].UnPause();

@@ -93,14 +93,14 @@ namespace com.bribevex.SDK.Cameras
 
                 var lookAtPoint = Vector3.Lerp(ChangeEvent.AttackerTransform.position, ChangeEvent.CameraBornLookAtPoint, lookAtProgress);
                 var eulerAngles = TransformHelper.GetLookAtEuler(ChangeEvent.CameraTransform, lookAtPoint);
-                // Pitch and yaw are capped at the default pose's values. Angles are compared as
-                // raw 0..360 euler numbers, so wrapped values are clamped too.
-                if (eulerAngles.x > _cameraDefaultData.Rotation.x)
+                // Pitch and yaw are capped at the default pose's values. Angles are compared by
+                // their signed difference, so a value that only wraps past 360 is not clamped.
+                if (Mathf.DeltaAngle(_cameraDefaultData.Rotation.x, eulerAngles.x) > 0)
                 {
                     eulerAngles.x = _cameraDefaultData.Rotation.x;
                 }
 
-                if (eulerAngles.y > _cameraDefaultData.Rotation.y)
+                if (Mathf.DeltaAngle(_cameraDefaultData.Rotation.y, eulerAngles.y) > 0)
                 {
                     eulerAngles.y = _cameraDefaultData.Rotation.y;
                 }

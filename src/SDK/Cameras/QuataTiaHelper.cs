@@ -87,9 +87,8 @@ namespace com.bribevex.SDK.Cameras
 
         private void OnDestroy()
         {
-            // Only the surface texture loader is released here; _MainTextureLoader is left as it
-            // is.
             AbstractResourceLoader.Release(ref _quataTiaTextureLoader);
+            AbstractResourceLoader.Release(ref _MainTextureLoader);
         }
 
         /// <summary>
@@ -110,17 +109,21 @@ namespace com.bribevex.SDK.Cameras
             {
                 yield break;
             }
-            // Any earlier surface texture is released before the new load begins, so a failed load
+            // Any earlier texture loaders are released before the new load begins, so a failed load
             // leaves no old loader in place.
             AbstractResourceLoader.Release(ref _quataTiaTextureLoader);
+            AbstractResourceLoader.Release(ref _MainTextureLoader);
             _MainTextureLoader = RSimpleResourceLoader<RTextureLoader, Texture>.Load(texturePath, null);
-            // If the asset is not yet available right after Load, the method exits without waiting
-            // and the texture is left unchanged.
-            if (_MainTextureLoader == null || _MainTextureLoader.Asset==null)
+            if (_MainTextureLoader == null)
             {
                 yield break;
             }
             yield return AbstractResourceLoader.WaitForCompleteAsync(_MainTextureLoader);
+            // A load that failed leaves the texture unchanged.
+            if (_MainTextureLoader == null || _MainTextureLoader.Asset == null)
+            {
+                yield break;
+            }
             var _MainTexture = _MainTextureLoader.Asset;
             // The texture goes to _MainTex, not _BlendTex, even though the method is for paint
             // schemes.

@@ -209,6 +209,11 @@ namespace com.bribevex.SDK.UI
 
             View.UIDynamicEffectName = Name.ToString();
 
+            // IsFirstPlay is true only on the first playback of this instance. It is set before
+            // SetPlayParam so that subclasses reading it see the value for the current play.
+            IsFirstPlay = !_isHavingPlay;
+            _isHavingPlay = true;
+
             // 设置播放参数
             SetPlayParam(modeParams);
             // 播放前操作
@@ -216,11 +221,6 @@ namespace com.bribevex.SDK.UI
             {
                 playStartAction(View.gameObject);
             }
-
-            // IsFirstPlay is true only on the first playback of this instance. It is set before
-            // View.Play so that subclasses reading it see the value for the current play.
-            IsFirstPlay = !_isHavingPlay;
-            _isHavingPlay = true;
 
             // 开始播放
             if (null != View)

@@ -54,8 +54,7 @@ namespace com.bribevex.SDK.UI
         /// </summary>
         public Vector2 GetElementSizeByIndex(int dataIndex)
         {
-            // Init must have set the callback, because this line and the layout code call it
-            // without a null check.
+            // Init sets the callback, to the first cell size when none is given.
             int cellIndex = _onGetElementIndexFunc.Invoke(dataIndex);
             if (null == _cellMultiSize || cellIndex < 0 || cellIndex >= _cellMultiSize.Length)
             {
@@ -186,7 +185,7 @@ namespace com.bribevex.SDK.UI
                                   Action<GameObject, int> onDestroyElementAction = null, Action setUpdateContentSizeAction = null,
 		                          Func<int, int> getElementIndexFunc = null, bool singleIsCanAllNoSelect = false, Func<int, Vector3> getElementLocalPositionFunc = null, bool isReinit = false)
         {
-            _onGetElementIndexFunc = getElementIndexFunc;
+            _onGetElementIndexFunc = getElementIndexFunc ?? (dataIndex => 0);
             // Positions and total size must exist before base.Init, since sizing and placement
             // read them through GetContentSize and GetLocalPositionByDataIndex.
             CalcTotalSize(dataCount);

@@ -58,7 +58,7 @@ namespace com.bribevex.SDK.UI
                                   Action<GameObject, int> onDestroyElementAction = null, Action setUpdateContentSizeAction = null,
 		                          Func<int, int> getElementIndexFunc = null, bool isNeedDestroyWhenDespawn = false, Func<int, Vector3> getElementLocalPositionFunc = null, bool isReinit = false)
         {
-            _onGetElementIndexFunc = getElementIndexFunc;
+            _onGetElementIndexFunc = getElementIndexFunc ?? (dataIndex => (int)UIWrapContentTemplateType.NormalTemplate);
             // Line sums must be ready before base.Init sizes the content.
             CalcTotalHeightOrWidth(dataCount);
             ScrollRect.onValueChanged.RemoveAllListeners();
