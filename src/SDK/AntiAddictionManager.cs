@@ -107,9 +107,9 @@ namespace com.bribevex.SDK
             get
             {
                 var idCard = ManagerMediator.GameRecord.System.IdCard;
+                var now = DateTime.Now;
                 var birthday = StringUtils.ToInt(idCard.Substring(10, 4));
-                var today = DateTime.Now.Month * 100 + DateTime.Now.Day;
-                return DateTime.Now.Year - StringUtils.ToInt(idCard.Substring(6, 4)) - (today < birthday ? 1 : 0);
+                return now.Year - StringUtils.ToInt(idCard.Substring(6, 4)) - (now.Month * 100 + now.Day < birthday ? 1 : 0);
             }
         }
 
