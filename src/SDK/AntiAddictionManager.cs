@@ -252,6 +252,7 @@ namespace com.bribevex.SDK
                             EndTime = StopTime + (BreakTime * 60000);
                             if(EndTime > Today21Timestamp)
                             {
+                                StopTime = Math.Min(StopTime, Today21Timestamp);
                                 EndTime = Tomorrow8Timestamp;
                             }
                         }

@@ -138,6 +138,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnUnderThirteenPlayerStartingAtHalfPastEightInTheEveningStopsAtNine()
+        {
+            var clock = ManagerMediator.SystemTimeManager;
+            var manager = Singleton<AntiAddictionManager>.Instance;
+            _system.Name = "张小明";
+            _system.IdCard = IdNumber(DateTime.Now.Year - 10);
+            _system.StopTime = 0;
+            _system.EndTime = 0;
+            // Tomorrow's evening, so the stop and end observers stay quiet for the rest of the run.
+            clock.ServerTime = clock.GetStartTimeOfToday() + 86400000L + 20 * 3600000L + 30 * 60000L;
+            try
+            {
+                Singleton<LoginModel>.Instance.GotoLogin();
+                Assert.True(GameFixture.WaitUntil(() => _system.StopTime != 0, 3), "no limit was set");
+                Assert.Equal(manager.Today21Timestamp, _system.StopTime);
+                Assert.Equal(manager.Tomorrow8Timestamp, _system.EndTime);
+            }
+            finally
+            {
+                clock.ServerTime = SystemTimeManager.ConvertDateTimeToUTC(DateTime.Now);
+                _system.StopTime = _stopTime;
+                _system.EndTime = _endTime;
+                manager.LoadData();
+            }
+        }
+
+        [Fact]
         public void TimesFollowTheDevicesClockInSummerTime()
         {
             var zone = Environment.GetEnvironmentVariable("TZ");
