@@ -114,54 +114,25 @@ namespace Game.Tests
         public void AnUnderThirteenPlayerStartingAfterNineInTheEveningIsBarredUntilEightTheNextMorning()
         {
             var clock = ManagerMediator.SystemTimeManager;
-            var manager = Singleton<AntiAddictionManager>.Instance;
-            _system.Name = "张小明";
-            _system.IdCard = IdNumber(DateTime.Now.Year - 10);
-            _system.StopTime = 0;
-            _system.EndTime = 0;
-            clock.ServerTime = clock.GetStartTimeOfToday() + 22 * 3600000L;
-            try
+            LogInAsATenYearOldAt(clock.GetStartTimeOfToday() + 22 * 3600000L, manager =>
             {
-                Singleton<LoginModel>.Instance.GotoLogin();
                 Assert.True(GameFixture.WaitUntil(() => GameFixture.Screen().Contains("AntiAddiction(Clone)/Panel/Tip"), 3), GameFixture.Screen());
                 Assert.InRange(clock.ServerTime - _system.StopTime, 0, 5000);
                 Assert.Equal(manager.Tomorrow8Timestamp, _system.EndTime);
-            }
-            finally
-            {
-                clock.ServerTime = SystemTimeManager.ConvertDateTimeToUTC(DateTime.Now);
-                _system.StopTime = _stopTime;
-                _system.EndTime = _endTime;
-                manager.LoadData();
-                Singleton<UISignalManager>.Instance.CloseUISignal.Dispatch(UIDefine.Name.AntiAddiction);
-            }
+            });
         }
 
         [Fact]
         public void AnUnderThirteenPlayerStartingAtHalfPastEightInTheEveningStopsAtNine()
         {
-            var clock = ManagerMediator.SystemTimeManager;
-            var manager = Singleton<AntiAddictionManager>.Instance;
-            _system.Name = "张小明";
-            _system.IdCard = IdNumber(DateTime.Now.Year - 10);
-            _system.StopTime = 0;
-            _system.EndTime = 0;
             // Tomorrow's evening, so the stop and end observers stay quiet for the rest of the run.
-            clock.ServerTime = clock.GetStartTimeOfToday() + 86400000L + 20 * 3600000L + 30 * 60000L;
-            try
+            var clock = ManagerMediator.SystemTimeManager;
+            LogInAsATenYearOldAt(clock.GetStartTimeOfToday() + 86400000L + 20 * 3600000L + 30 * 60000L, manager =>
             {
-                Singleton<LoginModel>.Instance.GotoLogin();
                 Assert.True(GameFixture.WaitUntil(() => _system.StopTime != 0, 3), "no limit was set");
                 Assert.Equal(manager.Today21Timestamp, _system.StopTime);
                 Assert.Equal(manager.Tomorrow8Timestamp, _system.EndTime);
-            }
-            finally
-            {
-                clock.ServerTime = SystemTimeManager.ConvertDateTimeToUTC(DateTime.Now);
-                _system.StopTime = _stopTime;
-                _system.EndTime = _endTime;
-                manager.LoadData();
-            }
+            });
         }
 
         [Fact]
@@ -180,6 +151,30 @@ namespace Game.Tests
             {
                 Environment.SetEnvironmentVariable("TZ", zone);
                 TimeZoneInfo.ClearCachedData();
+            }
+        }
+
+        private void LogInAsATenYearOldAt(long serverTime, Action<AntiAddictionManager> check)
+        {
+            var clock = ManagerMediator.SystemTimeManager;
+            var manager = Singleton<AntiAddictionManager>.Instance;
+            _system.Name = "张小明";
+            _system.IdCard = IdNumber(DateTime.Now.Year - 10);
+            _system.StopTime = 0;
+            _system.EndTime = 0;
+            clock.ServerTime = serverTime;
+            try
+            {
+                Singleton<LoginModel>.Instance.GotoLogin();
+                check(manager);
+            }
+            finally
+            {
+                clock.ServerTime = SystemTimeManager.ConvertDateTimeToUTC(DateTime.Now);
+                _system.StopTime = _stopTime;
+                _system.EndTime = _endTime;
+                manager.LoadData();
+                Singleton<UISignalManager>.Instance.CloseUISignal.Dispatch(UIDefine.Name.AntiAddiction);
             }
         }
 
